@@ -1,0 +1,16 @@
+using System;
+using System.Reactive.Linq;
+
+namespace EvsaLix.UI.ViewModels
+{
+    public static class ObservablePropertyExtensions
+    {
+        /// <summary>
+        /// The property holds initialValue until the stream emits its first value.
+        /// </summary>
+        public static ReadOnlyProperty<T> AsReadOnlyProperty<T>(this IObservable<T> observable, ViewModelBase viewModel, string propertyName, T initialValue)
+        {
+            return ReadOnlyProperty.Create(viewModel, propertyName, observable.StartWith(initialValue));
+        }
+    }
+}

@@ -1,0 +1,43 @@
+namespace EvsaLix.Configuration
+{
+    using System;
+    using EvsaLix;
+    using EvsaLix.FilePlayback;
+    using Profiling;
+
+    /// <summary>
+    /// Provides functionality to save and load application settings to persistence.
+    /// This will support different containers depending on file type.
+    /// </summary>
+    public sealed class DataFile : IData
+    {
+        private readonly IPersistedFileFactory _fileFactory;
+        private readonly IFrameWalker _frameWalker;
+        private readonly ISetup _setup;
+        private readonly IFilePlayback _filePlayback;
+        private readonly IFrameBuffer _frameBuffer;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DataFile" /> class.
+        /// </summary>
+        /// <param name="fileFactory">The file factory.</param>
+        /// <param name="frameWalker">The frame walker.</param>
+        /// <param name="setup">Your setup collection of settings.</param>
+        /// <param name="filePlayback">The file playback service.</param>
+        /// <param name="frameBuffer">The frame buffer service.</param>
+        /// <exception cref="ArgumentNullException">
+        /// fileFactory
+        /// or
+        /// frameWalker
+        /// </exception>
+        public DataFile(IPersistedFileFactory fileFactory, IFrameWalker frameWalker,
+            ISetup setup, IFilePlayback filePlayback, IFrameBuffer frameBuffer)
+        {
+            _fileFactory = fileFactory ?? throw new ArgumentNullException(nameof(fileFactory));
+            _frameWalker = frameWalker ?? throw new ArgumentNullException(nameof(frameWalker));
+            _setup = setup;	// OK to be null
+            _filePlayback = filePlayback ?? throw new ArgumentNullException(nameof(filePlayback));
+            _frameBuffer = frameBuffer ?? throw new ArgumentNullException(nameof(frameBuffer));
+        }
+    }
+}

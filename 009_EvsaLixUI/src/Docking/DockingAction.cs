@@ -1,0 +1,13 @@
+namespace EvsaLix.UI.Docking;
+
+/// <summary>
+/// Docking operations reported to a workspace bridge.
+/// </summary>
+public enum DockingAction
+{
+	Close,
+	Dock,
+	Float,
+	Hide,
+	Move
+}

@@ -1,0 +1,12 @@
+namespace EvsaLix.UI
+{
+	/// <summary>
+	/// Why the application is shutting down; passed to every shutdown handler.
+	/// </summary>
+	public enum ShutdownCause
+	{
+		User,
+		Fatal,
+		Recovery
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using M2.Interfaces.DataSource;
+using Fenreria.Interfaces.Events;
+using Fenreria.TreePattern;
+using Fenreria.TreePattern.Interfaces;
+
+namespace M2.Shared.Routers
+{
+	/// <summary>
+	/// Relays connection status changes to subscribers, passing on the original sender.
+	/// </summary>
+	public class BSQConnectionRouter : SingletonRefObject, IBSQConnectionChange, IServerChange, IUniqueKey
+	{
+		public event Void_Object StatusChange;
+
+		public void StatusChanged(object sender) { StatusChange?.Invoke(sender); }
+
+
+		public string UniqueKey { get; } = Guid.NewGuid().ToString();
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using M2.Interfaces.DataSource;
+using Fenreria.Interfaces.Events;
+using Fenreria.TreePattern;
+using Fenreria.TreePattern.Interfaces;
+
+namespace M2.Shared.Routers
+{
+    /// <summary>
+    /// Two separate channels: CalibrationChanged raises CalibrationChange and
+    /// PrecisionCalibrationChanged raises PrecisionCalibrationChange, so subscribers can listen to
+    /// either or both.
+    /// </summary>
+    public class CalibrationVerifierRouter : SingletonRefObject, ICalibrationVerifierRouter
+    {
+        public event Void_Object CalibrationChange;
+        public event Void_Object PrecisionCalibrationChange;
+
+        public void CalibrationChanged(object sender) => CalibrationChange?.Invoke(sender);
+        public void PrecisionCalibrationChanged(object sender) => PrecisionCalibrationChange?.Invoke(sender);
+        public string UniqueKey { get; } = Guid.NewGuid().ToString();
+    }
+}

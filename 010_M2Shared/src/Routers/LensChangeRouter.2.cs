@@ -1,0 +1,20 @@
+using System;
+using M2.Interfaces.RFIDControl;
+using Fenreria.Interfaces.Events;
+using Fenreria.TreePattern;
+using Fenreria.TreePattern.Interfaces;
+
+namespace M2.Shared.Routers
+{
+	/// <summary>
+	/// Relays lens changes reported by the RFID side to subscribers.
+	/// </summary>
+	public class LensChangeRouter : SingletonRefObject, ILensChange,IServerChange,IUniqueKey
+	{
+		public event Void_Object LChanged;
+
+		public void LensChanged(object sender) { LChanged?.Invoke(sender); }
+
+		public string UniqueKey { get; } = Guid.NewGuid().ToString();
+	}
+}

@@ -1,0 +1,27 @@
+using System;
+using EvsaLix.UI.UserInput;
+using EvsaLix.UI.Views;
+using JetBrains.Annotations;
+using EvsaLix.Extensions;
+
+namespace EvsaLix.UI.Shell.Composition
+{
+    /// <summary>
+    /// Obsolete and marked as an error at the call site, so this can no longer be called from
+    /// compiled code.
+    /// </summary>
+    [UsedImplicitly]
+    [Obsolete("Create a lightbox by creating the view model that implements ILightboxSource and calling IScreenService.Show")]
+    internal class LightboxLauncherFactory : ILightboxLauncherFactory
+    {
+        private readonly Lazy<IViewModelFactory> _viewModelFactory;
+
+        [Obsolete("Create a lightbox by creating the view model that implements ILightboxSource and calling IScreenService.Show", true)]
+        public ILightboxLauncher CreateLauncherForHost(string host)
+        {
+            // _viewModelFactory is never assigned in this class, so Value would throw a
+            // NullReferenceException.
+            return new LightboxLauncher(host, _viewModelFactory.Value);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Fenreria.Interfaces;
+using Fenreria.TreePattern.Interfaces;
+
+namespace M2.Interfaces.TableControl
+{
+	public enum ShutterStatus
+	{
+		READY,
+		CLOSE_REQUESTED,
+		OPEN_REQUESTED,
+		UNRESPONSIVE
+	}
+
+	/// <summary>
+	/// Both shutter calls take a TaskCanceler so that a wait can be cancelled. IsShutterClosed
+	/// reports the resulting state.
+	/// </summary>
+	public interface IShutterControl : ISupportServerChange, ICallbackCopyable
+	{
+		bool IsShutterClosed { get; }
+		ShutterStatus Status { get; }
+		void CloseShutter(TaskCanceler taskCanceler);
+		void OpenShutter(TaskCanceler taskCanceler);
+	}
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+
+namespace EvsaLix.Composition
+{
+    /// <summary>
+    /// Configures the application before the main window is created.
+    /// </summary>
+    public interface IWpfInitializer
+    {
+        void Initialize(Application application);
+    }
+
+    /// <summary>
+    /// Configures the main window after it is created and before it is shown.
+    /// </summary>
+    public interface IWpfWindowInitializer
+    {
+        void Initialize(Window window);
+    }
+}

@@ -1,0 +1,14 @@
+namespace EvsaLix.Profiling;
+
+/// <summary>
+/// Allows a consumer to subscribe to "raw data flow."
+/// </summary>
+public interface IRawDataFlow
+{
+    /// <summary>
+    /// Subscribes the specified handler.
+    /// </summary>
+    /// <param name="handler">The handler.</param>
+    /// <returns>A token that can be disposed to unsubscribe from the data flow.</returns>
+    Task<IAsyncDisposable> Subscribe(IRawDataHandler handler);
+}

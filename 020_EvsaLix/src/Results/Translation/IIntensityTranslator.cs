@@ -1,0 +1,10 @@
+namespace EvsaLix.Results.Translation
+{
+    /// <summary>
+    /// Shift is an integer amount used when translating intensity values.
+    /// </summary>
+    public interface IIntensityTranslator : IResultValueTranslator
+    {
+        int Shift { get; }
+    }
+}
