@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Resources;
+using System.Text.RegularExpressions;
 
 namespace EvsaLix.UI
 {
@@ -24,6 +26,21 @@ namespace EvsaLix.UI
             {
                 _refKeys.Add(key, resourceManager);
             }
+        }
+
+        /// <summary>
+        /// Replaces each ${Ref:Key} token with the string Key of the resource set registered as Ref;
+        /// tokens naming no known set or key stay as written, and null stays null. Example:
+        /// "Open ${SP:Data}" becomes "Open " followed by the SP string "Data".
+        /// </summary>
+        public string ExpandResourceString(string resourceString)
+        {
+            return resourceString == null
+                ? null
+                : Regex.Replace(resourceString, @"\$\{(\w+):(\w+)\}", m =>
+                    _refKeys.TryGetValue(m.Groups[1].Value, out var manager)
+                        ? manager.GetString(m.Groups[2].Value, CultureInfo.CurrentCulture) ?? m.Value
+                        : m.Value);
         }
 
         private readonly Dictionary<string, ResourceManager> _refKeys;

@@ -37,7 +37,7 @@ internal sealed class AsyncEventDeferralSource
   /// <summary>
   /// Starts at one so the count cannot reach zero while handlers are still being invoked.
   /// </summary>
-  private readonly AsyncCountdownEvent _count = new AsyncCountdownEvent(initialCount: 1);
+  private readonly AsyncCountdownEvent _count = new AsyncCountdownEvent(1);
 
   #endregion Fields
 

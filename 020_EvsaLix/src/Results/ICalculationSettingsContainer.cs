@@ -1,3 +1,5 @@
+using EvsaLix.Configuration;
+
 namespace EvsaLix.Results;
 
 /// <summary>

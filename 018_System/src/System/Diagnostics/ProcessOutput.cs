@@ -104,3 +104,25 @@ public sealed class ProcessOutputEventArgs : EventArgs
     /// </summary>
     public string Output { get; }
 }
+
+/// <summary>
+/// Provides data for the process exit event.
+/// </summary>
+public sealed class ProcessExitEventArgs : EventArgs
+{
+    public ProcessExitEventArgs(int processId, int exitCode)
+    {
+        ProcessId = processId;
+        ExitCode = exitCode;
+    }
+
+    /// <summary>
+    /// An integer that identifies the process that the event is attached to.
+    /// </summary>
+    public int ProcessId { get; }
+
+    /// <summary>
+    /// The exit code of the process.
+    /// </summary>
+    public int ExitCode { get; }
+}

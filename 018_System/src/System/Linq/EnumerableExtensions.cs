@@ -136,4 +136,20 @@ public static class EnumerableExtensions
         // is enumerated.
         yield return item;
     }
+
+    /// <summary>
+    ///     Runs the action for each element, in order
+    /// </summary>
+    public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+    {
+        foreach (var item in source)
+        {
+            action(item);
+        }
+    }
+
+    /// <summary>
+    ///     Whether the sequence has no element
+    /// </summary>
+    public static bool IsEmpty<T>(this IEnumerable<T> source) => !source.Any();
 }
