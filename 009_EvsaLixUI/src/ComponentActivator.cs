@@ -7,6 +7,7 @@ using System.Reactive;
 using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
+using EvsaLix.Extensions;
 
 /// <summary>
 /// Defines the Component Activator.

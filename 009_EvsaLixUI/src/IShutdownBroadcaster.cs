@@ -1,3 +1,5 @@
+using JetBrains.Annotations;
+
 namespace EvsaLix.UI;
 
 public interface IShutdownBroadcaster

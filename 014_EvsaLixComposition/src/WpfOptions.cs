@@ -46,13 +46,14 @@ namespace EvsaLix.Composition
             this._initializers.Add(initializer);
         }
 
-        public void AddWindowInitializer(IWpfWindowInitializer initializer)
+        public WpfOptions AddWindowInitializer(IWpfWindowInitializer initializer)
         {
             if (initializer == null)
             {
                 throw new ArgumentNullException(nameof(initializer));
             }
             this._windowInitializers.Add(initializer);
+            return this;
         }
 
         public Window GetWindow()

@@ -14,6 +14,16 @@ namespace EvsaLix.Configuration.HDF5
         private readonly HDFDataWriter _dataWriter;
         private readonly Lazy<HDF5PersistedStateReader> _reader;
 
+        /// <summary>
+        /// Like the reader, falls back to the default serializer; reads go through the same file.
+        /// </summary>
+        public HDF5StatePersister(HDFFile hdfFile, IAppLogger logger, IHDF5Serializer hdf5Serializer = null)
+            : base(hdfFile, logger, hdf5Serializer ?? new HDF5Serializer(logger, new HDF5SerializationBinder()))
+        {
+            _dataWriter = new HDFDataWriter(Hdf5Serializer);
+            _reader = new Lazy<HDF5PersistedStateReader>(() => new HDF5PersistedStateReader(hdfFile, logger, Hdf5Serializer));
+        }
+
         public Task<IPersistentStateDictionary> ReadState(SettingPath settingPath)
         {
             return _reader.Value.ReadState(settingPath);

@@ -91,7 +91,7 @@ namespace M2.Table.Mivelin
             {
                 // Stale bytes are discarded so that ReadLine returns the reply to this command
                 // rather than an earlier leftover line.
-                _serialPort.ReadExisting(); // clear buffer first.
+                _serialPort.DiscardInBuffer(); // clear buffer first.
 
                 string fullData = "$" + data.Trim() + "\r";
                 string cmdText = fullData.Trim();

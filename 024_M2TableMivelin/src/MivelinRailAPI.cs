@@ -690,7 +690,7 @@ namespace M2.Table.Mivelin
             SendCommand(CMD_RAIL_STOP);
         }
 
-        public bool IsLimitX => GetValue(CMD_RAIL_POSITION) == _attenuationSteps;
+        public bool IsLimitX => GetValue(CMD_RAIL_POSITION) == _railSteps;
 
         /// <summary>
         /// Each true reading adds a 10 ms pause, which paces the polling loops in WaitMovingX and

@@ -15,7 +15,7 @@
  * move; RS/AS stop; SH [0|1] shutter; RE reset.
  * Build: gcc -O2 -o mivelin mivelin.c
  */
-#define _XOPEN_SOURCE 600
+#define _GNU_SOURCE
 #include <fcntl.h>
 #include <signal.h>
 #include <stdio.h>

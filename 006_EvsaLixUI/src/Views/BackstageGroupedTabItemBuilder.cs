@@ -8,6 +8,7 @@ using EvsaLix.Extensions.ValueTypes;
 using EvsaLix.UI.Ribbon.Backstage;
 using EvsaLix.UI.ViewModels;
 using EvsaLix.UI.ViewModels.Backstage;
+using JetBrains.Annotations;
 using ReactiveUI;
 
 namespace EvsaLix.UI.Views;

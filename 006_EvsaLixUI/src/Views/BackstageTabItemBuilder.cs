@@ -9,6 +9,7 @@ using EvsaLix.UI.Ribbon.Backstage;
 using EvsaLix.UI.Templating;
 using EvsaLix.UI.ViewModels;
 using EvsaLix.UI.ViewModels.Backstage;
+using JetBrains.Annotations;
 using ReactiveUI;
 
 namespace EvsaLix.UI.Views;

@@ -1,3 +1,5 @@
+using System.Reactive.Disposables;
+using EvsaLix.Extensions;
 using System.Reactive.Linq;
 using EvsaLix.Extensions.ValueTypes;
 using EvsaLix.UI.Ribbon.Backstage;

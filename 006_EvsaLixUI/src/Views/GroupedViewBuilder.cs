@@ -1,3 +1,5 @@
+using System.Reactive.Disposables;
+using EvsaLix.Extensions;
 using System.Reactive.Linq;
 using EvsaLix.UI.ViewModels;
 using ReactiveUI;

@@ -1,3 +1,5 @@
+using EvsaLix.Extensions;
+
 namespace EvsaLix.UI.Views;
 
 /// <summary>

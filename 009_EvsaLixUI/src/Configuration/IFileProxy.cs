@@ -1,4 +1,5 @@
 using EvsaLix.UI.UserInput;
+using JetBrains.Annotations;
 
 namespace EvsaLix.UI.Configuration;
 

@@ -1,5 +1,4 @@
-using EvsaLix.UI.ViewModels;
-using EvsaLix.UI.ViewModels.Shell;
+using EvsaLix.Extensions.ValueTypes;
 
 namespace EvsaLix.UI.Views;
 

@@ -1,6 +1,6 @@
 using EvsaLix.Extensions;
+using EvsaLix.Extensions.ValueTypes;
 using EvsaLix.UI.Templating;
-using EvsaLix.UI.ViewModels;
 using System.Reactive.Disposables;
 namespace EvsaLix.UI.Views;
 

@@ -1,7 +1,6 @@
 using EvsaLix.UI.Configuration;
 using EvsaLix.UI.Ribbon;
 using EvsaLix.UI.UserInput;
-using EvsaLix.UI.ViewModels;
 namespace EvsaLix.UI.Views;
 
 /// <summary>

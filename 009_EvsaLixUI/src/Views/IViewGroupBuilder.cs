@@ -1,7 +1,6 @@
 using EvsaLix.Extensions.ValueTypes;
 using EvsaLix.UI.Ribbon.Backstage;
 using EvsaLix.UI.Templating;
-using EvsaLix.UI.ViewModels;
 namespace EvsaLix.UI.Views;
 
 /// <summary>

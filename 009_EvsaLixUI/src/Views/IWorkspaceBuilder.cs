@@ -1,6 +1,5 @@
 using EvsaLix.UI.Docking;
 using EvsaLix.UI.Templating;
-using EvsaLix.UI.ViewModels;
 
 namespace EvsaLix.UI.Views;
 

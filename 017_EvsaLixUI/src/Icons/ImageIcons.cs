@@ -1,5 +1,3 @@
-using EvsaLix.UI.IconDescriptorBase;
-
 namespace EvsaLix.UI.Icons
 {
 	/// <summary>

@@ -1,4 +1,4 @@
-namespace EvsaLix.Extensions;
+namespace System;
 
 /// <summary>
 /// Creates <see cref="IAsyncDisposable"/> instances from actions.
@@ -15,6 +15,11 @@ public static class AsyncDisposable
     /// </summary>
     public static IAsyncDisposable Create<TState>(TState state, Func<TState, ValueTask> dispose) =>
         new ActionAsyncDisposable<TState>(state, dispose);
+
+    /// <summary>
+    /// Creates a disposable that runs the dispose action once, at the first dispose.
+    /// </summary>
+    public static IAsyncDisposable Create(Func<ValueTask> dispose) => Create(dispose, d => d());
 
     private sealed class ActionAsyncDisposable<TState>(TState state, Func<TState, ValueTask> dispose) : IAsyncDisposable
     {

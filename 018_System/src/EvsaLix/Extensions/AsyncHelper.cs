@@ -37,6 +37,21 @@ public static class AsyncHelper
             .GetResult();
     }
 
+    /// <summary>
+    /// Blocks until the task finishes; exceptions surface unwrapped.
+    /// </summary>
+    public static void RunSync(Func<Task> task) =>
+        TaskFactory.StartNew(task)
+            .Unwrap()
+            .GetAwaiter()
+            .GetResult();
+
+    public static TResult RunSync<TResult>(Func<Task<TResult>> task) =>
+        TaskFactory.StartNew(task)
+            .Unwrap()
+            .GetAwaiter()
+            .GetResult();
+
     public static TResult RunSync<TResult>(Func<ValueTask<TResult>> valueTask) =>
         TaskFactory.StartNew(() =>
             {

@@ -17,7 +17,7 @@ public static class FileFinder
 
     internal static string CurrentDirectory => LazyCurrentDirectory.Value;
 
-    public static IEnumerable<string> FindFiles(DirectoryPath directory, params string[] patterns)
+    public static IEnumerable<string> FindFiles(this DirectoryPath directory, params string[] patterns)
     {
         // Compares against the default value of DirectoryPath, which stands in for a missing
         // argument.

@@ -149,6 +149,28 @@ public static class EnumerableExtensions
     }
 
     /// <summary>
+    ///     Runs the action for each element with its index, in order
+    /// </summary>
+    public static void ForEach<T>(this IEnumerable<T> source, Action<T, int> action)
+    {
+        var index = 0;
+        foreach (var item in source)
+        {
+            action(item, index++);
+        }
+    }
+
+    /// <summary>
+    ///     The first <paramref name="length"/> elements of the array, as a new array
+    /// </summary>
+    public static T[] SubArray<T>(this T[] array, int length)
+    {
+        var result = new T[length];
+        Array.Copy(array, result, length);
+        return result;
+    }
+
+    /// <summary>
     ///     Whether the sequence has no element
     /// </summary>
     public static bool IsEmpty<T>(this IEnumerable<T> source) => !source.Any();

@@ -12,7 +12,7 @@ namespace EvsaLix.Results.Statistics
     {
       // Projects the args to the engine mode only, so subscribers do not receive the rest of the
       // args.
-      return AsyncEventHandlerObservable.Create(
+      return AsyncEventHandlerObservable.Create<StatisticsEngineModeChangedEventArgs, StatisticEngineMode>(
         h => statisticsControl.CurrentEngineModeChanged += h,
         h => statisticsControl.CurrentEngineModeChanged -= h,
         args => args.Mode);
@@ -20,7 +20,7 @@ namespace EvsaLix.Results.Statistics
 
     public static IObservable<StatisticMode> ObserveModeChanged(this IStatisticsControl statisticsControl)
     {
-      return AsyncEventHandlerObservable.Create(
+      return AsyncEventHandlerObservable.Create<StatisticsModeChangedEventArgs, StatisticMode>(
         h => statisticsControl.CurrentStatisticsModeChanged += h,
         h => statisticsControl.CurrentStatisticsModeChanged -= h,
         args => args.Mode);
@@ -31,7 +31,7 @@ namespace EvsaLix.Results.Statistics
     /// </summary>
     public static IObservable<int> ObserveRollingindowChanged(this IStatisticsControl statisticsControl)
     {
-      return AsyncEventHandlerObservable.Create(
+      return AsyncEventHandlerObservable.Create<StatisticsRollingWindowChangedEventArgs, int>(
         h => statisticsControl.StatsRollingWindowChanged += h,
         h => statisticsControl.StatsRollingWindowChanged -= h,
         args => args.WindowSize);
@@ -42,7 +42,7 @@ namespace EvsaLix.Results.Statistics
     /// </summary>
     public static IObservable<TimeSpan> ObserveTimeWindowChanged(this IStatisticsControl statisticsControl)
     {
-      return AsyncEventHandlerObservable.Create(
+      return AsyncEventHandlerObservable.Create<StatisticsTimeChangedEventArgs, TimeSpan>(
         h => statisticsControl.TimeWindowChanged += h,
         h => statisticsControl.TimeWindowChanged -= h,
         args => args.Time);

@@ -1,4 +1,4 @@
-namespace EvsaLix.UI.Views.EvsaLix.UI.Views;
+namespace EvsaLix.UI.Views;
 
 using System;
 using System.Diagnostics.CodeAnalysis;
