@@ -59,7 +59,7 @@ public sealed class BackgroundRunnerHostedServiceAdapter : IHostedService
             // lower ones having started; at most four run at once.
             await sequence.ParallelForEachAsync(
                 tuple => StartRunner( tuple.Runner, tuple.ProgressContext, cancellationToken ),
-                maxConcurrency: 4
+                maxDoP: 4
             ).ConfigureAwait( continueOnCapturedContext: false );
         }
     }
@@ -81,7 +81,7 @@ public sealed class BackgroundRunnerHostedServiceAdapter : IHostedService
         {
             await sequence.ParallelForEachAsync( 
                 runner => StopRunner( runner, cancellationToken ),
-                maxConcurrency: 4
+                maxDoP: 4
             ).ConfigureAwait( continueOnCapturedContext: false );
         }
     }

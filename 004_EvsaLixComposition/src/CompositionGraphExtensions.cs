@@ -78,7 +78,7 @@ namespace EvsaLix.Composition
             if (configure == null)
                 throw new ArgumentNullException(nameof(configure));
 
-            graph.Collection.AppendInstance<IConfigureOptions<TOptions>>(new ConfigureOptions<TOptions>(configure));
+            graph.Collection.AppendInstance<IConfigureOptions<TOptions>>(new Microsoft.Extensions.Options.ConfigureOptions<TOptions>(configure));
             return graph;
         }
 

@@ -4,7 +4,6 @@ using Serilog;
 using Serilog.Events;
 using Serilog.Extensions.Logging;
 using SimpleInjector;
-using SimpleInjector.Integration.GenericHost;
 using SimpleInjector.Integration.ServiceCollection;
 using System;
 using System.Collections.Generic;

@@ -47,7 +47,7 @@ namespace EvsaLix.Composition
         {
             _applicationLifetime?.StopApplication();
 
-            foreach (IHostedService hostedService in _hostedServices.Reverse())
+            foreach (IHostedService hostedService in Enumerable.Reverse(_hostedServices))
             {
                 await hostedService.StopAsync(cancellationToken).ConfigureAwait(false);
             }

@@ -73,7 +73,7 @@ namespace EvsaLix.UI
         /// Windows restarts the application with commandLineArgs after a crash or update, subject
         /// to the restriction flags.
         /// </summary>
-        public static void RegisterForRestart(string commandLineArgs, RestartRestrictions restartRestrictions)
+        public static void RegisterForRestart(string commandLineArgs, RestartRestrictions restartRestrictions = RestartRestrictions.None)
         {   
             int result = NativeMethods.RegisterApplicationRestart(commandLineArgs, (int)restartRestrictions);
 

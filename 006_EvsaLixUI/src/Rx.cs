@@ -149,11 +149,11 @@ namespace EvsaLix.UI {
             public DeferredUIScheduler() {
                 // The dispatcher is captured once, on the first use while the application is
                 // running.
-                _actualScheduler = new Lazy<UIScheduler>(() => new UIScheduler(Application.Current.Dispatcher));
+                _actualScheduler = new Lazy<UIScheduler>(() => new UIScheduler(System.Windows.Application.Current.Dispatcher));
             }
 
             private IScheduler GetScheduler() {
-                var dispatcher = Application.Current?.Dispatcher;
+                var dispatcher = System.Windows.Application.Current?.Dispatcher;
 
                 // With no application, or with the dispatcher shutting down, work runs on the
                 // calling thread instead of being posted to that dispatcher.

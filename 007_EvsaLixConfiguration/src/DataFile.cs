@@ -1,6 +1,7 @@
 namespace EvsaLix.Configuration
 {
     using System;
+    using System.Threading.Tasks;
     using EvsaLix;
     using EvsaLix.FilePlayback;
     using Profiling;
@@ -38,6 +39,37 @@ namespace EvsaLix.Configuration
             _setup = setup;	// OK to be null
             _filePlayback = filePlayback ?? throw new ArgumentNullException(nameof(filePlayback));
             _frameBuffer = frameBuffer ?? throw new ArgumentNullException(nameof(frameBuffer));
+        }
+
+        /// <summary>
+        /// Loads the settings first, when asked and a setup is at hand, then plays the file's frames
+        /// back.
+        /// </summary>
+        public async Task Load(FilePath filePath, DataLoadOptions loadOptions)
+        {
+            if (loadOptions.IncludeSettings && _setup != null)
+            {
+                await _setup.Load(filePath, new SettingsLoadOptions { ProgressChangeHandler = loadOptions.ProgressChangeHandler }).ConfigureAwait(false);
+            }
+
+            await _filePlayback.LoadFile(filePath, new FilePlaybackOptions { ProgressChangeHandler = loadOptions.ProgressChangeHandler }).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Writes the frames to a new file, or adds them to the file unless overwriting, then the
+        /// settings when asked and a setup is at hand.
+        /// </summary>
+        public async Task Save(FilePath filePath, DataSaveOptions saveOptions)
+        {
+            using (var writer = await (saveOptions.Overwrite ? _fileFactory.Create(filePath) : _fileFactory.Append(filePath)).ConfigureAwait(false))
+            {
+                await _frameWalker.PersistFrames(writer.FrameWriter, new FrameSaveOptions { ProgressChangeHandler = saveOptions.ProgressChangeHandler }).ConfigureAwait(false);
+            }
+
+            if (saveOptions.IncludeSettings && _setup != null)
+            {
+                await _setup.Save(filePath, new SettingsSaveOptions { ProgressChangeHandler = saveOptions.ProgressChangeHandler }).ConfigureAwait(false);
+            }
         }
     }
 }

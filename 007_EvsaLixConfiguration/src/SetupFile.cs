@@ -28,7 +28,7 @@ namespace EvsaLix.Configuration
         /// <returns></returns>
         public virtual async Task Load(FilePath filePath, SettingsLoadOptions options)
         {
-            var reader = await _fileFactory.OpenReader(filePath).ConfigureAwait(false);
+            using (var reader = await _fileFactory.Open(filePath).ConfigureAwait(false))
             {
                 if (reader == null)
                 {
@@ -36,22 +36,20 @@ namespace EvsaLix.Configuration
                 }
 
                 options = options.Clone();
-                var split = EvsaLix.ProgressSplitter.From(options.ProgressContext!);
 
-                await _settingsWalker.LoadSettings(reader, options).ConfigureAwait(false);
+                await _settingsWalker.LoadSettings(reader.SettingsReader, options).ConfigureAwait(false);
             }
         }
 
         public virtual async Task Save(FilePath filePath, SettingsSaveOptions options)
         {
-            var writer = await _fileFactory.OpenWriter(filePath).ConfigureAwait(false);
+            using (var writer = await (options.Overwrite ? _fileFactory.Create(filePath) : _fileFactory.Append(filePath)).ConfigureAwait(false))
             {
                 if (writer == null)
                     return;
 
                 options = options.Clone();
-                var split = EvsaLix.ProgressSplitter.From(options.ProgressContext!);
-                await _settingsWalker.PersistSettings(writer, options).ConfigureAwait(false);
+                await _settingsWalker.PersistSettings(writer.SettingsWriter, options).ConfigureAwait(false);
             }
         }
     }

@@ -7,6 +7,10 @@ namespace EvsaLix.UI
 	{
 		User,
 		Fatal,
-		Recovery
+		Recovery,
+
+		// Other names callers give the same causes.
+		Fault = Fatal,
+		Crash = Recovery
 	}
 }

@@ -24,7 +24,7 @@ namespace M2.Shared
 			set
 			{
 				// Writing an unchanged value is allowed and does not throw.
-				_settingsContainer.ChangeSettingValue(M2ProgrammableSettings.ISO_NUM_POINTS, value, throwExceptionIfNoChange: false);
+				_settingsContainer.ChangeSettingValue(M2ProgrammableSettings.ISO_NUM_POINTS, value);
 			}
 		}
 	}

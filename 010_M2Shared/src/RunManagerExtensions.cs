@@ -26,19 +26,19 @@ namespace M2.Shared
 					{
 						// A normal end clears previousMethod, so the finally block leaves Method
 						// as Buffer.
-						if (runManager.Status == RunStatus.Ended)
+						if (runManager.Status == RunStatus.RUN_FINISHED)
 						{
 							previousMethod = null;
 							waitEvent.Set();
 						}
-						if (runManager.Status == RunStatus.Errored)
+						if (runManager.Status == RunStatus.ERROR)
 							waitEvent.Set();
 					};
 					// Without a registered callback the wait below would never be released, so the
 					// run is refused instead.
 					if (!((IRunManager)runManager).AddCallback(router))
 						throw new InvalidOperationException("Couldn't start a run because a callback could not be registered with the run manager");
-					runManager.Method = RunMethods.Buffer;
+					runManager.Method = RunMethods.FRAMEBUFFER;
 					runManager.StartRun();
 					// Blocks until Ended or Errored. Any other status keeps waiting, with no
 					// timeout.

@@ -26,7 +26,7 @@ namespace M2.Shared
 			}
 			set
 			{
-				_settingsContainer.ChangeSettingValue(M2ProgrammableSettings.NUM_RUNS, value, throwExceptionIfNoChange: false);
+				_settingsContainer.ChangeSettingValue(M2ProgrammableSettings.NUM_RUNS, value);
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace M2.Shared
             }
 			set
 			{
-				_settingsContainer.ChangeSettingValue(M2ProgrammableSettings.RUN_MODE, value, throwExceptionIfNoChange: false);
+				_settingsContainer.ChangeSettingValue(M2ProgrammableSettings.RUN_MODE, value);
 			}
 		}
 	}

@@ -2,6 +2,9 @@ using System.Windows;
 
 namespace EvsaLix.Composition
 {
+    // Inside the namespace, so it wins over the EvsaLix.Application namespace.
+    using Application = System.Windows.Application;
+
     /// <summary>
     /// Configures the application before the main window is created.
     /// </summary>

@@ -10,6 +10,9 @@ using System.Windows.Threading;
 
 namespace EvsaLix.Composition
 {
+    // Inside the namespace, so it wins over the EvsaLix.Application namespace.
+    using Application = System.Windows.Application;
+
     /// <summary>
     /// Owns one background STA thread that creates the WPF application, then blocks until a Start
     /// overload supplies options or a composition graph before running the message loop.

@@ -58,7 +58,7 @@ namespace EvsaLix.Buffers
                         writer.WriteNil();
                     else
                     {
-                        writer.WriteMapHeader(length: value._integers.Count);
+                        writer.WriteMapHeader(count: value._integers.Count);
                         foreach (KeyValuePair<string, int> pair in value._integers)
                         {
                             writer.Write(pair.Key);
@@ -74,7 +74,7 @@ namespace EvsaLix.Buffers
                         writer.WriteNil();
                     else
                     {
-                        writer.WriteMapHeader(length: value._unsignedIntegers.Count);
+                        writer.WriteMapHeader(count: value._unsignedIntegers.Count);
                         foreach (KeyValuePair<string, uint> pair in value._unsignedIntegers)
                         {
                             writer.Write(pair.Key);
@@ -90,7 +90,7 @@ namespace EvsaLix.Buffers
                         writer.WriteNil();
                     else
                     {
-                        writer.WriteMapHeader(length: value._doubles.Count);
+                        writer.WriteMapHeader(count: value._doubles.Count);
                         foreach (KeyValuePair<string, double> pair in value._doubles)
                         {
                             writer.Write(pair.Key);
@@ -106,7 +106,7 @@ namespace EvsaLix.Buffers
                         writer.WriteNil();
                     else
                     {
-                        writer.WriteMapHeader(length: value._booleans.Count);
+                        writer.WriteMapHeader(count: value._booleans.Count);
                         foreach (KeyValuePair<string, bool> pair in value._booleans)
                         {
                             writer.Write(pair.Key);
@@ -123,7 +123,7 @@ namespace EvsaLix.Buffers
                     else
                     {
                         IMessagePackFormatter<DateTime> dateTimeFormatter = NativeDateTimeResolver.Instance.GetFormatter<DateTime>();
-                        writer.WriteMapHeader(length: value._dateTimes.Count);
+                        writer.WriteMapHeader(count: value._dateTimes.Count);
                         foreach (KeyValuePair<string, DateTime> pair in value._dateTimes)
                         {
                             writer.Write(pair.Key);
@@ -139,7 +139,7 @@ namespace EvsaLix.Buffers
                         writer.WriteNil();
                     else
                     {
-                        writer.WriteMapHeader(length: value._strings.Count);
+                        writer.WriteMapHeader(count: value._strings.Count);
                         foreach (KeyValuePair<string, string> pair in value._strings)
                         {
                             writer.Write(pair.Key);
@@ -157,7 +157,7 @@ namespace EvsaLix.Buffers
                         return;
                     }
 
-                    writer.WriteMapHeader(length: value._enums.Count);
+                    writer.WriteMapHeader(count: value._enums.Count);
                     foreach (KeyValuePair<string, int> pair in value._enums)
                     {
                         writer.Write(pair.Key);

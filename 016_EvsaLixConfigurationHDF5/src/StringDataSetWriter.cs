@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using EvsaLix.Buffers;
-using EvsaLix.Interfaces;
 
 using HDF.PInvoke;
 

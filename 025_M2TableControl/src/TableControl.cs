@@ -172,6 +172,10 @@ namespace M2.TableControl
             }
         }
 
+        public bool AddCallback(IServerChange callback) => _connectedTable.AddCallback(callback);
+
+        public bool RemoveCallback(IServerChange callback) => _connectedTable.RemoveCallback(callback);
+
         public void EventRefresh(IServerChange callback)
         {
             _connectedTable.EventRefresh(callback);

@@ -44,17 +44,17 @@ namespace M2.TableControl
 
             if (!_interfaceDict.ContainsKey(interfaceX))
             {
-                if (interfaceX == TableControlInterfaces.TableSelectConnect.ToString())
+                if (interfaceX == TableControlInterfaces.HARDWARE.ToString())
                 {
                     // TableSelectConnect is built around TableControlOriginal, which is itself
                     // created recursively on first use.
-                    _interfaceDict[interfaceX] = new TableSelectConnect(GetInterfaceX(TableControlInterfaces.TableControlOriginal.ToString()) as ITableControl);
+                    _interfaceDict[interfaceX] = new TableSelectConnect(GetInterfaceX(TableControlInterfaces.TABLE_CONTROL.ToString()) as ITableControl);
                 }
-                if (interfaceX == TableControlInterfaces.TableControlOriginal.ToString())
+                if (interfaceX == TableControlInterfaces.TABLE_CONTROL.ToString())
                 {
                     _interfaceDict[interfaceX] = new TableControl(this, _m2Trunk);
                 }
-                if (interfaceX == TableControlInterfaces.TableEnumerator.ToString())
+                if (interfaceX == TableControlInterfaces.TABLE_ENUMERATOR.ToString())
                 {
                     _interfaceDict[interfaceX] = new TableEnumerator(this);
                 }

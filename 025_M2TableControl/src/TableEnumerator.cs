@@ -43,9 +43,9 @@ namespace M2.TableControl
 
             ITInfo currentdllName = new TInfo();
 
-            if ((_trunk.GetInterfaceX(TableControlInterfaces.TableSelectConnect.ToString()) as ITableSelectConnect)?.CurrentTable != null)
+            if ((_trunk.GetInterfaceX(TableControlInterfaces.HARDWARE.ToString()) as ITableSelectConnect)?.CurrentTable != null)
             {
-                currentdllName = (_trunk.GetInterfaceX(TableControlInterfaces.TableSelectConnect.ToString()) as ITableSelectConnect)?.CurrentTable;
+                currentdllName = (_trunk.GetInterfaceX(TableControlInterfaces.HARDWARE.ToString()) as ITableSelectConnect)?.CurrentTable;
             }
 
             DirectoryInfo dir = new DirectoryInfo(assyLoc);
@@ -60,7 +60,7 @@ namespace M2.TableControl
                 // TableControl, so the connected driver is not instantiated a second time.
                 if (file.Name == currentdllName.DLLname)
                 {
-                    if (_trunk.GetInterfaceX(TableControlInterfaces.TableControlOriginal.ToString()) is ITableControl orig)
+                    if (_trunk.GetInterfaceX(TableControlInterfaces.TABLE_CONTROL.ToString()) is ITableControl orig)
                     {
                         subList = orig.Enumerate();
                     }

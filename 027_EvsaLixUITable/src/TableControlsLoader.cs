@@ -20,7 +20,7 @@ namespace EvsaLix.UI.Table
             // ConnectedTableViewModel through the Settings template.
             await builder.BuildStatusItem<ConnectedTableViewModel>(
                 "TableSettings",
-                RibbonStatusSide.RightSide,
+                RibbonStatusSide.Right,
                  b =>
                  {
                      b.WithSortOrder(0)

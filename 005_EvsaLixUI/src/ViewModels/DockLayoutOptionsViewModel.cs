@@ -1,5 +1,4 @@
 using System.Reactive;
-using EvsaLix.UI.Messages;
 using EvsaLix.UI.Templates;
 using EvsaLix.UI.UserInput;
 using ReactiveUI;

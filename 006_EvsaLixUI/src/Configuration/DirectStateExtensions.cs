@@ -1,3 +1,5 @@
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using EvsaLix.Configuration;
 
 namespace EvsaLix.UI.Configuration
@@ -87,6 +89,23 @@ namespace EvsaLix.UI.Configuration
             {
                 subscription.SetValue(settingKey, value);
             }
+        }
+
+        /// <summary>
+        /// Observes the setting under the setting path: the current value (or the default value)
+        /// on subscribing, then every change. Disposing the subscription ends the binding.
+        /// </summary>
+        public static IObservable<T> SubscribeReadOnlyObservable<T>(
+            this IDirectState directState,
+            SettingPath settingPath,
+            string settingKey,
+            T defaultValue = default)
+        {
+            return Observable.Create<T>(observer =>
+            {
+                var subscription = directState.Subscribe(settingPath);
+                return new CompositeDisposable(subscription.SubscribeReadOnly(settingKey, observer.OnNext, defaultValue), subscription);
+            });
         }
     }
 }

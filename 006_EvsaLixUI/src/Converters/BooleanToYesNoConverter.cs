@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
 using System.Windows.Markup;
-using EvsaLix.UI.Properties;
 
 namespace EvsaLix.UI.Converters
 {

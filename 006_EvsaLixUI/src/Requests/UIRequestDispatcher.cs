@@ -60,8 +60,10 @@ namespace EvsaLix.UI.Requests
                 {
                     if (this._currentRequest != null)
                     {
-                        this._currentRequest.Cancel();
+                        // Unhooked first: the cancel handler would load the next request and
+                        // clear the current one under this code.
                         this._currentRequest.Cancelled -= this.WhenRequestIsCancelled;
+                        this._currentRequest.Cancel();
                     }
                     this._currentRequest = null;
 

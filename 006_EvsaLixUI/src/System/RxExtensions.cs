@@ -26,5 +26,14 @@ namespace System
                 }
             });
         }
+
+        /// <summary>
+        /// Runs the async handler for each value, one at a time in arrival order: a value waits
+        /// until the handler for the one before it has finished.
+        /// </summary>
+        public static IDisposable SubscribeAsync<T>(this IObservable<T> observable, Func<T, Task> onNext)
+        {
+            return observable.Select(v => Observable.FromAsync(() => onNext(v))).Concat().Subscribe();
+        }
     }
 }

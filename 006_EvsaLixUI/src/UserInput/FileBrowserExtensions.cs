@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using EvsaLix.Diagnostics;
 using EvsaLix.Extensions;
-using EvsaLix.Extensions.Windows;
 
 namespace EvsaLix.UI.UserInput
 {

@@ -47,7 +47,7 @@ namespace EvsaLix.UI.UserInput
         /// <returns>Returns the last save as file name.</returns>
         public String GetLastFileName()
         {
-            return _state.GetValue<String>(_settingPath, LAST_FILE_KEY);
+            return _state.GetValue<String>(_settingPath, LAST_FILE_KEY, null);
         }
 
         /// <inheritdoc />

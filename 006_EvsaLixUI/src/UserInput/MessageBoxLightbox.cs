@@ -33,16 +33,16 @@ namespace EvsaLix.UI.UserInput
                     this.AddAction(SPResource.OK, _ => this.Result = MessageBoxDecision.OK, defaultResult == MessageBoxDecision.OK);
                     // Cancel and No are marked as dismiss actions, so pressing them closes the box
                     // as a dismissal with Result already set.
-                    this.AddAction(SPResource.Cancel, _ => this.Result = MessageBoxDecision.Cancel, defaultResult == MessageBoxDecision.Cancel, isDismiss: true);
+                    this.AddAction(SPResource.Cancel, _ => this.Result = MessageBoxDecision.Cancel, defaultResult == MessageBoxDecision.Cancel, isDismissAction: true);
                     break;
                 case MessageBoxChoices.YesNoCancel:
                     this.AddAction(SPResource.Yes, _ => this.Result = MessageBoxDecision.Yes, defaultResult == MessageBoxDecision.Yes);
-                    this.AddAction(SPResource.No, _ => this.Result = MessageBoxDecision.No, defaultResult == MessageBoxDecision.No, isDismiss: true);
-                    this.AddAction(SPResource.Cancel, _ => this.Result = MessageBoxDecision.Cancel, defaultResult == MessageBoxDecision.Cancel, isDismiss: true);
+                    this.AddAction(SPResource.No, _ => this.Result = MessageBoxDecision.No, defaultResult == MessageBoxDecision.No, isDismissAction: true);
+                    this.AddAction(SPResource.Cancel, _ => this.Result = MessageBoxDecision.Cancel, defaultResult == MessageBoxDecision.Cancel, isDismissAction: true);
                     break;
                 case MessageBoxChoices.YesNo:
                     this.AddAction(SPResource.Yes, _ => this.Result = MessageBoxDecision.Yes, defaultResult == MessageBoxDecision.Yes);
-                    this.AddAction(SPResource.No, _ => this.Result = MessageBoxDecision.No, defaultResult == MessageBoxDecision.No, isDismiss: true);
+                    this.AddAction(SPResource.No, _ => this.Result = MessageBoxDecision.No, defaultResult == MessageBoxDecision.No, isDismissAction: true);
                     break;
             }
             // Set focused

@@ -2,7 +2,9 @@ namespace EvsaLix.UI.ViewModels;
 
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -150,5 +152,18 @@ public class AsyncOptionListTwoWayProperty<TProperty> : DisposableBase, IOptionD
     {
         // Returns null when no option matches the value.
         return Options.FirstOrDefault(o => AreValuesEqual(o.Option, value));
+    }
+}
+
+/// <summary>
+/// Creates <see cref="AsyncOptionListTwoWayProperty{TProperty}"/> instances named after a view
+/// model property; the getter and setter may be null.
+/// </summary>
+public static class AsyncOptionListTwoWayProperty
+{
+    public static AsyncOptionListTwoWayProperty<TValue> Create<TViewModel, TValue>(TViewModel viewModel, Expression<Func<TViewModel, OptionDescriptor<TValue>>> property, IEnumerable<OptionDescriptor<TValue>> options, IObservable<TValue> propertyObservable, Func<Task<TValue>>? getter = null, Func<TValue, Task>? setter = null, Func<TValue, TValue, bool>? equalityComparer = null, Func<TValue, TValue>? coercer = null)
+        where TViewModel : ViewModelBase
+    {
+        return new AsyncOptionListTwoWayProperty<TValue>(viewModel, new Lazy<string>(() => property.GetPropertyName()), options, propertyObservable, getter, setter, equalityComparer, coercer);
     }
 }

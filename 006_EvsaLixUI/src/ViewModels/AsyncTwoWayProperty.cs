@@ -3,10 +3,11 @@ namespace EvsaLix.UI.ViewModels;
 using System;
 using System.ComponentModel;
 using System.Reactive.Concurrency;
+using System.Linq.Expressions;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using EvsaLix.Extensions;
-using EvsaLix.UI.Validation;
 using ReactiveUI;
 
 /// <summary>
@@ -26,6 +27,58 @@ public class AsyncTwoWayProperty<TProperty> : DisposableBase, INotifyPropertyCha
 
     private bool _settingValue;
     private TProperty _valueToDisplay;
+
+    /// <summary>
+    /// As <see cref="TwoWayProperty{TValue}"/>, with an async getter and setter; written values
+    /// are handled one at a time, in the order written.
+    /// </summary>
+    internal AsyncTwoWayProperty(ViewModelBase viewModel, Lazy<string> propertyName, IObservable<TProperty> valueObservable, Func<Task<TProperty>>? getValue, Func<TProperty, Task>? setValue, Func<TProperty, TProperty, bool>? equalityComparer, Func<TProperty, TProperty>? coercer)
+    {
+        if (viewModel == null) { throw new ArgumentNullException(nameof(viewModel)); }
+        if (propertyName == null) { throw new ArgumentNullException(nameof(propertyName)); }
+
+        _incomingValue.DisposeWith(this);
+        equalityComparer ??= (a, b) => Equals(a, b);
+
+        _incomingValue.Select(v => Observable.FromAsync(() => Write(v))).Concat().Subscribe().DisposeWith(this);
+
+        valueObservable.Where(_ => !_settingValue)
+                       .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
+                       .DisposeWith(this);
+
+        async Task Write(TProperty v)
+        {
+            try
+            {
+                var value = coercer != null ? coercer(v) : v;
+                if (!equalityComparer(value, _valueToDisplay))
+                {
+                    _settingValue = true;
+                    if (setValue != null)
+                    {
+                        await setValue(value).ConfigureAwait(false);
+                    }
+                }
+
+                Display(getValue != null ? await getValue().ConfigureAwait(false) : value);
+            }
+            catch (Exception ex)
+            {
+                _thrownExceptions.Value.OnNext(ex);
+            }
+            finally
+            {
+                _settingValue = false;
+            }
+        }
+
+        void Display(TProperty value)
+        {
+            _valueToDisplay = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
+            viewModel.NotifyOfPropertyChange(propertyName.Value);
+        }
+    }
 
     public event PropertyChangedEventHandler? PropertyChanged;
 
@@ -58,6 +111,59 @@ public class AsyncTwoWayProperty<TProperty, TValue> : DisposableBase, INotifyPro
     private bool _settingValue;
     private TProperty _valueToDisplay;
 
+    /// <summary>
+    /// As the one-type form; the view's value is converted with fromProperty before coercion and
+    /// the setter, and values shown are converted with toProperty.
+    /// </summary>
+    internal AsyncTwoWayProperty(ViewModelBase viewModel, Lazy<string> propertyName, IObservable<TValue> valueObservable, Func<TValue, TProperty> toProperty, Func<TProperty, TValue> fromProperty, Func<Task<TValue>>? getValue, Func<TValue, Task>? setValue, Func<TValue, TValue, bool>? equalityComparer, Func<TValue, TValue>? coercer)
+    {
+        if (viewModel == null) { throw new ArgumentNullException(nameof(viewModel)); }
+        if (propertyName == null) { throw new ArgumentNullException(nameof(propertyName)); }
+
+        _incomingValue.DisposeWith(this);
+        equalityComparer ??= (a, b) => Equals(a, b);
+
+        _incomingValue.Select(p => Observable.FromAsync(() => Write(p))).Concat().Subscribe().DisposeWith(this);
+
+        valueObservable.Where(_ => !_settingValue)
+                       .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
+                       .DisposeWith(this);
+
+        async Task Write(TProperty p)
+        {
+            try
+            {
+                var value = fromProperty(p);
+                value = coercer != null ? coercer(value) : value;
+                if (!equalityComparer(value, fromProperty(_valueToDisplay)))
+                {
+                    _settingValue = true;
+                    if (setValue != null)
+                    {
+                        await setValue(value).ConfigureAwait(false);
+                    }
+                }
+
+                Display(getValue != null ? await getValue().ConfigureAwait(false) : value);
+            }
+            catch (Exception ex)
+            {
+                _thrownExceptions.Value.OnNext(ex);
+            }
+            finally
+            {
+                _settingValue = false;
+            }
+        }
+
+        void Display(TValue value)
+        {
+            _valueToDisplay = toProperty(value);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
+            viewModel.NotifyOfPropertyChange(propertyName.Value);
+        }
+    }
+
     public event PropertyChangedEventHandler? PropertyChanged;
 
     public TProperty Value
@@ -74,5 +180,24 @@ public class AsyncTwoWayProperty<TProperty, TValue> : DisposableBase, INotifyPro
 
             _incomingValue.OnNext(value);
         }
+    }
+}
+
+/// <summary>
+/// Creates <see cref="AsyncTwoWayProperty{TProperty}"/> and
+/// <see cref="AsyncTwoWayProperty{TProperty, TValue}"/> instances named after a view model property.
+/// </summary>
+public static class AsyncTwoWayProperty
+{
+    public static AsyncTwoWayProperty<TProperty, TValue> Create<TViewModel, TProperty, TValue>(TViewModel viewModel, Expression<Func<TViewModel, TProperty>> property, IObservable<TValue> propertyObservable, Func<TValue, TProperty> toProperty, Func<TProperty, TValue> fromProperty, Func<Task<TValue>> getter, Func<TValue, Task> setter, Func<TValue, TValue, bool>? equalityComparer = null, Func<TValue, TValue>? coercer = null)
+        where TViewModel : ViewModelBase
+    {
+        return new AsyncTwoWayProperty<TProperty, TValue>(viewModel, new Lazy<string>(() => property.GetPropertyName()), propertyObservable, toProperty, fromProperty, getter, setter, equalityComparer, coercer);
+    }
+
+    public static AsyncTwoWayProperty<TProperty> Create<TViewModel, TProperty>(TViewModel viewModel, Expression<Func<TViewModel, TProperty>> property, IObservable<TProperty> propertyObservable, Func<Task<TProperty>> getter, Func<TProperty, Task> setter, Func<TProperty, TProperty, bool>? equalityComparer = null, Func<TProperty, TProperty>? coercer = null)
+        where TViewModel : ViewModelBase
+    {
+        return new AsyncTwoWayProperty<TProperty>(viewModel, new Lazy<string>(() => property.GetPropertyName()), propertyObservable, getter, setter, equalityComparer, coercer);
     }
 }

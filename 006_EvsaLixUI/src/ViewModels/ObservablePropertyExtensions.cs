@@ -12,5 +12,13 @@ namespace EvsaLix.UI.ViewModels
         {
             return ReadOnlyProperty.Create(viewModel, propertyName, observable.StartWith(initialValue));
         }
+
+        /// <summary>
+        /// The property holds the default value until the stream emits its first value.
+        /// </summary>
+        public static ReadOnlyProperty<T> AsReadOnlyProperty<T>(this IObservable<T> observable, ViewModelBase viewModel, string propertyName)
+        {
+            return ReadOnlyProperty.Create(viewModel, propertyName, observable);
+        }
     }
 }

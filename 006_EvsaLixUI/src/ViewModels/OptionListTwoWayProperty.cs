@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -168,5 +170,18 @@ namespace EvsaLix.UI.ViewModels
         /// Returns null when nothing matches, and the view then shows no selection.
         /// </summary>
         private OptionDescriptor<TProperty> ToProperty(TProperty value) => Options.FirstOrDefault(o => AreValuesEqual(o.Option, value));
+    }
+
+    /// <summary>
+    /// Creates <see cref="OptionListTwoWayProperty{TProperty}"/> instances named after a view model
+    /// property; the getter and setter may be null.
+    /// </summary>
+    public static class OptionListTwoWayProperty
+    {
+        public static OptionListTwoWayProperty<TValue> Create<TViewModel, TValue>(TViewModel viewModel, Expression<Func<TViewModel, OptionDescriptor<TValue>>> property, IEnumerable<OptionDescriptor<TValue>> options, IObservable<TValue> propertyObservable, Func<TValue>? getter = null, Action<TValue>? setter = null, Func<TValue, TValue, bool>? equalityComparer = null, Func<TValue, TValue>? coercer = null)
+            where TViewModel : ViewModelBase
+        {
+            return new OptionListTwoWayProperty<TValue>(viewModel, new Lazy<string>(() => property.GetPropertyName()), options, propertyObservable, getter, setter, equalityComparer, coercer);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq.Expressions;
 using EvsaLix.Extensions;
 
 namespace EvsaLix.UI.ViewModels
@@ -63,6 +64,16 @@ namespace EvsaLix.UI.ViewModels
         {
             // The name is wrapped as already known; the Lazy only fits the shared constructor.
             return new ReadOnlyProperty<TProperty>(viewModel, new Lazy<string>(() => propertyName), valueObservable);
+        }
+
+        /// <summary>
+        /// Creates a new <see cref="ReadOnlyProperty{TProperty}"/> on the specified <paramref name="viewModel"/>
+        /// for the property the expression names; the name is read when the first change is raised.
+        /// </summary>
+        public static ReadOnlyProperty<TProperty> Create<TViewModel, TProperty>(TViewModel viewModel, Expression<Func<TViewModel, TProperty>> property, IObservable<TProperty> valueObservable)
+            where TViewModel : ViewModelBase
+        {
+            return new ReadOnlyProperty<TProperty>(viewModel, new Lazy<string>(() => property.GetPropertyName()), valueObservable);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Reactive;
+using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -28,6 +29,32 @@ namespace EvsaLix.UI.ViewModels
         private bool _settingValue;
 
         private TProperty _storedValue;
+
+        /// <summary>
+        /// Values of the subject become <see cref="Value"/>; a pushed value that differs from the
+        /// last one of the subject is sent into the subject.
+        /// </summary>
+        internal SubjectProperty(ViewModelBase viewModel, Lazy<string> propertyName, ISubject<TProperty> valueSubject, Func<TProperty, TProperty, bool>? equalityComparer = null)
+        {
+            _viewModel = viewModel ?? throw new ArgumentNullException(nameof(viewModel));
+            _propertyName = propertyName ?? throw new ArgumentNullException(nameof(propertyName));
+            _valueSubject = valueSubject ?? throw new ArgumentNullException(nameof(valueSubject));
+            _equalityComparer = equalityComparer;
+
+            _incomingValue = new Subject<TProperty>().DisposeWith(this);
+            _thrownExceptions = new Lazy<ISubject<Exception>>(() => new ScheduledSubject<Exception>(CurrentThreadScheduler.Instance, RxApp.DefaultExceptionHandler));
+            _lazySelectCommand = new Lazy<ReactiveCommand<TProperty, Unit>>(() => ReactiveCommand.Create<TProperty>(PushValue).DisposeWith(this));
+
+            _valueSubject.Subscribe(v =>
+            {
+                _storedValue = v;
+                UpdateValue(v);
+            }).DisposeWith(this);
+
+            _incomingValue.Where(v => !AreValuesEqual(v, _storedValue))
+                          .Subscribe(UpdateStoredValue)
+                          .DisposeWith(this);
+        }
 
         /// <summary>
         /// Gets the command to notify of a value changed.

@@ -6,6 +6,7 @@ using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
+using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 
 namespace EvsaLix.UI.ViewModels
@@ -20,6 +21,57 @@ namespace EvsaLix.UI.ViewModels
         private readonly Lazy<ISubject<Exception>> _thrownExceptions;
         private bool _settingValue;
         private TValue _valueToDisplay;
+
+        /// <summary>
+        /// A value written to <see cref="Value"/> is coerced and, unless it equals the value shown,
+        /// handed to the setter; the value shown then becomes what the getter reads back (the
+        /// written value when there is no getter). Source values are shown as they come, except
+        /// those raised while the setter runs. Errors of the setter, getter or source go to
+        /// <see cref="Errored"/>.
+        /// </summary>
+        internal TwoWayProperty(ViewModelBase viewModel, Lazy<string> propertyName, IObservable<TValue> valueObservable, Func<TValue> getValue, Action<TValue> setValue, Func<TValue, TValue, bool> equalityComparer, Func<TValue, TValue> coercer)
+        {
+            if (viewModel == null) { throw new ArgumentNullException(nameof(viewModel)); }
+            if (propertyName == null) { throw new ArgumentNullException(nameof(propertyName)); }
+
+            _incomingValue = new Subject<TValue>().DisposeWith(this);
+            _thrownExceptions = new Lazy<ISubject<Exception>>(() => new ScheduledSubject<Exception>(CurrentThreadScheduler.Instance, RxApp.DefaultExceptionHandler));
+            equalityComparer ??= (a, b) => Equals(a, b);
+
+            _incomingValue.Subscribe(v =>
+            {
+                try
+                {
+                    var value = coercer != null ? coercer(v) : v;
+                    if (!equalityComparer(value, _valueToDisplay))
+                    {
+                        _settingValue = true;
+                        setValue?.Invoke(value);
+                    }
+
+                    Display(getValue != null ? getValue() : value);
+                }
+                catch (Exception ex)
+                {
+                    _thrownExceptions.Value.OnNext(ex);
+                }
+                finally
+                {
+                    _settingValue = false;
+                }
+            }).DisposeWith(this);
+
+            valueObservable.Where(_ => !_settingValue)
+                           .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
+                           .DisposeWith(this);
+
+            void Display(TValue value)
+            {
+                _valueToDisplay = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
+                viewModel.NotifyOfPropertyChange(propertyName.Value);
+            }
+        }
 
         public IObservable<Exception> Errored => _thrownExceptions.Value;
 
@@ -49,6 +101,55 @@ namespace EvsaLix.UI.ViewModels
         private bool _settingValue;
         private TProperty _valueToDisplay;
 
+        /// <summary>
+        /// As the one-type form; the view's value is converted with fromProperty before coercion
+        /// and the setter, and values shown are converted with toProperty.
+        /// </summary>
+        internal TwoWayProperty(ViewModelBase viewModel, Lazy<string> propertyName, IObservable<TValue> valueObservable, Func<TValue, TProperty> toProperty, Func<TProperty, TValue> fromProperty, Func<TValue> getValue, Action<TValue> setValue, Func<TValue, TValue, bool> equalityComparer, Func<TValue, TValue> coercer)
+        {
+            if (viewModel == null) { throw new ArgumentNullException(nameof(viewModel)); }
+            if (propertyName == null) { throw new ArgumentNullException(nameof(propertyName)); }
+
+            _incomingValue = new Subject<TProperty>().DisposeWith(this);
+            _thrownExceptions = new Lazy<ISubject<Exception>>(() => new ScheduledSubject<Exception>(CurrentThreadScheduler.Instance, RxApp.DefaultExceptionHandler));
+            equalityComparer ??= (a, b) => Equals(a, b);
+
+            _incomingValue.Subscribe(p =>
+            {
+                try
+                {
+                    var value = fromProperty(p);
+                    value = coercer != null ? coercer(value) : value;
+                    if (!equalityComparer(value, fromProperty(_valueToDisplay)))
+                    {
+                        _settingValue = true;
+                        setValue?.Invoke(value);
+                    }
+
+                    Display(getValue != null ? getValue() : value);
+                }
+                catch (Exception ex)
+                {
+                    _thrownExceptions.Value.OnNext(ex);
+                }
+                finally
+                {
+                    _settingValue = false;
+                }
+            }).DisposeWith(this);
+
+            valueObservable.Where(_ => !_settingValue)
+                           .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
+                           .DisposeWith(this);
+
+            void Display(TValue value)
+            {
+                _valueToDisplay = toProperty(value);
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
+                viewModel.NotifyOfPropertyChange(propertyName.Value);
+            }
+        }
+
         public IObservable<Exception> Errored => _thrownExceptions.Value;
 
         public TProperty Value
@@ -64,5 +165,28 @@ namespace EvsaLix.UI.ViewModels
         }
 
         public event PropertyChangedEventHandler? PropertyChanged;
+    }
+
+    /// <summary>
+    /// Creates <see cref="TwoWayProperty{TValue}"/> and <see cref="TwoWayProperty{TProperty, TValue}"/>
+    /// instances named after a view model property.
+    /// </summary>
+    public static class TwoWayProperty
+    {
+        public static TwoWayProperty<TProperty, TValue> Create<TViewModel, TProperty, TValue>(TViewModel viewModel, Expression<Func<TViewModel, TProperty>> property, IObservable<TValue> propertyObservable, Func<TValue, TProperty> toProperty, Func<TProperty, TValue> fromProperty, Func<TValue> getter, Action<TValue> setter, Func<TValue, TValue, bool>? equalityComparer = null, Func<TValue, TValue>? coercer = null)
+            where TViewModel : ViewModelBase
+        {
+            return new TwoWayProperty<TProperty, TValue>(viewModel, new Lazy<string>(() => property.GetPropertyName()), propertyObservable, toProperty, fromProperty, getter, setter, equalityComparer, coercer);
+        }
+
+        public static TwoWayProperty<TProperty> Create<TViewModel, TProperty>(TViewModel viewModel, Expression<Func<TViewModel, TProperty>> property, IObservable<TProperty> propertyObservable, Func<TProperty> getter, Action<TProperty> setter, Func<TProperty, TProperty, bool>? equalityComparer = null, Func<TProperty, TProperty>? coercer = null)
+            where TViewModel : ViewModelBase
+        {
+            if (propertyObservable == null) { throw new ArgumentNullException(nameof(propertyObservable)); }
+            if (getter == null) { throw new ArgumentNullException(nameof(getter)); }
+            if (setter == null) { throw new ArgumentNullException(nameof(setter)); }
+
+            return new TwoWayProperty<TProperty>(viewModel, new Lazy<string>(() => property.GetPropertyName()), propertyObservable, getter, setter, equalityComparer, coercer);
+        }
     }
 }

@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using FluentValidation;
+using FluentValidation.Internal;
 using FluentValidation.Results;
 using ReactiveUI;
 

@@ -14,7 +14,7 @@ using ReactiveUI;
 namespace EvsaLix.UI.Views;
 
 [UsedImplicitly]
-internal sealed class BackstageGroupedTabItemBuilder : IBackstageGroupedTabItemBuilder
+internal sealed class BackstageGroupedTabItemBuilder : IBackstageGroupedTabItemBuilder, IAsyncDisposable
 {
     private readonly BackstageViewModel _backstageViewModel;
     private readonly BackstageGroupedTabItemViewModel _tabItem;

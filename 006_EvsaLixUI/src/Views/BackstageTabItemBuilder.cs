@@ -15,7 +15,7 @@ using ReactiveUI;
 namespace EvsaLix.UI.Views;
 
 [UsedImplicitly]
-internal sealed class BackstageTabItemBuilder<T> : IBackstageTabItemBuilder<T>
+internal sealed class BackstageTabItemBuilder<T> : IBackstageTabItemBuilder<T>, IAsyncDisposable
     where T : class, IViewModel
 {
     private readonly BackstageViewModel _backstageViewModel;

@@ -1,4 +1,5 @@
 using EvsaLix.Diagnostics;
+using EvsaLix.Extensions;
 using System.Windows.Media;
 
 namespace EvsaLix.UI.Views;

@@ -13,7 +13,7 @@ namespace EvsaLix.UI.Views;
 /// <summary>
 /// Represents a builder for setting style on a grouped tab item and building groups.
 /// </summary>
-internal sealed class GroupedTabItemBuilder : IGroupedTabItemBuilder
+internal sealed class GroupedTabItemBuilder : IGroupedTabItemBuilder, IAsyncDisposable
 {
     private readonly GroupedTabItemViewModel _tabItem;
     private readonly IUIBuilder _uiBuilder;

@@ -6,7 +6,7 @@ namespace EvsaLix.UI.Views;
 /// Wraps another loader, forwarding state and commands to it while keeping its own disposables, so
 /// those can be released on Unload without disposing the inner loader.
 /// </summary>
-internal sealed class OnDemandContextLoader : IOnDemandUILoaderElement
+internal sealed class OnDemandContextLoader : IOnDemandUILoaderElement, IAsyncDisposable
 {
     private readonly CompositeAsyncDisposable _disposables = new();
 

@@ -11,8 +11,6 @@ using EvsaLix.Extensions.ValueTypes;
 using EvsaLix.UI.Configuration;
 using EvsaLix.UI.Ribbon;
 using EvsaLix.UI.Ribbon.Backstage;
-using EvsaLix.UI.Ribbon.Customize;
-using EvsaLix.UI.Ribbon.ToolTips;
 using EvsaLix.UI.UserInput;
 
 namespace EvsaLix.UI.Views

@@ -18,7 +18,7 @@ namespace EvsaLix.UI.Views;
 /// <summary>
 /// Defines the <see cref="RibbonCategoryBuilder" />
 /// </summary>
-internal class RibbonCategoryBuilder : IRibbonCategoryBuilder
+internal class RibbonCategoryBuilder : IRibbonCategoryBuilder, IAsyncDisposable
 {
     /// <summary>
     /// Defines the _category

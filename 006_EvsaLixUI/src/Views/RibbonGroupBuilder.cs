@@ -18,7 +18,7 @@ namespace EvsaLix.UI.Views;
 /// Defines the <see cref="RibbonGroupBuilder{T}" />
 /// </summary>
 /// <typeparam name="T"></typeparam>
-internal sealed class RibbonGroupBuilder<T> : IRibbonGroupBuilder<T> where T : class, IViewModel
+internal sealed class RibbonGroupBuilder<T> : IRibbonGroupBuilder<T>, IAsyncDisposable where T : class, IViewModel
 {
     /// <summary>
     /// Defines the _group

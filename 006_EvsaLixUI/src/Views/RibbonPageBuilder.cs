@@ -17,7 +17,7 @@ namespace EvsaLix.UI.Views;
 /// Builds one ribbon page. Several callers may share the same page by name, and only the caller
 /// that created it has IsCreator set.
 /// </summary>
-internal sealed class RibbonPageBuilder : IRibbonPageBuilder
+internal sealed class RibbonPageBuilder : IRibbonPageBuilder, IAsyncDisposable
 {
     private readonly IRibbonPage _page;
     private readonly IUIBuilder _uiBuilder;

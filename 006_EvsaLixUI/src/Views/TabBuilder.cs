@@ -113,7 +113,7 @@ namespace EvsaLix.UI.Views
 				.Subscribe(_ =>
 				{
 					enabledAction();
-				}).TryDisposeWith(_tab);
+				}).TryDisposeWith((IViewModel)_tab);
 
 			return this;
 		}
@@ -130,7 +130,7 @@ namespace EvsaLix.UI.Views
 				.Subscribe(_ =>
 				{
 					disabledAction();
-				}).TryDisposeWith(_tab);
+				}).TryDisposeWith((IViewModel)_tab);
 
 			return this;
 		}

@@ -102,7 +102,7 @@ namespace EvsaLix.UI.Views
 
 			// Resource dictionaries must be loaded and merged on the UI thread, so the work is
 			// posted to it.
-			UserInterfaceTask.OnMain(() =>
+			UserInterfaceTask.OnMain.Invoke(() =>
 			{
 				var newResourceDictionary = XamlHelper.LoadResourceDictionary(resourceUri);
 				XamlHelper.ApplicationLevel.MergeResources(newResourceDictionary);

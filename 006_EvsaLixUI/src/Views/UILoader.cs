@@ -5,7 +5,6 @@ using EvsaLix.Configuration;
 using EvsaLix.Extensions;
 using EvsaLix.UI.Configuration;
 using EvsaLix.UI.ViewModels;
-using EvsaLix.Extensions.Windows.Controls;
 using EvsaLix.Diagnostics;
 
 namespace EvsaLix.UI.Views

@@ -41,9 +41,9 @@ namespace EvsaLix.UI.Views
             // a user request.
             AppDomain.CurrentDomain.UnhandledException += WhenUnhandledDomainExceptionIsThrown;
 
-            if (Application.Current?.Dispatcher != null)
+            if (System.Windows.Application.Current?.Dispatcher != null)
             {
-                Application.Current.Dispatcher.UnhandledException += WhenUnhandledDispatcherExceptionIsThrown;
+                System.Windows.Application.Current.Dispatcher.UnhandledException += WhenUnhandledDispatcherExceptionIsThrown;
             }
         }
 
@@ -66,11 +66,11 @@ namespace EvsaLix.UI.Views
                     {
                         // Allow closing if [Ctrl]+[Shift] is held down.
                         bool isCloseShortcutDown = false;
-                        if (Application.Current?.Dispatcher != null)
+                        if (System.Windows.Application.Current?.Dispatcher != null)
                         {
                             // Only the Shift check runs inside the dispatcher call; the Ctrl check
                             // runs on the calling thread after it returns.
-                            isCloseShortcutDown = Application.Current.Dispatcher.Invoke(() =>
+                            isCloseShortcutDown = System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                 Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)
                             ) && (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl));
                         }

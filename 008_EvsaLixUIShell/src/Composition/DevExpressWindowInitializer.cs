@@ -33,8 +33,8 @@ namespace EvsaLix.UI.Shell.Composition
             switch (window)
             {
                 case ShellRibbonWindow ribbonWindow: ribbonWindow.SuspendLayout(); break;
-                case ShellWindow shellWindow: shellWindow.SuspendLayout(); break;
                 case ShellToolBarWindow toolBarWindow: toolBarWindow.SuspendLayout(); break;
+                case ShellWindow shellWindow: shellWindow.SuspendLayout(); break;
             }
 
             // Reading Value creates the window view-model on first use, after the layout is

@@ -31,7 +31,7 @@ public class RibbonTemplateSelector : TemplateKeyDataTemplateSelector
         }
 
         var resourceKey = this.ResourceKey;
-        if (resourceKey == RibbonTemplateKeys.PageGroup)
+        if (resourceKey == RibbonTemplateKeys.RibbonPageGroupTemplate)
         {
             return this.FindPageGroupTemplate(item, container) ?? this.GetFallbackTemplate(item, MISSING_PAGE_GROUP_TEMPLATE_KEY);
         }

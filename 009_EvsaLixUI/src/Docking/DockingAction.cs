@@ -9,5 +9,11 @@ public enum DockingAction
 	Dock,
 	Float,
 	Hide,
-	Move
+	Move,
+	Restore,
+
+	// Names the workspace view models give the same operations.
+	Floating = Float,
+	Docking = Dock,
+	Moving = Move
 }

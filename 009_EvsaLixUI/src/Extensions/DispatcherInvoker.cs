@@ -41,7 +41,7 @@ public class DispatcherInvoker
 		return _dispatcher.InvokeAsync(action).Task;
 	}
 
-	public Task InvokeAsync(Action action, DispatcherPriority priority, CancellationToken cancellationToken)
+	public Task InvokeAsync(Action action, DispatcherPriority priority, CancellationToken cancellationToken = default)
 	{
 		return _dispatcher.InvokeAsync(action, priority, cancellationToken).Task;
 	}

@@ -8,6 +8,7 @@ namespace EvsaLix.UI.UserInput
     {
         None,
         Ok,
-        Cancel
+        Cancel,
+        OK = Ok
     }
 }

@@ -9,6 +9,7 @@ namespace EvsaLix.UI.UserInput
         OK,
         Cancel,
         Yes,
-        No
+        No,
+        Unknown = None
     }
 }

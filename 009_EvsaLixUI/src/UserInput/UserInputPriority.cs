@@ -7,6 +7,11 @@ namespace EvsaLix.UI.UserInput
     {
         Low,
         Normal,
-        High
+        High,
+
+        // The names callers give a request's purpose share the three queues above.
+        Background = Low,
+        UserInteractive = Normal,
+        Critical = High
     }
 }

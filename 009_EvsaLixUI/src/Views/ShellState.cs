@@ -24,6 +24,20 @@ public enum ShellState
     /// <summary>
     /// UI built, View Resolved and Parented.
     /// </summary>
-    Ready
+    Ready,
 
+    /// <summary>
+    /// No window is there any more.
+    /// </summary>
+    Closed,
+
+    // Names the shells give the same states: ReadyForLoad is raised in Building, ReadyForInput
+    // in Ready.
+    Uninitialized = None,
+    Constructed = Initializing,
+    Loading = Building,
+    Displayed = Building,
+    ReadyForLoad = Building,
+    Loaded = Ready,
+    ReadyForInput = Ready
 }

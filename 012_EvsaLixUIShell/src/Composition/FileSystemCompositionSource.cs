@@ -33,13 +33,13 @@ namespace EvsaLix.UI.Shell.Composition
             factory.Register(FileSystemType.Default, () => FileSystem.Default);
             // Each isolated-storage store is opened only when that type is requested, and a new
             // one is opened on every request (transient).
-            factory.Register(FileSystemType.IsolatedStorageMachine, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetMachineStoreForApplication()));
-            factory.Register(FileSystemType.IsolatedStorageMachineAssembly, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetMachineStoreForAssembly()));
-            factory.Register(FileSystemType.IsolatedStorageMachineDomain, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetMachineStoreForDomain()));
-            factory.Register(FileSystemType.IsolatedStorageUser, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForApplication()));
-            factory.Register(FileSystemType.IsolatedStorageUserAssembly, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForAssembly()));
-            factory.Register(FileSystemType.IsolatedStorageUserDomain, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForDomain()));
-            factory.Register(FileSystemType.IsolatedStorageUserSite, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForSite()));
+            factory.Register(FileSystemType.IsolatedMachineApplication, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetMachineStoreForApplication()));
+            factory.Register(FileSystemType.IsolatedMachineAssembly, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetMachineStoreForAssembly()));
+            factory.Register(FileSystemType.IsolatedMachineDomain, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetMachineStoreForDomain()));
+            factory.Register(FileSystemType.IsolatedUserApplication, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForApplication()));
+            factory.Register(FileSystemType.IsolatedUserAssembly, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForAssembly()));
+            factory.Register(FileSystemType.IsolatedUserDomain, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForDomain()));
+            factory.Register(FileSystemType.IsolatedUserSite, () => FileSystem.ForIsolatedStorage(IsolatedStorageFile.GetUserStoreForSite()));
 
             // Registered as an instance, so every consumer shares this one factory and its
             // producer table.

@@ -3,7 +3,7 @@ using EvsaLix.Extensions;
 using EvsaLix.UI.ViewModels;
 using EvsaLix.UI.Views;
 using ReactiveUI;
-using Rx;
+using static EvsaLix.UI.Rx;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -34,7 +34,7 @@ namespace EvsaLix.UI.Shell.Composition
                 _mainShell.Closed += delegate
                 {
                     // Start another instance
-                    Process.Start(Application.ResourceAssembly.Location, "--restart");
+                    Process.Start(System.Windows.Application.ResourceAssembly.Location, "--restart");
                 };
                 // A new handler is added on every call, so calling Restart twice before the window
                 // closes starts two instances.

@@ -12,9 +12,9 @@ namespace EvsaLix.UI.Shell.Composition
     /// </summary>
     internal sealed class WpfCrashHandler : IDisposable
     {
-        private readonly Application _application;
+        private readonly System.Windows.Application _application;
 
-        public WpfCrashHandler(Application application)
+        public WpfCrashHandler(System.Windows.Application application)
         {
             _application = application ?? throw new ArgumentNullException(nameof(application));
             // The dispatcher is checked again in Dispose, so setup and teardown stay symmetric.

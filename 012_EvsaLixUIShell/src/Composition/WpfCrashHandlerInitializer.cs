@@ -14,7 +14,7 @@ namespace EvsaLix.UI.Shell.Composition
         /// </summary>
         private WpfCrashHandler _wpfCrashHandler;
 
-        public void Initialize(Application application)
+        public void Initialize(System.Windows.Application application)
         {
             // Calling Initialize twice replaces the handler without unsubscribing the old one.
             _wpfCrashHandler = new WpfCrashHandler(application);

@@ -8,6 +8,9 @@ namespace M2.Interfaces.RFIDControl
         GLAS,
         UVFS,
         NK5,
-        BK7
+        BK7,
+        N_BK7,
+        Fused_Silica,
+        Calcium_Fluoride
     }
 }

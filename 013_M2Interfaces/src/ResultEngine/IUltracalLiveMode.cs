@@ -1,5 +1,4 @@
 using System.Runtime.Remoting.Messaging;
-using EvsaLix.Display;
 using M2.Interfaces.TableControl;
 using Fenreria.Interfaces;
 using Fenreria.Interfaces.DataSource;

@@ -1,4 +1,3 @@
-using EvsaLix.Display;
 using M2.Interfaces.TableControl;
 using Fenreria.Interfaces;
 using Fenreria.Interfaces.DataSource;

@@ -1,7 +1,6 @@
 using System.Runtime.Remoting.Messaging;
 using Fenreria.TreePattern.Interfaces;
 using Fenreria.Interfaces.DataSource;
-using EvsaLix.Display;
 
 namespace M2.Interfaces.ResultEngine
 {

@@ -5,11 +5,12 @@ namespace M2.Interfaces.TableControl
 {
 	public enum AttenuationControlStatus
 	{
-		STOPPED,
-		INCREASING,
-		DECREASING,
-		LIMIT_REACHED,
-		ACCEPTED
+		Stopping,
+		Increasing,
+		Decreasing,
+		Postition,
+		Ready,
+		Error
 	}
 
 	/// <summary>

@@ -4,10 +4,11 @@ namespace M2.Interfaces.TableControl
 {
 	public enum RailStatus
 	{
-		READY,
-		ADJUSTING,
-		POSITION_UNKNOWN,
-		POSITION_INVALID,
+		Ready,
+		Moving,
+		PositionAuto,
+		Errored,
+		PositionAutoIdentified,
 	}
 
 	/// <summary>

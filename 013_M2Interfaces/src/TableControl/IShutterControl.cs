@@ -5,10 +5,16 @@ namespace M2.Interfaces.TableControl
 {
 	public enum ShutterStatus
 	{
-		READY,
-		CLOSE_REQUESTED,
-		OPEN_REQUESTED,
-		UNRESPONSIVE
+		Ready,
+		Closing,
+		Opening,
+		Error,
+		Ok = Ready,
+		Failed,
+		Open,
+		Closed,
+		Uninitialized,
+		Unknown
 	}
 
 	/// <summary>

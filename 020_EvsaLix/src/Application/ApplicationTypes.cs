@@ -34,4 +34,16 @@ public enum ApplicationTypes
     BEAMPEEK = 12,
 
     BG_RINGCORE = 13,
+
+    AppUpdate = 14,
+
+    BeamUpdater = 15,
+
+    Manager = 16,
+
+    Workflow = 17,
+
+    Monitor2 = 18,
+
+    Beam2Plan = 19,
 }

@@ -10,7 +10,7 @@ namespace EvsaLix.UI.Table.ViewModels
 {
     /// <summary>
     /// Keeps the attenuator percentage in two-way sync with the device. Device events update the
-    /// properties, and user changes are written back only when the device is Ready.
+    /// properties, and user changes are written back only when the device is Stopped.
     /// </summary>
     public class AttenuationControlViewModel : TableControlViewModel
     {
@@ -37,7 +37,7 @@ namespace EvsaLix.UI.Table.ViewModels
                     var deviceAttenuation = await _attenuator.GetPercentage().ConfigureAwait(false);
                     var status = await _attenuator.GetStatus().ConfigureAwait(false);
 
-                    if (status == AttenuatorStatus.Ready &&
+                    if (status == AttenuatorStatus.Stopped &&
                         Math.Abs(attenuation - deviceAttenuation) > 0.001)
                     {
                         await _attenuator.SetPercentage(attenuation).ConfigureAwait(false);
@@ -70,7 +70,7 @@ namespace EvsaLix.UI.Table.ViewModels
                 CurrentAttenuation = attenuation;
                 
                 var status = await _attenuator.GetStatus().ConfigureAwait(false);
-                IsAttenuationAllowed = status == AttenuatorStatus.Ready;
+                IsAttenuationAllowed = status == AttenuatorStatus.Stopped;
             }
         }
 
@@ -149,7 +149,7 @@ namespace EvsaLix.UI.Table.ViewModels
 
         private void OnStatusChanged(object sender, AttenuatorStatusEventArgs e)
         {
-            IsAttenuationAllowed = e.Status == AttenuatorStatus.Ready;
+            IsAttenuationAllowed = e.Status == AttenuatorStatus.Stopped;
         }
         private void OnAttenuationChanged(object sender, AttenuatorPercentageEventArgs e)
         {

@@ -11,7 +11,7 @@ using System.Threading;
 namespace EvsaLix.UI.Table.ViewModels
 {
     /// <summary>
-    /// Rail position view model. Position edits go to the device once it is Ready and the
+    /// Rail position view model. Position edits go to the device once it is Stopped and the
     /// difference is over 0.015. Commands are enabled from IsRailMoving.
     /// </summary>
     public class RailControlViewModel : TableControlViewModel
@@ -43,7 +43,7 @@ namespace EvsaLix.UI.Table.ViewModels
                     var currentPosition = await _rail.GetPosition().ConfigureAwait(false);
                     var status = await _rail.GetStatus().ConfigureAwait(false);
 
-                    if (status == RailStatus.Ready &&
+                    if (status == RailStatus.Stopped &&
                         Math.Abs(railPosition - currentPosition) > 0.015)
                     {
                         await _rail.SetPosition(railPosition, CancellationToken.None).ConfigureAwait(false);
@@ -51,8 +51,8 @@ namespace EvsaLix.UI.Table.ViewModels
                 })
                 .DisposeWith(this);
 
-            // IsRailMoving is true when the status is Ready (see InitializeValues and
-            // OnStatusChanged). So "isNotMoving" enables the move commands when Ready, and Stop is
+            // IsRailMoving is true when the status is Stopped (see InitializeValues and
+            // OnStatusChanged). So "isNotMoving" enables the move commands when Stopped, and Stop is
             // enabled in the opposite case.
             var isNotMoving = this.WhenAnyValue(x => x.IsRailMoving).Select(x => x).ObserveOnUIScheduler();
             var isMoving = this.WhenAnyValue(x => x.IsRailMoving).Select(x => !x).ObserveOnUIScheduler();
@@ -107,7 +107,7 @@ namespace EvsaLix.UI.Table.ViewModels
             var status = await _rail.GetStatus().ConfigureAwait(false);
             _railStatus = status;
             
-            IsRailMoving = _railStatus == RailStatus.Ready;
+            IsRailMoving = _railStatus == RailStatus.Stopped;
         }
         public bool IsRailMoving
         {
@@ -157,7 +157,7 @@ namespace EvsaLix.UI.Table.ViewModels
 
         private void OnStatusChanged(object sender, RailStatusEventArgs e)
         {
-            IsRailMoving = e.Status == RailStatus.Ready;
+            IsRailMoving = e.Status == RailStatus.Stopped;
             _railStatus = e.Status;
         }
         

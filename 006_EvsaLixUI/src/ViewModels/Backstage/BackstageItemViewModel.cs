@@ -1,7 +1,6 @@
 using System;
 using EvsaLix.Extensions.ValueTypes;
 using EvsaLix.UI.Ribbon.Backstage;
-using EvsaLix.UI.Models;
 using EvsaLix.UI.Templating;
 using ReactiveUI;
 

@@ -41,7 +41,7 @@ public class RibbonPageGroupViewModel<T> : IdentifiableViewModel, IRibbonPageGro
         // disposes the group.
         if (Content is ICompositeAsyncDisposable viewModel)
         {
-            viewModel.AddDisposable(this);
+            viewModel.AddDisposable((IDisposable)this);
         }
 
         // ActualIsVisible depends on both IsVisible and PreferVisible, so changes to either are

@@ -7,7 +7,6 @@ using DynamicData.Binding;
 using DynamicData.Kernel;
 using EvsaLix.Extensions.ValueTypes;
 using EvsaLix.UI.Ribbon;
-using EvsaLix.UI.ViewModels.Ribbon.Base;
 using EvsaLix.Extensions;
 using EvsaLix.UI.Views;
 
@@ -217,7 +216,7 @@ namespace EvsaLix.UI.ViewModels.Ribbon {
                     // Ties removal to the category's own disposal, and the subscription is
                     // disposed with the ribbon, so a category outliving the ribbon is not removed
                     // from a disposed cache.
-                    category.WhenDisposed()
+                    ((INotifyDisposed)category).WhenDisposed()
                         .Subscribe(_ => { RemoveCategory(category); })
                         .DisposeWith(this);
 
@@ -254,7 +253,7 @@ namespace EvsaLix.UI.ViewModels.Ribbon {
                 outputPage = s.Lookup(GetPageKey(page)).ValueOr(() => {
                     s.AddOrUpdate(page);
                     // Disposing the page removes it from the cache, which also deselects it.
-                    page.WhenDisposed()
+                    ((INotifyDisposed)page).WhenDisposed()
                         .Subscribe(_ => { RemovePage(page); })
                         .DisposeWith(this);
 

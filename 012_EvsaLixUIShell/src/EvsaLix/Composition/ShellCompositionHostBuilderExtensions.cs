@@ -12,10 +12,8 @@ using System.Reflection;
 using System.Threading;
 using EvsaLix.Application;
 using EvsaLix.Composition;
-using EvsaLix.Composition.Wpf;
 using EvsaLix.Configuration;
 using EvsaLix.Extensions;
-using EvsaLix.Extensions.Windows;
 using EvsaLix.UI;
 using EvsaLix.UI.Shell;
 using EvsaLix.UI.Shell.Composition;
@@ -342,13 +340,13 @@ public static partial class ShellCompositionHostBuilderExtensions
 			// requested.
 			FileSystemCompositionSource.FileSystemFactory fileSystemFactory = new FileSystemCompositionSource.FileSystemFactory(graph);
 			fileSystemFactory.Register(FileSystemType.Default, () => System.IO.FileSystem.Default);
-			fileSystemFactory.Register(FileSystemType.MachineStoreForApplication, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetMachineStoreForApplication()));
-			fileSystemFactory.Register(FileSystemType.MachineStoreForAssembly, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetMachineStoreForAssembly()));
-			fileSystemFactory.Register(FileSystemType.MachineStoreForDomain, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetMachineStoreForDomain()));
-			fileSystemFactory.Register(FileSystemType.UserStoreForApplication, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication()));
-			fileSystemFactory.Register(FileSystemType.UserStoreForAssembly, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForAssembly()));
-			fileSystemFactory.Register(FileSystemType.UserStoreForDomain, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForDomain()));
-			fileSystemFactory.Register(FileSystemType.UserStoreForSite, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForSite()));
+			fileSystemFactory.Register(FileSystemType.IsolatedMachineApplication, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetMachineStoreForApplication()));
+			fileSystemFactory.Register(FileSystemType.IsolatedMachineAssembly, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetMachineStoreForAssembly()));
+			fileSystemFactory.Register(FileSystemType.IsolatedMachineDomain, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetMachineStoreForDomain()));
+			fileSystemFactory.Register(FileSystemType.IsolatedUserApplication, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication()));
+			fileSystemFactory.Register(FileSystemType.IsolatedUserAssembly, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForAssembly()));
+			fileSystemFactory.Register(FileSystemType.IsolatedUserDomain, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForDomain()));
+			fileSystemFactory.Register(FileSystemType.IsolatedUserSite, () => System.IO.FileSystem.ForIsolatedStorage(System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForSite()));
 			graph.RegisterInstance<IFileSystemFactory>(fileSystemFactory);
 		});
 	}

@@ -14,7 +14,9 @@ public readonly struct SortOrder : IEquatable<SortOrder>, IComparable<SortOrder>
 
     public static SortOrder FromInt32(int value) => new(value);
 
-    public static explicit operator SortOrder(int value) => new(value);
+    public static implicit operator SortOrder(int value) => new(value);
+
+    public static SortOrder operator +(SortOrder sortOrder, int offset) => new(sortOrder.Value + offset);
 
     public int CompareTo(SortOrder other) => Value.CompareTo(other.Value);
 

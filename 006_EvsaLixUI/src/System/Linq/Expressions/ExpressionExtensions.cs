@@ -11,7 +11,7 @@ namespace System.Linq.Expressions
         /// </summary>
         public static string GetPropertyName<TOwner, TProperty>(this Expression<Func<TOwner, TProperty>> property)
         {
-            var memberExpression = Reflection.Rewrite(property.Body);
+            var memberExpression = ReactiveUI.Reflection.Rewrite(property.Body);
 
             // Is memberExpression of the form [x].Member
             var parent = memberExpression.GetParent();

@@ -17,7 +17,7 @@ using ReactiveUI;
 /// Fluent builder for a backstage view group; subscriptions it creates are tied to the group's
 /// lifetime, and backstage open/close triggers to the tab's.
 /// </summary>
-internal sealed class BackstageViewGroupBuilder<T> : IBackstageViewGroupBuilder<T>
+internal sealed class BackstageViewGroupBuilder<T> : IBackstageViewGroupBuilder<T>, IAsyncDisposable
     where T : class, IViewModel
 {
     private readonly BackstageViewModel _backstage;

@@ -1,0 +1,9 @@
+namespace Fenreria.Interfaces.DataSourceManager
+{
+    /// <summary>
+    /// A data source that can be started and stopped.
+    /// </summary>
+    public interface ISourceStartStop
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fenreria.Interfaces
+{
+    /// <summary>
+    /// A captured camera frame.
+    /// </summary>
+    public interface IFrame
+    {
+    }
+}

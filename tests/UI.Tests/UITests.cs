@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using EvsaLix.Diagnostics;
+using EvsaLix.UI;
+using EvsaLix.UI.Requests;
+using EvsaLix.UI.UserInput;
+using Xunit;
+
+public class UITests
+{
+    [Fact]
+    public void RestartArgumentsAskForRecovery()
+    {
+        // The crash handler registers a restart with "--recover"; the restarted process reads it.
+        var args = ApplicationArguments.FromArgs<ApplicationArguments>(new[] { "MotionUtility.exe", "--recover", "scan.dat" });
+
+        Assert.True(args.RecoverFromCrash);
+        Assert.Equal("scan.dat", args.File);
+    }
+
+    [Fact]
+    public async Task ShutdownReachesEveryHandlerInOrderAndFirstCancelStopsTheRequest()
+    {
+        var calls = new List<string>();
+        var broadcaster = new ShutdownBroadcaster(EmptyAppLogger.Default);
+        broadcaster.AddShutdownHandler(new Handler("failing", calls, cancel: true, fail: true));
+        broadcaster.AddShutdownHandler(new Handler("cancelling", calls, cancel: true));
+        broadcaster.AddShutdownHandler(new Handler("last", calls, cancel: false));
+
+        await broadcaster.NotifyOfShutdown(ShutdownCause.User, new ApplicationArguments());
+        var request = await broadcaster.RequestShutdown(ShutdownCause.User, new ApplicationArguments());
+
+        Assert.Equal(new[] { "failing", "cancelling", "last", "failing?", "cancelling?" }, calls);
+        Assert.True(request.CancellationRequested);
+    }
+
+    [Fact]
+    public void CriticalRequestIsShown()
+    {
+        // Message boxes and error alerts are sent as Critical; the dispatcher queues by priority.
+        var host = new Host();
+        using var dispatcher = new UIRequestDispatcher<Request>(host);
+        var request = new Request();
+
+        request.Send();
+
+        Assert.Same(request, host.Shown);
+    }
+
+    private sealed class Handler(string name, List<string> calls, bool cancel, bool fail = false) : IShutdownHandler
+    {
+        public Task HandleShutdown(ShutdownNotification notification)
+        {
+            calls.Add(name);
+            return fail ? throw new InvalidOperationException() : Task.CompletedTask;
+        }
+
+        public Task<bool> ShouldCancelShutdown(ShutdownNotification request)
+        {
+            calls.Add(name + "?");
+            return fail ? throw new InvalidOperationException() : Task.FromResult(cancel);
+        }
+    }
+
+    private sealed class Request() : UIRequest(UserInputPriority.Critical, "Test");
+
+    private sealed class Host : IUIRequestHost<Request>
+    {
+        public Request Shown { get; private set; }
+        public string Name => "Test";
+        public bool IsVisible { get; set; }
+        public IObservable<bool> VisibleChange => Observable.Never<bool>();
+        public void Close() { }
+        public void Show(Request request) => Shown = request;
+    }
+}
