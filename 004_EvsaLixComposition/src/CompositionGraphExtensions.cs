@@ -96,7 +96,7 @@ namespace EvsaLix.Composition
                                                   .ReadFrom.Configuration(configuration)
                                                   .CreateLogger();
 
-            var loggerFactory = new AppLoggerFactory(levelSwitch);
+            var loggerFactory = new Fenreria.Shared.SerilogAppLoggerFactory(Log.Logger, levelSwitch);
             graph.Properties[SerilogKey] = loggerFactory;
             graph.RegisterInstance<IAppLoggerFactory>(loggerFactory);
             graph.RegisterInstance(loggerFactory.Logger);
