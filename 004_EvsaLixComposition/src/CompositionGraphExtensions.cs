@@ -98,6 +98,7 @@ namespace EvsaLix.Composition
 
             var loggerFactory = new Fenreria.Shared.SerilogAppLoggerFactory(Log.Logger, levelSwitch);
             graph.Properties[SerilogKey] = loggerFactory;
+            AppLogger.DefaultFactory = loggerFactory;
             graph.RegisterInstance<IAppLoggerFactory>(loggerFactory);
             graph.RegisterInstance(loggerFactory.Logger);
 

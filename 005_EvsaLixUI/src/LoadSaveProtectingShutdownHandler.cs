@@ -30,18 +30,18 @@ namespace EvsaLix.UI
 
         public Task<bool> ShouldCancelShutdown(ShutdownNotification request)
         {
-            // Proxies are checked in order Operation, Workspace, Portable; the first busy one
+            // Proxies are checked in order Setup, Data, Playback; the first busy one
             // vetoes, and a missing proxy counts as idle.
-            if(IsFileProxyLoadingOrSaving(_persistenceFactory.GetFileProxy(PersistenceType.Operation)))
+            if(IsFileProxyLoadingOrSaving(_persistenceFactory.GetFileProxy(PersistenceType.Setup)))
             {
                 return Task.FromResult(true);
             }
 
-            if (IsFileProxyLoadingOrSaving(_persistenceFactory.GetFileProxy(PersistenceType.Workspace)))
+            if (IsFileProxyLoadingOrSaving(_persistenceFactory.GetFileProxy(PersistenceType.Data)))
             {
                 return Task.FromResult(true);
             }
-            if(IsFileProxyLoadingOrSaving(_persistenceFactory.GetFileProxy(PersistenceType.Portable)))
+            if(IsFileProxyLoadingOrSaving(_persistenceFactory.GetFileProxy(PersistenceType.Playback)))
             {
                 return Task.FromResult(true);
             }

@@ -79,7 +79,7 @@ namespace EvsaLix.UI
 
                     // The single button is both default and cancel, so Enter and Escape both act
                     // on it.
-                    lb.AddAction(SPResource.OK, isDefault: true, isCancel: true, icon: null);
+                    lb.AddAction(SPResource.OK, isFocused: true, isDismissAction: true, icon: null);
                 },
                 null,
                 UserInputPriority.Critical

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 
 using EvsaLix.UI.Shell.Dock;
@@ -139,7 +140,7 @@ public sealed partial class DevExpressSnapshotCreator
     /// Button takes precedence if an item matches both checks, because it is tested last; anything
     /// else gets "-control".
     /// </summary>
-    private static string GetItemSuffix(BackstageItemBase backstageItemControl)
+    private static string GetItemSuffix(DependencyObject backstageItemControl)
     {
         var itemSuffix = "-control";
 

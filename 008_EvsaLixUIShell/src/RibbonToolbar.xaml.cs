@@ -1,11 +1,9 @@
 using EvsaLix.UI.Controls;
-using EvsaLix.UI.Editing;
 using EvsaLix.UI.ViewModels;
 using EvsaLix.UI.Views;
 
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.HandleDecorator;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Ribbon;
 

@@ -37,7 +37,7 @@ namespace EvsaLix.UI.Shell
             {
                 // Uses the app's MaterialDesignPaper brush when it is a solid color, else the
                 // light theme color, so snapshots match the paper color.
-                return Application.Current?.TryFindResource( "MaterialDesignPaper" ) is SolidColorBrush solidColor
+                return System.Windows.Application.Current?.TryFindResource( "MaterialDesignPaper" ) is SolidColorBrush solidColor
                     ? solidColor.Color
                     : EvsaLix.UI.Themes.ThemeColors.LightBackgroundColor;
             }

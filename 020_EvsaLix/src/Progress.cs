@@ -23,5 +23,7 @@ public sealed class Progress
 
     public bool IsEmpty() => double.IsNaN(NormalizedPercentage);
 
+    public bool IsComplete => NormalizedPercentage >= 1d;
+
     public override string ToString() => IsEmpty() ? "Empty" : NormalizedPercentage.ToString("P0", System.Globalization.CultureInfo.InvariantCulture);
 }

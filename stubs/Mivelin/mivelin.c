@@ -25,7 +25,7 @@
 #include <time.h>
 #include <unistd.h>
 
-#define COUNTS_PER_MS 2000.0
+#define COUNTS_PER_MS 500.0
 #define CALIBRATION_MS 20
 
 typedef struct {

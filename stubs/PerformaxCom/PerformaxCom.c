@@ -8,11 +8,13 @@
  * serial string and the controller's V33; V32 (table revision) is 2 unless given. A changed list
  * resets every simulated controller.
  * PERFORMAX_REJECT=<command>: the next time that exact command is sent, the controller answers
- * "?" and leaves stale bytes that only fnPerformaxComFlush clears (once per value set).
+ * "?" without running it and leaves stale bytes, which the next exchange reads in place of its
+ * reply unless fnPerformaxComFlush clears them first (once per value set).
  *
- * Each controller keeps V00-V99, the outputs DO1/EO/EO2, the inputs DI1 (0: orientation sensor
- * present) and DI2 (1: horizontal), two axes X (rail, 20000 counts) and Y (attenuator, 4000
- * counts) with positions PX/PY and motor status MSTX/MSTY, and the subroutines and stand-alone
+ * Each controller keeps V00-V99, the outputs DO1 (1: shutter closed), EO and EO2, the inputs DI1
+ * (0: orientation sensor present) and DI2 (1: horizontal), two axes X (rail, 20000 counts) and Y
+ * (attenuator, 4000 counts) with positions PX/PY and motor status MSTX/MSTY (bits as
+ * M2.Interfaces.TableControl.Enumerations.MotorStatus), and the subroutines and stand-alone
  * programs the driver starts: GS1 init, GS2 rail calibration (V02), GS3 attenuator calibration
  * (V03), GS4 rail homing, GS5 attenuator homing, SR0=1 program 0 (calibrates both, a SASTAT0 read
  * sees it running once). Writes answer "OK", queries the value, unknown commands "?".
@@ -28,8 +30,7 @@
 #define MAX_DEVICES 8
 #define RAIL_COUNTS 20000
 #define ATTENUATOR_COUNTS 4000
-#define COUNTS_PER_MS 200.0
-/* Motor status bits, as M2.Interfaces.TableControl.Enumerations.MotorStatus names them. */
+#define COUNTS_PER_MS 100.0
 #define MST_ACTIVE 1
 #define MST_LOW_LIMIT 16
 #define MST_HIGH_LIMIT 32
@@ -41,7 +42,7 @@ typedef struct {
 } axis_t;
 
 typedef struct {
-    char serial[32];
+    char serial[64];
     int v[100];
     int do1, eo, eo2, di1, di2, running[2], stale;
     axis_t x, y;
@@ -116,7 +117,7 @@ static void reset_device(device_t *d, const char *entry, size_t len)
     d->v[34] = 375;
     d->v[35] = 6;
     d->v[40] = 10249000;
-    d->di2 = 1;
+    d->do1 = d->di2 = 1;
     d->x.length = RAIL_COUNTS;
     d->y.length = ATTENUATOR_COUNTS;
     d->x.from = d->x.to = RAIL_COUNTS / 2;
@@ -283,8 +284,10 @@ int fnPerformaxComSendRecv(void *pHandle, const char *wBuffer, unsigned int dwNu
     d = device_of(pHandle);
     if (d) {
         if (!reject || !*reject) rejected[0] = 0;
-        if (d->stale) strcpy(reply, "?");
-        else if (reject && *reject && !strcmp(cmd, reject) && strcmp(rejected, reject)) {
+        if (d->stale) {
+            strcpy(reply, "?");
+            d->stale = 0;
+        } else if (reject && *reject && !strcmp(cmd, reject) && strcmp(rejected, reject)) {
             snprintf(rejected, sizeof rejected, "%s", reject);
             strcpy(reply, "?Busy");
             d->stale = 1;

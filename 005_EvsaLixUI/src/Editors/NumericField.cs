@@ -435,7 +435,7 @@ namespace EvsaLix.UI.Editors
             }
 
             // Switching deferral fully off flushes any pending value to the source right away.
-            if ((UpdateDeferModes)e.NewValue == UpdateDeferModes.Off)
+            if ((UpdateDeferModes)e.NewValue == UpdateDeferModes.Never)
             {
                 nf.SyncToTarget();
             }

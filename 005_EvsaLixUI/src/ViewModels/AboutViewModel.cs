@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reactive;
+using System.Reflection;
 using System.Threading.Tasks;
 using EvsaLix.Application;
 using EvsaLix.Extensions;

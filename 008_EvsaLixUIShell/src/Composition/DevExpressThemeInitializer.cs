@@ -26,7 +26,7 @@ namespace EvsaLix.UI.Shell.Composition
         }
 
         /// <inheritdoc />
-        public void Initialize(Application application)
+        public void Initialize(System.Windows.Application application)
         {
             // A stored theme identifier wins; the default from ThemeOptions is used only when none
             // is stored.

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using EvsaLix.Composition;
 
 namespace EvsaLix.UI.Shell.Composition
 {

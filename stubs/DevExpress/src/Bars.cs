@@ -11,9 +11,7 @@ namespace DevExpress.Xpf.Bars
     public enum RibbonItemStyles
     {
         Default = 0,
-        Large = 1,
-        SmallWithText = 2,
-        SmallWithoutText = 4
+        SmallWithText = 2
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -27,6 +25,22 @@ namespace DevExpress.Xpf.Bars
         public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(BarItem), new PropertyMetadata(null));
 
         public static readonly DependencyProperty RibbonStyleProperty = DependencyProperty.Register(nameof(RibbonStyle), typeof(RibbonItemStyles), typeof(BarItem), new PropertyMetadata(RibbonItemStyles.Default));
+
+        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register(nameof(Content), typeof(object), typeof(BarItem), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty ContentTemplateProperty = DependencyProperty.Register(nameof(ContentTemplate), typeof(DataTemplate), typeof(BarItem), new PropertyMetadata(null));
+
+        public object Content
+        {
+            get => GetValue(ContentProperty);
+            set => SetValue(ContentProperty, value);
+        }
+
+        public DataTemplate ContentTemplate
+        {
+            get => (DataTemplate)GetValue(ContentTemplateProperty);
+            set => SetValue(ContentTemplateProperty, value);
+        }
 
         public event ItemClickEventHandler ItemClick;
 
@@ -89,8 +103,6 @@ namespace DevExpress.Xpf.Bars
         bool ActualShowGlyph { get; set; }
 
         bool HasGlyph { get; }
-
-        BarItemLink Link { get; }
     }
 
     public class BarItemLinkControl : Control, IBarItemLinkControl

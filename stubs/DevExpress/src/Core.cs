@@ -37,8 +37,7 @@ namespace DevExpress.Xpf.Core
 
     public enum InputBlockMode
     {
-        None,
-        Owner
+        None
     }
 
     /// <summary>

@@ -1,4 +1,4 @@
-// Stands in for DevExpress (DevExpress.Xpf.Core.Native, .Serialization, .HandleDecorator and
+// Stands in for DevExpress (DevExpress.Xpf.Core.Native, .Core.Serialization and
 // DevExpress.Utils.Serializing.Helpers): compile-level replacement, called members only.
 using System;
 using System.Windows;
@@ -74,14 +74,6 @@ namespace DevExpress.Xpf.Core.Serialization
         public static void SetLayoutVersion(DependencyObject obj, string value) => obj.SetValue(LayoutVersionProperty, value);
 
         public static void AddLayoutUpgradeHandler(DependencyObject obj, LayoutUpgradeEventHandler handler) => (obj as UIElement)?.AddHandler(LayoutUpgradeEvent, handler);
-    }
-}
-
-namespace DevExpress.Xpf.Core.HandleDecorator
-{
-    // Only gives the namespace the project imports a type; nothing in the project calls it.
-    internal sealed class Decorator
-    {
     }
 }
 

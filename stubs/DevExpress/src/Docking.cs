@@ -553,10 +553,7 @@ namespace DevExpress.Xpf.Docking
     {
         public SerializationController(DockLayoutManager container)
         {
-            Container = container;
         }
-
-        public DockLayoutManager Container { get; }
 
         protected virtual void OnStartDeserializing(object sender, StartDeserializingEventArgs e)
         {

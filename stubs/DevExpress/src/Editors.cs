@@ -11,15 +11,6 @@ namespace DevExpress.Xpf.Editors
 
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
-        public EditValueChangedEventArgs(object oldValue, object newValue)
-        {
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
-
-        public object OldValue { get; }
-
-        public object NewValue { get; }
     }
 
     public class BaseEdit : Control
@@ -38,13 +29,18 @@ namespace DevExpress.Xpf.Editors
         private static void OnEditValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var edit = (BaseEdit)d;
-            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
+            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs());
         }
     }
 
     public class TextEdit : BaseEdit
     {
         public bool AllowSpinOnMouseWheel { get; set; } = true;
+
+        /// <summary>
+        /// The stand-in shows its value as its text.
+        /// </summary>
+        public string EditText => Convert.ToString(EditValue, System.Globalization.CultureInfo.CurrentCulture);
 
         /// <summary>
         /// The stand-in has no text part, so there is nothing to select.

@@ -18,15 +18,6 @@ namespace DevExpress.Xpf.Ribbon
 
     public class RibbonPropertyChangedEventArgs : EventArgs
     {
-        public RibbonPropertyChangedEventArgs(object oldValue, object newValue)
-        {
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
-
-        public object OldValue { get; }
-
-        public object NewValue { get; }
     }
 
     public class RibbonControl : Control
@@ -159,15 +150,22 @@ namespace DevExpress.Xpf.Ribbon
         }
     }
 
+    [System.Windows.Markup.ContentProperty(nameof(Items))]
     public class RibbonPageGroup : FrameworkContentElement
     {
         public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register(nameof(Caption), typeof(object), typeof(RibbonPageGroup), new PropertyMetadata(null));
+
+        public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
 
         public object Caption
         {
             get => GetValue(CaptionProperty);
             set => SetValue(CaptionProperty, value);
         }
+    }
+
+    public class RibbonPageGroupControl : Control
+    {
     }
 
     public class RibbonStatusBarControl : Control
@@ -211,7 +209,7 @@ namespace DevExpress.Xpf.Ribbon
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly DependencyProperty SelectedTabProperty = DependencyProperty.Register(nameof(SelectedTab), typeof(BackstageTabItem), typeof(BackstageViewControl),
-            new PropertyMetadata(null, (d, e) => ((BackstageViewControl)d).SelectedTabChanged?.Invoke(d, new RibbonPropertyChangedEventArgs(e.OldValue, e.NewValue))));
+            new PropertyMetadata(null, (d, e) => ((BackstageViewControl)d).SelectedTabChanged?.Invoke(d, new RibbonPropertyChangedEventArgs())));
 
         public event EventHandler<RibbonPropertyChangedEventArgs> SelectedTabChanged;
 

@@ -16,9 +16,10 @@ namespace MotionUtility.UI.Composition
 			graph.RegisterSingleton<IAppSettings, InMemoryAppSettings>();
 			
 			// The trunks passed here only return defaults, so GetInterfaceX results come from the
-			// client.
+			// client. The table control is the client's own, the one its select-connect wraps.
 			var client = new TableControlCLT(new MotionUtilityCoreLogicTrunk());
-			ITableControl connector = new TableControl(client, new MotionUtilityCoreLogicTrunk());
+			var connector = client.GetInterfaceX("TABLE_CONTROL") as ITableControl;
+			var selectConnect = client.GetInterfaceX("HARDWARE") as ITableSelectConnect;
 			var enumerator = client.GetInterfaceX("TABLE_ENUMERATOR") as ITableEnumerator;
 
 			var devices = enumerator.Enumerate();
@@ -26,9 +27,9 @@ namespace MotionUtility.UI.Composition
 			// When more than one device is listed and the first has serial number "0", the second
 			// one is used; otherwise the first. With no devices, nothing is connected.
 			if (devices.Count > 1 && devices[0].SerialNumber == "0")
-				connector.Connect(devices[1]);
+				selectConnect.Connect(devices[1]);
 			else if (devices.Count > 0)
-				connector.Connect(devices[0]);
+				selectConnect.Connect(devices[0]);
 			
 			// All sub-interfaces are taken from the same connector, so every consumer shares a
 			// single connection.
@@ -39,7 +40,7 @@ namespace MotionUtility.UI.Composition
 			graph.RegisterInstance<IShutterControl>(connector.ShutterControl);
 			// This is registered without a null check; if the cast fails, the null reaches
 			// TableController.
-			graph.RegisterInstance<ITableSelectConnect>(client.GetInterfaceX("HARDWARE") as ITableSelectConnect);
+			graph.RegisterInstance<ITableSelectConnect>(selectConnect);
 
 			graph.RegisterSingleton<ITableController, TableController>();
 			graph.RegisterSingleton<AttenuationControlViewModel>();

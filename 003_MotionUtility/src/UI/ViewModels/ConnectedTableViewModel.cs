@@ -14,10 +14,10 @@ namespace MotionUtility.UI.ViewModels
 
         public ConnectedTableViewModel(ITableController tableController)
         {
-            // Details are formatted only when the controller reports IsVisible as false. Otherwise
-            // the not-found text is shown, ZFix and Version stay empty, and the controller
-            // reference is stored.
-            if (tableController.IsVisible == false)
+            // Details are formatted only when the controller reports IsVisible (hardware detected).
+            // Otherwise the not-found text is shown, ZFix and Version stay empty, and the
+            // controller reference is stored.
+            if (tableController.IsVisible)
             {
                 SerialNumber = $"BeamSquared: #{tableController.SerialNumber}";
                 Version = $"Version: {tableController.Version}";

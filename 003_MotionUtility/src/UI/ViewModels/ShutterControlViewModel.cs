@@ -56,7 +56,9 @@ namespace MotionUtility.UI.ViewModels
                 return;
             }
 
-            ShutterIsOpen = shutter.Status == ShutterStatus.Open ? true : false;
+            // Shutter controls report Ready (Ok) after a move, never Open; a move's final status
+            // comes before its IsShutterClosed, which ToggleShutter reads once the move is done.
+            ShutterIsOpen = !shutter.IsShutterClosed;
         }
 
         private IShutterControl Shutter => _tableControl.ShutterControl;
@@ -81,6 +83,8 @@ namespace MotionUtility.UI.ViewModels
             {
                 await Task.Run(() => Shutter.CloseShutter(TaskCanceler.None)).ConfigureAwait(false);
             }
+
+            ShutterIsOpen = !Shutter.IsShutterClosed;
         }
     }
 }

@@ -19,10 +19,10 @@ namespace MotionUtility.UI.ViewModels
         {
             _tableController = tableController ?? throw new ArgumentNullException(nameof(tableController));
 
-            // IsVisible is set to the inverse of each value that IsVisibleChange emits.
+            // IsVisible follows each value that IsVisibleChange emits (hardware detected).
             _tableController.IsVisibleChange.Subscribe(isVisible =>
             {
-                IsVisible = !isVisible;
+                IsVisible = isVisible;
             });
         }
 

@@ -14,6 +14,11 @@ public readonly struct SortOrder : IEquatable<SortOrder>, IComparable<SortOrder>
 
     public static SortOrder FromInt32(int value) => new(value);
 
+    /// <summary>
+    /// The second place (2), as 027's port of the Table page gives it.
+    /// </summary>
+    public static SortOrder Second => new(2);
+
     public static implicit operator SortOrder(int value) => new(value);
 
     public static SortOrder operator +(SortOrder sortOrder, int offset) => new(sortOrder.Value + offset);
