@@ -8,6 +8,10 @@ dotnet build EvsaLix.slnx -nologo -v:q
 [ "${1:-}" = test ] || exit 0
 
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# Mono's SerialPort sets modem lines that a pseudo-terminal refuses: the Mivelin stand-in's
+# libptymodem.so answers those calls for the test processes (see stubs/Mivelin).
+ptymodem="$PWD/tests/M2.Drivers.Tests/bin/Debug/libptymodem.so"
+[ -f "$ptymodem" ] && export LD_PRELOAD="$ptymodem"
 passed=0; failed=0; status=0
 for dll in tests/*/bin/Debug/*.Tests.dll; do
   out="$(mktemp)"

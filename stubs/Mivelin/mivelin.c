@@ -156,7 +156,6 @@ int main(int argc, char **argv)
         }
         len = 0;
     }
-    (void)slave;
     unlink(link_path);
     return 0;
 }

@@ -43,7 +43,6 @@ namespace TableDrivers.Tests
             var shutter = Connect().ShutterControl;
             Environment.SetEnvironmentVariable("PERFORMAX_REJECT", "DO1=0");
             shutter.OpenShutter(TaskCanceler.None);
-            Environment.SetEnvironmentVariable("PERFORMAX_REJECT", null);
             Assert.False(shutter.IsShutterClosed);
         }
 
