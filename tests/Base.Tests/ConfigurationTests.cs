@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using EvsaLix.Configuration;
+using EvsaLix.UI.Themes;
+using Xunit;
+
+namespace Base.Tests
+{
+    public class ConfigurationTests
+    {
+        // The theme initializer reads the theme from the settings MotionUtility registers
+        // (InMemoryAppSettings) and stores it back: nothing stored gives the program's default,
+        // a stored theme wins over it.
+        [Fact]
+        public void AStoredThemeWinsOverTheProgramDefault()
+        {
+            var settings = new InMemoryAppSettings();
+            var programDefault = new ThemeIdentifier(PaperStyle.Light, PrimaryHue.Teal, AccentHue.Orange);
+            Assert.Equal(programDefault, settings.GetThemeIdentifier(programDefault));
+
+            var stored = new ThemeIdentifier(PaperStyle.Dark, PrimaryHue.Indigo, AccentHue.Lime);
+            settings.SaveThemeIdentifier(stored);
+            Assert.Equal(stored, settings.GetThemeIdentifier(programDefault));
+        }
+
+        // At start the plug-in host resolves assemblies the process cannot find through
+        // FrameworkDependentAssemblyFinder: a build below "net481" is taken before one in the
+        // folder itself, and a name found nowhere gives null.
+        [Fact]
+        public void TheFinderPrefersTheFrameworkFolderAndGivesNullForAMissingAssembly()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "net481")).Parent.FullName;
+            foreach (var file in new[] { "A.dll", "net481/A.dll", "B.dll" })
+                File.WriteAllText(Path.Combine(dir, file), "");
+
+            var finder = new FrameworkDependentAssemblyFinder(new DirectoryPath(dir));
+            Assert.Equal(Path.Combine(dir, "net481", "A.dll"), finder.FindAssembly("A.dll").FullPath);
+            Assert.Equal(Path.Combine(dir, "B.dll"), finder.FindAssembly("B.dll").FullPath);
+            Assert.Null(finder.FindAssembly("C.dll"));
+        }
+    }
+}

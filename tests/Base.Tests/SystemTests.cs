@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using System.Threading.Tasks;
+using EvsaLix.Extensions;
+using EvsaLix.UI;
+using Xunit;
+
+namespace Base.Tests
+{
+    public class SystemTests
+    {
+        // TableController and AppSettings hand their subscriptions to DisposableBase; when the
+        // host stops they are disposed once, and one handed over afterwards is refused.
+        [Fact]
+        public void DisposingRunsAttachedCleanupOnceAndRefusesLaterOnes()
+        {
+            var owner = new DisposableBase();
+            var cleanup = new Counter().DisposeWith(owner);
+            int disposedEvents = 0;
+            owner.Disposed += (_, __) => disposedEvents++;
+
+            owner.Dispose();
+            owner.Dispose();
+
+            Assert.Equal((1, 1), (cleanup.Count, disposedEvents));
+            Assert.Throws<ObjectDisposedException>(() => new Counter().DisposeWith(owner));
+        }
+
+        // ConnectionBackgroundRunner's table watch is started and forgotten: its fault reaches
+        // the error handler (where Forget() observes it), a task that ran to completion does not.
+        [Fact]
+        public void AForgottenTaskHandsOnlyItsFaultToTheHandler()
+        {
+            var handled = new ConcurrentQueue<Task>();
+            var faulted = Task.Run(() => throw new InvalidOperationException());
+            var completed = Task.Run(() => { });
+
+            faulted.Forget(handled.Enqueue);
+            completed.Forget(handled.Enqueue);
+
+            Assert.True(SpinWait.SpinUntil(() => !handled.IsEmpty, 5000));
+            completed.Wait();
+            Thread.Sleep(100);
+            Assert.Equal(new[] { faulted }, handled);
+        }
+
+        // The shell's close progress shows SPResource strings, read without WPF from the .resx
+        // embedded in EvsaLix.UI.Resources under the name the designer class asks for.
+        [Fact]
+        public void ShellStringsComeFromTheEmbeddedResources()
+        {
+            Assert.Equal("Closing...", SPResource.Closing);
+            Assert.False(string.IsNullOrEmpty(SPResource.Cancelling));
+        }
+
+        private sealed class Counter : IDisposable
+        {
+            public int Count { get; private set; }
+
+            public void Dispose() => Count++;
+        }
+    }
+}
