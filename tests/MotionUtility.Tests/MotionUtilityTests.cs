@@ -38,6 +38,11 @@ namespace MotionUtility.Tests
             });
             var services = await Task.WhenAny(run, Probe.Started.Task) == run ? throw new Exception("host ended: " + run.Result) : Probe.Started.Task.Result;
             var table = (ITableControl)services.GetService(typeof(ITableControl));
+            // The ribbon's view models exist from the start, as the UI loader makes them, and their
+            // first values reach the table before a user could press anything.
+            foreach (var viewModel in new[] { typeof(RailControlViewModel), typeof(AttenuationControlViewModel), typeof(ShutterControlViewModel) })
+                services.GetService(viewModel);
+            await Task.Delay(500);
             try
             {
                 await body(services.GetService);
@@ -51,11 +56,18 @@ namespace MotionUtility.Tests
             }
         }
 
-        private static async Task Until(Func<bool> condition)
+        private static async Task Until(Func<bool> condition, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
         {
             for (int i = 0; i < 200 && !condition(); i++)
                 await Task.Delay(100);
-            Assert.True(condition());
+            Assert.True(condition(), "condition of line " + line);
+        }
+
+        // As a user would: a button is pressed once it is enabled.
+        private static async Task Press(ReactiveUI.ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> command)
+        {
+            await command.CanExecute.FirstAsync(canExecute => canExecute);
+            await command.Execute();
         }
 
         [Fact]
@@ -65,21 +77,22 @@ namespace MotionUtility.Tests
             var rail = (RailControlViewModel)get(typeof(RailControlViewModel));
             Func<double, Func<bool>> at = mm => () => table.IsStopped && Math.Abs(table.RailPosition - mm) < 0.02 && Math.Abs(rail.RailPosition - mm) < 0.02;
 
-            await rail.RailMaxCommand.Execute();
+            await Until(() => rail.IsRailStopped);
+            await Press(rail.RailMaxCommand);
             await Until(at(table.RailMaximum));
             rail.CustomStepSize = 10;
-            await rail.RailStepBackCommand.Execute();
+            await Press(rail.RailStepBackCommand);
             await Until(at(table.RailMaximum - 10));
-            await rail.RailMinCommand.Execute();
+            await Press(rail.RailMinCommand);
             await Until(at(table.RailMinimum));
-            await rail.RailStepForwardCommand.Execute();
+            await Press(rail.RailStepForwardCommand);
             await Until(at(table.RailMinimum + 10));
             rail.RailPosition = 123.45;
             await Until(at(123.45));
 
             rail.RailPosition = table.RailMaximum;
             await Until(() => !table.IsStopped);
-            await rail.RailStopCommand.Execute();
+            await Press(rail.RailStopCommand);
             await Until(() => table.IsStopped && table.RailPosition < table.RailMaximum - 1);
         });
 
