@@ -16,11 +16,7 @@ namespace EvsaLix.UI
     [Flags]
     public enum RestartRestrictions
     {
-        None = 0,
-        NotOnCrash = 1,
-        NotOnHang = 2,
-        NotOnPatch = 4,
-        NotOnReboot = 8
+        None = 0
     }
 
     internal static class NativeMethods

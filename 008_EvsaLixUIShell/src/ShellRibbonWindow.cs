@@ -1,7 +1,3 @@
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-
 namespace EvsaLix.UI.Shell
 {
     /// <summary>
@@ -10,10 +6,8 @@ namespace EvsaLix.UI.Shell
     /// </summary>
     public class ShellRibbonWindow : ShellWindow
     {
-        public ShellRibbonWindow()
+        public ShellRibbonWindow() : base(typeof(RibbonWithDockContainer))
         {
-            ContentHost.SetBinding(ContentControl.ContentProperty, new Binding(nameof(ViewModels.WindowViewModel.Content)));
-            ContentHost.ContentTemplate = new DataTemplate { VisualTree = new FrameworkElementFactory(typeof(RibbonWithDockContainer)) };
         }
     }
 }

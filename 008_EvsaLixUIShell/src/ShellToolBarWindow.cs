@@ -1,7 +1,3 @@
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-
 namespace EvsaLix.UI.Shell
 {
     /// <summary>
@@ -10,10 +6,8 @@ namespace EvsaLix.UI.Shell
     /// </summary>
     public class ShellToolBarWindow : ShellWindow
     {
-        public ShellToolBarWindow()
+        public ShellToolBarWindow() : base(typeof(RibbonToolbar))
         {
-            ContentHost.SetBinding(ContentControl.ContentProperty, new Binding(nameof(ViewModels.WindowViewModel.Content)));
-            ContentHost.ContentTemplate = new DataTemplate { VisualTree = new FrameworkElementFactory(typeof(RibbonToolbar)) };
         }
     }
 }

@@ -78,6 +78,15 @@ namespace EvsaLix.UI.Shell
             Closing += WhenWindowIsClosing;
         }
 
+        /// <summary>
+        /// Shows the window view model's content, the ribbon host, as a <paramref name="contentView"/>.
+        /// </summary>
+        protected ShellWindow( Type contentView ) : this()
+        {
+            ContentHost.SetBinding( System.Windows.Controls.ContentControl.ContentProperty, new System.Windows.Data.Binding( nameof( ViewModels.WindowViewModel.Content ) ) );
+            ContentHost.ContentTemplate = new DataTemplate { VisualTree = new FrameworkElementFactory( contentView ) };
+        }
+
         #region Properties
 
         /// <summary>

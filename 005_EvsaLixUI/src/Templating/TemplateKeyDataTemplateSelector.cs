@@ -46,15 +46,13 @@ public abstract class TemplateKeyDataTemplateSelector: DataTemplateSelector
 
    /// <summary>
    /// Tries the base classes of the item's type in turn, nearest first, up to but not including
-   /// object.
+   /// object, each as TryFindTemplateWithKey does.
    /// </summary>
-   protected DataTemplate FindTemplateForDerivedTypes<TKey>( object item, IDataTemplateProvider provider, Func<Type, TKey> buildKey )
-      where TKey : ResourceKey
+   protected DataTemplate FindTemplateForDerivedTypes<T>( object item, IDataTemplateProvider provider, Func<Type, TemplateKeyBase<T>> buildKey )
       {
       for( Type type = item?.GetType().BaseType; type != null && type != typeof( object ); type = type.BaseType )
          {
-         TKey key = buildKey( type );
-         DataTemplate template = provider?.GetDataTemplate( key ) ?? provider?.GetDataTemplate( new DataTemplateKey( type ) );
+         DataTemplate template = TryFindTemplateWithKey( provider, buildKey( type ) );
          if( template != null )
             {
             return template;

@@ -105,8 +105,8 @@ namespace EvsaLix.UI.Themes
         {
             Color = color;
             Foreground = (0.299 * color.R + 0.587 * color.G + 0.114 * color.B) / 255 > 0.6
-                ? Color.FromArgb(0xDD, 0, 0, 0)
-                : Colors.White;
+                ? ThemeColors.DarkForegroundColor
+                : ThemeColors.LightForegroundColor;
         }
 
         public Color Color { get; }

@@ -40,37 +40,12 @@ public class AsyncTwoWayProperty<TProperty> : DisposableBase, INotifyPropertyCha
         _incomingValue.DisposeWith(this);
         equalityComparer ??= (a, b) => Equals(a, b);
 
-        _incomingValue.Select(v => Observable.FromAsync(() => Write(v))).Concat().Subscribe().DisposeWith(this);
+        _incomingValue.SubscribeAsync(v => AsyncTwoWayProperty.Write(v, () => _valueToDisplay, x => x, getValue, setValue, equalityComparer, coercer, s => _settingValue = s, Display, ex => _thrownExceptions.Value.OnNext(ex)))
+                      .DisposeWith(this);
 
         valueObservable.Where(_ => !_settingValue)
                        .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
                        .DisposeWith(this);
-
-        async Task Write(TProperty v)
-        {
-            try
-            {
-                var value = coercer != null ? coercer(v) : v;
-                if (!equalityComparer(value, _valueToDisplay))
-                {
-                    _settingValue = true;
-                    if (setValue != null)
-                    {
-                        await setValue(value).ConfigureAwait(false);
-                    }
-                }
-
-                Display(getValue != null ? await getValue().ConfigureAwait(false) : value);
-            }
-            catch (Exception ex)
-            {
-                _thrownExceptions.Value.OnNext(ex);
-            }
-            finally
-            {
-                _settingValue = false;
-            }
-        }
 
         void Display(TProperty value)
         {
@@ -123,38 +98,12 @@ public class AsyncTwoWayProperty<TProperty, TValue> : DisposableBase, INotifyPro
         _incomingValue.DisposeWith(this);
         equalityComparer ??= (a, b) => Equals(a, b);
 
-        _incomingValue.Select(p => Observable.FromAsync(() => Write(p))).Concat().Subscribe().DisposeWith(this);
+        _incomingValue.SubscribeAsync(p => AsyncTwoWayProperty.Write(p, () => _valueToDisplay, fromProperty, getValue, setValue, equalityComparer, coercer, s => _settingValue = s, Display, ex => _thrownExceptions.Value.OnNext(ex)))
+                      .DisposeWith(this);
 
         valueObservable.Where(_ => !_settingValue)
                        .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
                        .DisposeWith(this);
-
-        async Task Write(TProperty p)
-        {
-            try
-            {
-                var value = fromProperty(p);
-                value = coercer != null ? coercer(value) : value;
-                if (!equalityComparer(value, fromProperty(_valueToDisplay)))
-                {
-                    _settingValue = true;
-                    if (setValue != null)
-                    {
-                        await setValue(value).ConfigureAwait(false);
-                    }
-                }
-
-                Display(getValue != null ? await getValue().ConfigureAwait(false) : value);
-            }
-            catch (Exception ex)
-            {
-                _thrownExceptions.Value.OnNext(ex);
-            }
-            finally
-            {
-                _settingValue = false;
-            }
-        }
 
         void Display(TValue value)
         {
@@ -199,5 +148,36 @@ public static class AsyncTwoWayProperty
         where TViewModel : ViewModelBase
     {
         return new AsyncTwoWayProperty<TProperty>(viewModel, new Lazy<string>(() => property.GetPropertyName()), propertyObservable, getter, setter, equalityComparer, coercer);
+    }
+
+    /// <summary>
+    /// The write of both forms, as TwoWayProperty.Write does it, with an async getter and
+    /// setter; <see cref="RxExtensions.SubscribeAsync"/> runs one write at a time.
+    /// </summary>
+    internal static async Task Write<TProperty, TValue>(TProperty written, Func<TProperty> shown, Func<TProperty, TValue> fromProperty, Func<Task<TValue>>? getValue, Func<TValue, Task>? setValue, Func<TValue, TValue, bool> equalityComparer, Func<TValue, TValue>? coercer, Action<bool> setting, Action<TValue> display, Action<Exception> onError)
+    {
+        try
+        {
+            var value = fromProperty(written);
+            value = coercer != null ? coercer(value) : value;
+            if (!equalityComparer(value, fromProperty(shown())))
+            {
+                setting(true);
+                if (setValue != null)
+                {
+                    await setValue(value).ConfigureAwait(false);
+                }
+            }
+
+            display(getValue != null ? await getValue().ConfigureAwait(false) : value);
+        }
+        catch (Exception ex)
+        {
+            onError(ex);
+        }
+        finally
+        {
+            setting(false);
+        }
     }
 }

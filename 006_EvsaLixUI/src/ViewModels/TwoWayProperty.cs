@@ -38,28 +38,8 @@ namespace EvsaLix.UI.ViewModels
             _thrownExceptions = new Lazy<ISubject<Exception>>(() => new ScheduledSubject<Exception>(CurrentThreadScheduler.Instance, RxApp.DefaultExceptionHandler));
             equalityComparer ??= (a, b) => Equals(a, b);
 
-            _incomingValue.Subscribe(v =>
-            {
-                try
-                {
-                    var value = coercer != null ? coercer(v) : v;
-                    if (!equalityComparer(value, _valueToDisplay))
-                    {
-                        _settingValue = true;
-                        setValue?.Invoke(value);
-                    }
-
-                    Display(getValue != null ? getValue() : value);
-                }
-                catch (Exception ex)
-                {
-                    _thrownExceptions.Value.OnNext(ex);
-                }
-                finally
-                {
-                    _settingValue = false;
-                }
-            }).DisposeWith(this);
+            _incomingValue.Subscribe(v => TwoWayProperty.Write(v, () => _valueToDisplay, x => x, getValue, setValue, equalityComparer, coercer, s => _settingValue = s, Display, ex => _thrownExceptions.Value.OnNext(ex)))
+                          .DisposeWith(this);
 
             valueObservable.Where(_ => !_settingValue)
                            .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
@@ -114,29 +94,8 @@ namespace EvsaLix.UI.ViewModels
             _thrownExceptions = new Lazy<ISubject<Exception>>(() => new ScheduledSubject<Exception>(CurrentThreadScheduler.Instance, RxApp.DefaultExceptionHandler));
             equalityComparer ??= (a, b) => Equals(a, b);
 
-            _incomingValue.Subscribe(p =>
-            {
-                try
-                {
-                    var value = fromProperty(p);
-                    value = coercer != null ? coercer(value) : value;
-                    if (!equalityComparer(value, fromProperty(_valueToDisplay)))
-                    {
-                        _settingValue = true;
-                        setValue?.Invoke(value);
-                    }
-
-                    Display(getValue != null ? getValue() : value);
-                }
-                catch (Exception ex)
-                {
-                    _thrownExceptions.Value.OnNext(ex);
-                }
-                finally
-                {
-                    _settingValue = false;
-                }
-            }).DisposeWith(this);
+            _incomingValue.Subscribe(p => TwoWayProperty.Write(p, () => _valueToDisplay, fromProperty, getValue, setValue, equalityComparer, coercer, s => _settingValue = s, Display, ex => _thrownExceptions.Value.OnNext(ex)))
+                          .DisposeWith(this);
 
             valueObservable.Where(_ => !_settingValue)
                            .Subscribe(Display, ex => _thrownExceptions.Value.OnNext(ex))
@@ -187,6 +146,35 @@ namespace EvsaLix.UI.ViewModels
             if (setter == null) { throw new ArgumentNullException(nameof(setter)); }
 
             return new TwoWayProperty<TProperty>(viewModel, new Lazy<string>(() => property.GetPropertyName()), propertyObservable, getter, setter, equalityComparer, coercer);
+        }
+
+        /// <summary>
+        /// The write of both forms: the written value, converted with fromProperty and coerced, is
+        /// handed to the setter unless it equals the value shown (setting is true meanwhile); then
+        /// what the getter reads back, or the value itself, is displayed. Errors go to onError.
+        /// </summary>
+        internal static void Write<TProperty, TValue>(TProperty written, Func<TProperty> shown, Func<TProperty, TValue> fromProperty, Func<TValue> getValue, Action<TValue> setValue, Func<TValue, TValue, bool> equalityComparer, Func<TValue, TValue> coercer, Action<bool> setting, Action<TValue> display, Action<Exception> onError)
+        {
+            try
+            {
+                var value = fromProperty(written);
+                value = coercer != null ? coercer(value) : value;
+                if (!equalityComparer(value, fromProperty(shown())))
+                {
+                    setting(true);
+                    setValue?.Invoke(value);
+                }
+
+                display(getValue != null ? getValue() : value);
+            }
+            catch (Exception ex)
+            {
+                onError(ex);
+            }
+            finally
+            {
+                setting(false);
+            }
         }
     }
 }

@@ -9,12 +9,13 @@ namespace M2.Interfaces.TableControl
 		Closing,
 		Opening,
 		Error,
-		Ok = Ready,
 		Failed,
-		Open,
 		Closed,
 		Uninitialized,
-		Unknown
+		Unknown,
+		// ShutterControl counts a hardware step's Ok as Ready. Kept last: members after it would be
+		// numbered on from Ready and share the values of Closing, Opening, ...
+		Ok = Ready
 	}
 
 	/// <summary>

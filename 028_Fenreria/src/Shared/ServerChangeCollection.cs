@@ -13,17 +13,6 @@ namespace Fenreria.Shared
     public class ServerChangeCollection<T> where T : class, IServerChange
     {
         private readonly List<T> _callbacks = new List<T>();
-        private readonly string _owner;
-
-        public ServerChangeCollection() : this(null)
-        {
-        }
-
-        /// <param name="owner">Names the owner in traced listener errors.</param>
-        public ServerChangeCollection(string owner)
-        {
-            _owner = owner ?? typeof(T).Name;
-        }
 
         public bool AddCallback(T callback)
         {
@@ -74,7 +63,7 @@ namespace Fenreria.Shared
                 }
                 catch (Exception ex)
                 {
-                    Trace.TraceError("{0}: a listener failed: {1}", _owner, ex);
+                    Trace.TraceError("{0}: a listener failed: {1}", typeof(T).Name, ex);
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace Fenreria.TreePattern
                 return _interfaceDict.TryGetValue(interfaceX, out var o) ? o : null;
         }
 
-        public virtual void AddInterfaceX(string interfaceX, object o)
+        public void AddInterfaceX(string interfaceX, object o)
         {
             lock (_interfaceDict)
                 _interfaceDict[interfaceX] = o;

@@ -13,7 +13,6 @@ namespace DevExpress.Xpf.Core
     [Flags]
     public enum ControlBoxButtons
     {
-        None = 0,
         Close = 1,
         MaximizeRestore = 2,
         Minimize = 4

@@ -24,12 +24,7 @@ namespace DevExpress.Xpf.Layout.Core
 {
     public enum DockType
     {
-        None,
-        Left,
-        Top,
-        Right,
-        Bottom,
-        Fill
+        Right
     }
 
     public interface IView
@@ -106,26 +101,21 @@ namespace DevExpress.Xpf.Docking
 {
     public enum ClosedPanelsBarVisibility
     {
-        Default,
-        Auto,
-        Never
+        Auto
     }
 
     public enum DockingStyle
     {
-        Default,
         VS2010
     }
 
     public enum FloatingDocumentContainer
     {
-        Default,
         DocumentHost
     }
 
     public enum FloatingMode
     {
-        Window,
         Desktop
     }
 
@@ -329,13 +319,10 @@ namespace DevExpress.Xpf.Docking
 
     public class DockSituation
     {
-        public DockSituation(DockType type, BaseLayoutItem dockTarget)
+        public DockSituation(BaseLayoutItem dockTarget)
         {
-            Type = type;
             DockTarget = dockTarget;
         }
-
-        public DockType Type { get; }
 
         public BaseLayoutItem DockTarget { get; }
     }
@@ -368,7 +355,7 @@ namespace DevExpress.Xpf.Docking
             }
         }
 
-        public void UpdateDockSituation(LayoutGroup target, DockType type) => DockSituation = new DockSituation(type, target);
+        public void UpdateDockSituation(LayoutGroup target, DockType type) => DockSituation = new DockSituation(target);
 
         protected virtual void OnIsMaximizedChanged(bool maximized)
         {

@@ -29,13 +29,6 @@ namespace GongSolutions.Wpf.DragDrop
     /// <summary>What a drop target is told of one drag event.</summary>
     public class DropInfo : IDropInfo
     {
-        public DropInfo(DragEventArgs e)
-        {
-            Data = e.Data;
-        }
-
-        public object Data { get; }
-
         public IDragInfo DragInfo => null;
 
         public DragDropEffects Effects { get; set; }
@@ -48,10 +41,7 @@ namespace GongSolutions.Wpf.DragDrop
         protected DropTargetAdorner(UIElement adornedElement, DropInfo dropInfo)
             : base(adornedElement)
         {
-            DropInfo = dropInfo;
         }
-
-        public DropInfo DropInfo { get; }
     }
 
     public static class DragDrop
@@ -79,7 +69,7 @@ namespace GongSolutions.Wpf.DragDrop
 
         private static void Route(UIElement target, DragEventArgs e, Action<IDropTarget, IDropInfo> action)
         {
-            var dropInfo = new DropInfo(e) { Effects = e.Effects };
+            var dropInfo = new DropInfo { Effects = e.Effects };
             action(GetDropHandler(target), dropInfo);
             if (!dropInfo.NotHandled)
             {

@@ -7,7 +7,7 @@ namespace HDF.PInvoke
 {
     public static class H5E
     {
-        public enum direction_t { H5E_WALK_UPWARD = 0, H5E_WALK_DOWNWARD = 1 }
+        public enum direction_t { H5E_WALK_UPWARD = 0 }
 
         [StructLayout(LayoutKind.Sequential)]
         public struct error_t

@@ -5,7 +5,7 @@ namespace HDF.PInvoke
 {
     public static class H5I
     {
-        public enum type_t { FILE = 1, GROUP = 2, DATATYPE = 3, DATASPACE = 4, DATASET = 5, ATTR = 6 }
+        public enum type_t { GROUP = 2, DATASET = 5 }
 
         [DllImport(Constants.DLLFileName, EntryPoint = "H5Iget_type")]
         public static extern type_t get_type(long id);

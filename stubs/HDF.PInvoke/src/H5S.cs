@@ -7,7 +7,7 @@ namespace HDF.PInvoke
     {
         public const long ALL = 0;
 
-        public enum class_t { SCALAR = 0, SIMPLE = 1 }
+        public enum class_t { SCALAR = 0 }
 
         [DllImport(Constants.DLLFileName, EntryPoint = "H5Screate")]
         public static extern long create(class_t type);

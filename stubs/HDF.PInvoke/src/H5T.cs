@@ -8,7 +8,7 @@ namespace HDF.PInvoke
     {
         public enum cset_t { ASCII = 0, UTF8 = 1 }
 
-        public enum direction_t { DEFAULT = 0, ASCEND = 1, DESCEND = 2 }
+        public enum direction_t { ASCEND = 1 }
 
         public static readonly long C_S1 = Constants.Global("H5T_C_S1_g");
         public static readonly long NATIVE_OPAQUE = Constants.Global("H5T_NATIVE_OPAQUE_g");

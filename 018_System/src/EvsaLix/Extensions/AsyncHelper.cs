@@ -46,12 +46,6 @@ public static class AsyncHelper
             .GetAwaiter()
             .GetResult();
 
-    public static TResult RunSync<TResult>(Func<Task<TResult>> task) =>
-        TaskFactory.StartNew(task)
-            .Unwrap()
-            .GetAwaiter()
-            .GetResult();
-
     public static TResult RunSync<TResult>(Func<ValueTask<TResult>> valueTask) =>
         TaskFactory.StartNew(() =>
             {

@@ -76,25 +76,20 @@ public sealed class CompositeAsyncDisposable : ICompositeAsyncDisposable, IAsync
         disposable.Dispose();
     }
 
-    public async ValueTask DisposeAsync()
+    public ValueTask DisposeAsync()
     {
-        IAsyncDisposable[] items;
         lock (_gate)
         {
             if (_isDisposed)
             {
-                return;
+                return new ValueTask();
             }
 
             _isDisposed = true;
-            items = _disposables.ToArray();
-            _disposables.Clear();
         }
 
-        foreach (var item in items)
-        {
-            await item.DisposeAsync().ConfigureAwait(false);
-        }
+        // Nothing is added once the flag is set, so Clear disposes exactly the items held now.
+        return Clear();
     }
 
     /// <summary>
