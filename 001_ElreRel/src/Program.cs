@@ -97,7 +97,8 @@ namespace ElreRel
                             // was.
                             Environment.Exit(0);//Normal exit!
                         }
-                        catch { Environment.Exit(proc.ExitCode); }
+                        // An installer that never started has no exit code to pass on.
+                        catch { Environment.Exit(1); }
                     }
                 }
             }
