@@ -3,6 +3,7 @@ using EvsaLix.UI.UserInput;
 using EvsaLix.UI.Views;
 using JetBrains.Annotations;
 using EvsaLix.Extensions;
+using SimpleInjector;
 
 namespace EvsaLix.UI.Shell.Composition
 {
@@ -16,11 +17,14 @@ namespace EvsaLix.UI.Shell.Composition
     {
         private readonly Lazy<IViewModelFactory> _viewModelFactory;
 
+        public LightboxLauncherFactory(Container container)
+        {
+            _viewModelFactory = new Lazy<IViewModelFactory>(container.GetInstance<IViewModelFactory>);
+        }
+
         [Obsolete("Create a lightbox by creating the view model that implements ILightboxSource and calling IScreenService.Show", true)]
         public ILightboxLauncher CreateLauncherForHost(string host)
         {
-            // _viewModelFactory is never assigned in this class, so Value would throw a
-            // NullReferenceException.
             return new LightboxLauncher(host, _viewModelFactory.Value);
         }
     }

@@ -127,6 +127,8 @@ namespace DevExpress.Xpf.Ribbon
 
         public static readonly DependencyProperty GroupTemplateSelectorProperty = DependencyProperty.Register(nameof(GroupTemplateSelector), typeof(DataTemplateSelector), typeof(RibbonPage), new PropertyMetadata(null));
 
+        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(nameof(IsVisible), typeof(bool), typeof(RibbonPage), new PropertyMetadata(true));
+
         public RibbonPageCategoryBase PageCategory { get; internal set; }
 
         public bool ActualIsVisible { get; internal set; } = true;
@@ -148,6 +150,12 @@ namespace DevExpress.Xpf.Ribbon
             get => (DataTemplateSelector)GetValue(GroupTemplateSelectorProperty);
             set => SetValue(GroupTemplateSelectorProperty, value);
         }
+
+        public bool IsVisible
+        {
+            get => (bool)GetValue(IsVisibleProperty);
+            set => SetValue(IsVisibleProperty, value);
+        }
     }
 
     [System.Windows.Markup.ContentProperty(nameof(Items))]
@@ -155,12 +163,20 @@ namespace DevExpress.Xpf.Ribbon
     {
         public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register(nameof(Caption), typeof(object), typeof(RibbonPageGroup), new PropertyMetadata(null));
 
+        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(nameof(IsVisible), typeof(bool), typeof(RibbonPageGroup), new PropertyMetadata(true));
+
         public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
 
         public object Caption
         {
             get => GetValue(CaptionProperty);
             set => SetValue(CaptionProperty, value);
+        }
+
+        public bool IsVisible
+        {
+            get => (bool)GetValue(IsVisibleProperty);
+            set => SetValue(IsVisibleProperty, value);
         }
     }
 

@@ -17,6 +17,7 @@ using EvsaLix.Extensions;
 using EvsaLix.UI;
 using EvsaLix.UI.Shell;
 using EvsaLix.UI.Shell.Composition;
+using EvsaLix.UI.Configuration;
 using EvsaLix.UI.Shell.UserInput;
 using EvsaLix.UI.UserInput;
 using EvsaLix.UI.Views;
@@ -269,6 +270,14 @@ public static partial class ShellCompositionHostBuilderExtensions
 			.UseWindowAttachment<TaskErrorDisplayAttachment>()
 			.Compose(delegate(CompositionGraph graph, IConfiguration _)
 			{
+				// The services the UI builder, the crash handler and the close attachment take, and
+				// the on-demand builders the UI loading runner reads (none unless appended).
+				graph.RegisterSingleton<IShutdownBroadcaster, ShutdownBroadcaster>();
+				graph.RegisterSingleton<IViewFactory, ViewFactory>();
+				graph.RegisterSingleton<IViewModelFactory, ViewModelFactory>();
+				graph.RegisterSingleton<IStateBroadcaster, StateBroadcaster>();
+				graph.RegisterSingleton<IPersisterSelector, PersisterSelector>();
+				graph.Collection.Register<IOnDemandUIBuilder>(Array.Empty<Type>());
 				graph.UseDropHandler<ContentAreaDropHandlerImpl>();
 			});
 	}
@@ -277,6 +286,7 @@ public static partial class ShellCompositionHostBuilderExtensions
 	{
 		return hostBuilder.Compose(delegate(CompositionGraph graph, IConfiguration _)
 		{
+			graph.RegisterSingleton<ILightboxLauncherFactory, LightboxLauncherFactory>();
 			graph.RegisterSingleton<IUserInputFactory, DefaultUserInputFactory>();
 			// The message box, dialog host and lightbox are singletons taken from the main dialog
 			// host. The folder and file browsers are created fresh on each resolve.
