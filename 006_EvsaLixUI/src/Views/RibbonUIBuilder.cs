@@ -18,7 +18,7 @@ namespace EvsaLix.UI.Views;
 /// Entry point that modules use to add ribbon pages, categories, items, backstage entries and
 /// workspaces. It also forwards every IUIBuilder member to the wrapped builder.
 /// </summary>
-public class RibbonUIBuilder : IRibbonUIBuilder
+public class RibbonUIBuilder : IRibbonUIBuilder, IUIBuilderVisitor
 {
     private readonly IUIBuilder _uiBuilder;
     private readonly WorkspaceUIBuilder _workspaceUiBuilder;
