@@ -116,13 +116,14 @@ namespace MotionUtility.Tests
         {
             var table = (ITableController)get(typeof(ITableController));
             var attenuation = (AttenuationControlViewModel)get(typeof(AttenuationControlViewModel));
-            await Until(() => Math.Abs(attenuation.CurrentAttenuation - table.Attenuation) < 0.1);
+            // As a user would: the controls are enabled again once a move has ended.
+            await Until(() => Math.Abs(attenuation.CurrentAttenuation - table.Attenuation) < 0.1 && attenuation.IsAttenuationAllowed);
             var start = table.Attenuation;
 
             await attenuation.AttenuationStepForwardCommand.Execute();
-            await Until(() => Math.Abs(table.Attenuation - (start + 5)) < 0.1);
+            await Until(() => Math.Abs(table.Attenuation - (start + 5)) < 0.1 && attenuation.IsAttenuationAllowed);
             await attenuation.AttenuationStepBackCommand.Execute();
-            await Until(() => Math.Abs(table.Attenuation - start) < 0.1);
+            await Until(() => Math.Abs(table.Attenuation - start) < 0.1 && attenuation.IsAttenuationAllowed);
             attenuation.CurrentAttenuation = 62;
             await Until(() => Math.Abs(table.Attenuation - 62) < 0.1);
         });
