@@ -40,7 +40,16 @@ namespace MotionUtility.UI.ViewModels
                 var currentAttenuation = _tableController.Attenuation;
                 if (!_tableController.IsAttenuating && Math.Abs(attenuation - currentAttenuation) > 1e-3)
                 {
-                    await Task.Run(() => tableController.Attenuation = attenuation).ConfigureAwait(false);
+                    try
+                    {
+                        await Task.Run(() => tableController.Attenuation = attenuation).ConfigureAwait(false);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed write is logged rather than ending the process; the next change
+                        // tries again.
+                        Logger.Error(ex, "Setting the attenuation to {Attenuation} failed", attenuation);
+                    }
                 }
             });
 
