@@ -575,7 +575,7 @@ public class EditUpdateTriggerBehavior : Behavior<BaseEdit>
         if (buttonEdit != null && UpdateOnMouseWheel)
         {
             // handle this event and set the value
-            var notches = e.Delta/120;
+            var notches = System.Math.Sign(e.Delta);
             if (notches <= 0)
             {
                 buttonEdit.SpinDown();
@@ -594,7 +594,7 @@ public class EditUpdateTriggerBehavior : Behavior<BaseEdit>
         if (trackBarEdit != null && UpdateOnMouseWheel)
         {
             // handle this event and set the value
-            var notches = e.Delta / 120;
+            var notches = System.Math.Sign(e.Delta);
 
             if (notches <= 0)
             {
