@@ -198,9 +198,9 @@ namespace EvsaLix.UI.Controls
             _errorOverlayIcon =
                 TryFindResource(new ComponentResourceKey(typeof(AlertControl), "ErrorTaskbarOverlay")) as DrawingImage;
 
-            // Starts inactive whatever the current alert is. WhenAlertChanges moves it to Active
-            // on the next alert change.
-            VisualStateManager.GoToState(this, INACTIVE_STATE_NAME, false);
+            // Starts in the state matching the current alert. WhenAlertChanges moves it on the
+            // next alert change.
+            VisualStateManager.GoToState(this, IsActive ? ACTIVE_STATE_NAME : INACTIVE_STATE_NAME, false);
 
             // The icons are only known once the template is applied, so the overlay is refreshed
             // here.
@@ -298,8 +298,9 @@ namespace EvsaLix.UI.Controls
                 obj.Severity = alert.Severity;
                 obj.IsActive = true;
 
-                // When the new alert has no DetailsAction, any command left from the previous
-                // alert stays in place and is not disposed.
+                // Any command left from the previous alert is disposed and dropped first.
+                obj.DetailsCommand?.TryDispose();
+                obj.DetailsCommand = null;
                 if (alert.DetailsAction != null)
                 {
                     // A fresh command is built per alert from its DetailsAction.
