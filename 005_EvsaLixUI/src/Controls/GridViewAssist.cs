@@ -125,6 +125,36 @@ namespace EvsaLix.UI.Controls
                         }
 
                         break;
+                    case NotifyCollectionChangedAction.Replace:
+                        foreach (var item in args.OldItems)
+                        {
+                            gridView.Columns.Remove((GridViewColumn) item);
+                        }
+
+                        var replaceIndex = args.NewStartingIndex + Math.Max(fixedColumnCount, 0);
+                        foreach (var item in args.NewItems)
+                        {
+                            gridView.Columns.Insert(replaceIndex++, (GridViewColumn) item);
+                        }
+
+                        break;
+                    case NotifyCollectionChangedAction.Reset:
+                        // The old items are not reported, so every column after the fixed ones is
+                        // dropped and the source is added again.
+                        while (gridView.Columns.Count > Math.Max(fixedColumnCount, 0))
+                        {
+                            gridView.Columns.RemoveAt(gridView.Columns.Count - 1);
+                        }
+
+                        if (sender is IEnumerable resetSource)
+                        {
+                            foreach (var resetColumn in resetSource.OfType<GridViewColumn>())
+                            {
+                                gridView.Columns.Add(resetColumn);
+                            }
+                        }
+
+                        break;
                 }
             }
 
