@@ -47,10 +47,10 @@ namespace EvsaLix.UI.Controls
                 return basevalue;
             }
 
-            // FindResource throws when the key is missing, so the null check below only covers a
-            // resource that is not a Style.
+            // TryFindResource returns null when the key is missing, so the null check below covers
+            // that and a resource that is not a Style.
             var toolListBoxItemStyle =
-                toolListBox.FindResource("MaterialDesignToolToggleListBoxItem") as Style;
+                toolListBox.TryFindResource("MaterialDesignToolToggleListBoxItem") as Style;
             if (toolListBoxItemStyle == null)
             {
                 return basevalue;
