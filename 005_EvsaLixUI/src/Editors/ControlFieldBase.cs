@@ -40,11 +40,9 @@ namespace EvsaLix.UI.Editors {
             if (IsKeyboardFocusWithin) {
                 if (_editor != null) {
                     _editor.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
-                    _editor.Focus();
                 }
                 else {
                     MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
-                    Focus();
                 }
             }
         }
