@@ -87,12 +87,10 @@ namespace EvsaLix.UI.Editors
                 return;
             }
 
-            // A FrameworkContentElement has no MoveFocus. The handler attaches itself again, so
-            // each Loaded adds one more subscription and the property change callback detaches
-            // only one.
+            // A FrameworkContentElement moves focus the same way.
             if (sender is FrameworkContentElement contentElement)
             {
-                contentElement.Loaded += FocusFirstEditor;
+                contentElement.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
         }
 
