@@ -336,7 +336,7 @@ namespace EvsaLix.UI.Editors
         {
             if (AllowSpinOnMouseWheel && IsKeyboardFocusWithin)
             {
-                var steps = e.Delta / 120;
+                var steps = Math.Sign(e.Delta);
                 if (steps <= 0)
                 {
                     SpinDown();
