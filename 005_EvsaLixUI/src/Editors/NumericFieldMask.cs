@@ -97,7 +97,7 @@ namespace EvsaLix.UI.Editors
       {
         // With no decimals the maximum is truncated to an integer before sizing the mask. For
         // example, 99.9 sizes as 99, giving "#0".
-        var max = (int)GetMaximum(editor);
+        var max = (int)Math.Max(int.MinValue, Math.Min(int.MaxValue, GetMaximum(editor)));
         mask = max.GetMask(0);
       }
       else
