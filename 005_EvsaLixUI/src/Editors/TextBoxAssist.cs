@@ -223,12 +223,25 @@ public static class TextBoxAssist
             return;
         }
 
-        // Unset means every keystroke updates the source. Note that switching from Unset to
-        // another mode also unhooks previous key or focus hooks, but switching back to Unset does
-        // not unhook them.
+        // Unset means every keystroke updates the source. Key and focus hooks are added or removed
+        // only for flags that differ between the old and the new mode, so each hook is balanced.
+        var oldModes = (UpdateDeferModes)e.OldValue;
+        var oldEnter = oldModes != UpdateDeferModes.Unset && oldModes.HasFlag(UpdateDeferModes.EnterPress);
+        var oldLost = oldModes != UpdateDeferModes.Unset && oldModes.HasFlag(UpdateDeferModes.LostFocus);
+
         if (GetUpdateDeferModes(textBox) == UpdateDeferModes.Unset)
         {
             textBox.TextChanged += ImmediateValueChangeHandler;
+
+            if (oldEnter)
+            {
+                UnhookPreviewKeyDown(textBox);
+            }
+
+            if (oldLost)
+            {
+                UnhookPreviewLostKeyboardFocus(textBox);
+            }
         }
         else
         {
@@ -237,18 +250,24 @@ public static class TextBoxAssist
             // EnterPress and LostFocus are flags and may be combined, committing on either event.
             if (GetUpdateDeferModes(textBox).HasFlag(UpdateDeferModes.EnterPress))
             {
-                HookPreviewKeyDown(textBox);
+                if (!oldEnter)
+                {
+                    HookPreviewKeyDown(textBox);
+                }
             }
-            else
+            else if (oldEnter)
             {
                 UnhookPreviewKeyDown(textBox);
             }
 
             if (GetUpdateDeferModes(textBox).HasFlag(UpdateDeferModes.LostFocus))
             {
-                HookPreviewLostKeyboardFocus(textBox);
+                if (!oldLost)
+                {
+                    HookPreviewLostKeyboardFocus(textBox);
+                }
             }
-            else
+            else if (oldLost)
             {
                 UnhookPreviewLostKeyboardFocus(textBox);
             }
