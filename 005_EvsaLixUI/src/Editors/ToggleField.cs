@@ -243,7 +243,7 @@ namespace EvsaLix.UI.Editors
         {
             if (ShouldSyncToggleToBinding())
             {
-                SetCurrentValue(IsToggledProperty, (bool?)(IsToggled != true));
+                SetCurrentValue(IsToggledProperty, (bool?)null);
             }
         }
 
