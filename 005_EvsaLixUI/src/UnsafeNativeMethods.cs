@@ -8,7 +8,7 @@ namespace EvsaLix.UI
         /// <summary>
         /// The count is in bytes, and both src and dest must span that many.
         /// </summary>
-        [DllImport("kernel32.dll", EntryPoint = "CopyMemory")]
+        [DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory")]
         internal static extern void CopyMemory(IntPtr dest, IntPtr src, uint count);
     }
 }
