@@ -75,7 +75,7 @@ namespace EvsaLix.UI
                     lb.SetContent(vm, Templates.ClientUITemplates.ErrorDisplay);
                     // Ties disposal of the view model to the lightbox rather than to this
                     // callback.
-                    await vm.TryDisposeWith(lb).ConfigureAwait(false);
+                    await vm.TryDisposeWith(lb).ConfigureAwait(true);
 
                     // The single button is both default and cancel, so Enter and Escape both act
                     // on it.
