@@ -15,7 +15,7 @@ namespace EvsaLix.UI.Wizard
             Func<ContentLightbox, WizardViewModel, Task> completeAction = null)
         {
             return lightboxLauncher.LaunchContentLightbox<ContentLightbox, WizardViewModel>(
-                ClientUITemplates.Wizard,
+                uiTemplate,
                 async (lb, vm) =>
                 {
                     // Subscribed before CompleteCommand runs, so a last-page event raised during
