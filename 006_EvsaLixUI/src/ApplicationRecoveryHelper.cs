@@ -6,6 +6,8 @@ namespace EvsaLix.UI
 {
     public static class ApplicationRecoveryHelper
     {
+        private static NativeMethods.InternalRecoveryCallback registeredRecoveryCallback;
+
         /// <summary>
         /// The interval is how often the recovery callback must report progress before it is
         /// treated as hung.
@@ -27,7 +29,7 @@ namespace EvsaLix.UI
 
                     bool isRecoveryInProgress = ApplicationRecoveryInProgress();
 
-                    IAsyncResult result = callback.BeginInvoke((RecoveryData)o, null, null);
+                    IAsyncResult result = callback.BeginInvoke(data, null, null);
 
                     // Polls three times per ping interval. For example, a 5 s interval polls every
                     // 1666 ms.
@@ -62,6 +64,7 @@ namespace EvsaLix.UI
             };
             // The delegate must stay reachable while it is registered, because only its function
             // pointer goes to native code.
+            registeredRecoveryCallback = recoveryPoint;
             IntPtr recoveryCallback = Marshal.GetFunctionPointerForDelegate(recoveryPoint);
             uint result = NativeMethods.RegisterApplicationRecoveryCallback(recoveryCallback, IntPtr.Zero, pingInterval, 0);
 
