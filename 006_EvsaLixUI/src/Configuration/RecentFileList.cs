@@ -169,8 +169,7 @@ public class RecentFileList : DisposableBase, IRecentFileList
 
     /// <summary>
     /// Only the head of the stored list is compared with the current one. A non-empty stored list
-    /// leads to at most one promote. An empty one removes at most one entry, so a single call does
-    /// not fully resynchronise.
+    /// leads to at most one promote. An empty one removes every entry.
     /// </summary>
     private void FindChange()
     {
@@ -188,9 +187,9 @@ public class RecentFileList : DisposableBase, IRecentFileList
             }
             else
             {
-                var lostFile = _recentFiles.Except(v)
-                                           .FirstOrDefault();
-                if (lostFile != null)
+                var lostFiles = _recentFiles.Except(v)
+                                            .ToList();
+                foreach (var lostFile in lostFiles)
                 {
                     Remove(lostFile);
                 }
