@@ -79,6 +79,8 @@ public sealed class StateBroadcaster : IStateBroadcaster, IDisposable
     /// </summary>
     public IObservable<StateStoreNotification> LoadStateForKey(string key)
     {
+        return Observable.Defer(() =>
+        {
         lock (_stateGate)
         {
             IObservable<StateStoreNotification> source = Load.Where(n => n.RequestingKey == "All" || n.RequestingKey == key);
@@ -107,6 +109,7 @@ public sealed class StateBroadcaster : IStateBroadcaster, IDisposable
 
             return source;
         }
+        });
     }
 
     /// <summary>
