@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
+using System.Windows.Media.Media3D;
 
 namespace EvsaLix.UI
 {
@@ -62,7 +63,12 @@ namespace EvsaLix.UI
 
                 // VisualTreeHelper.GetParent accepts only Visual or Visual3D elements; other
                 // element types throw.
-                target = VisualTreeHelper.GetParent(target);
+                if (returnValue == null)
+                {
+                    target = (target is Visual || target is Visual3D)
+                        ? VisualTreeHelper.GetParent(target)
+                        : LogicalTreeHelper.GetParent(target);
+                }
             }
 
             return returnValue;
