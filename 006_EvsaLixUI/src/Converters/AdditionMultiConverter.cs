@@ -15,6 +15,7 @@ namespace EvsaLix.UI.Converters
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
             var sum = values.OfType<IConvertible>()
+                .Where(v => !(v is string s) || double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out _))
                 .Select(v => System.Convert.ToDouble(v))
                 .Sum();
 
