@@ -138,15 +138,14 @@ public class EnumToInverseBooleanConverter : MarkupExtension, IValueConverter
 
         if( value is bool boolValue )
         {
-            object? p = parameter;
-            // Unlike the non-inverse converter, a null parameter throws here.
-            var parameterType = parameter.GetType();
+            object? p = EnumString ?? parameter;
+            // A null parameter with no EnumString writes nothing back.
+            var parameterType = p?.GetType();
 
-            // EnumString is not consulted on the way back, so the parameter alone supplies the
-            // value to write.
-            if( !parameterType.IsEnum )
+            // EnumString, when set, takes precedence over the parameter, as in Convert.
+            if( parameterType is null || !parameterType.IsEnum )
             {
-                if( parameter is not string s )
+                if( p is not string s )
                 {
                     return Binding.DoNothing;
                 }
