@@ -45,15 +45,14 @@ namespace EvsaLix.UI.UserInput
             {
                 await configure(lightbox, content).ConfigureAwait(false);
             }
-            // ContinueWith with an async lambda yields a nested task; awaiting it waits only until
-            // the inner callback starts, so complete may still be running when this method
-            // returns.
+            // ContinueWith with an async lambda yields a nested task; it is unwrapped so this
+            // method returns only after complete finishes.
             await this.ShowLightboxAsync(lightbox, priority).ContinueWith(async (_) => {
                 if (complete != null)
                 {
                     await complete(lightbox, content).ConfigureAwait(false);
                 }
-            }).ConfigureAwait(false);
+            }).Unwrap().ConfigureAwait(false);
         }
 
         public async Task LaunchLightbox<T>(Func<T, Task> configure = null, Func<T, Task> complete = null, UserInputPriority priority = UserInputPriority.UserInteractive) where T : ILightbox, new()
@@ -64,11 +63,12 @@ namespace EvsaLix.UI.UserInput
                 await configure(lightbox).ConfigureAwait(false);
             }
             await this.ShowLightboxAsync(lightbox, priority).ContinueWith(async (_) => {
+                await _.ConfigureAwait(false);
                 if (complete != null)
                 {
                     await complete(lightbox).ConfigureAwait(false);
                 }
-            }).ConfigureAwait(false);
+            }).Unwrap().ConfigureAwait(false);
         }
 
         public async Task LaunchActionLightbox(Func<IActionLightbox, Task> configure = null, Func<IActionLightbox, Task> complete = null, UserInputPriority priority = UserInputPriority.UserInteractive)
@@ -86,7 +86,7 @@ namespace EvsaLix.UI.UserInput
                     await complete(lightbox).ConfigureAwait(false);
                 }
                 await lightbox.DisposeAsync().ConfigureAwait(false);
-            }).ConfigureAwait(false);
+            }).Unwrap().ConfigureAwait(false);
         }
 
         /// <summary>
