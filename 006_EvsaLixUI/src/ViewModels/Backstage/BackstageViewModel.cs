@@ -80,7 +80,7 @@ public class BackstageViewModel : ViewModelBase, IBackstage
 
     /// <inheritdoc cref="IBackstage.SelectedTab" />
     public IBackstageItem SelectedTab =>
-        _selectedTabIndex >= 0 ? _tabItems[_selectedTabIndex] : null;
+        _selectedTabIndex >= 0 && _selectedTabIndex < _tabItems.Count ? _tabItems[_selectedTabIndex] : null;
 
     /// <inheritdoc cref="IBackstage.SelectedTabIndex" />
     public int SelectedTabIndex
