@@ -49,6 +49,7 @@ namespace EvsaLix.UI.ViewModels
                         .ForEach(o => o.SetSelectionState(false));
 
                     listDescriptor?.SetSelectionState(true);
+                    SelectedOption = listDescriptor;
                 })
                 .DisposeWith(this);
 
@@ -81,7 +82,7 @@ namespace EvsaLix.UI.ViewModels
 
         public void PushValue(OptionDescriptor<TProperty>? value)
         {
-            PushValue(value.Option);
+            PushValue(value is null ? default! : value.Option);
         }
 
         OptionDescriptor<TProperty>? ISubjectProperty<OptionDescriptor<TProperty>>.Value { get; }
