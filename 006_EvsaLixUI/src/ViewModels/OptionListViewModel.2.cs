@@ -15,7 +15,13 @@ namespace EvsaLix.UI.ViewModels
         /// </summary>
         protected OptionListViewModel() => AddDisposable(
                                   this.WhenAnyValue(x => x.SelectedOption)
-                                      .Subscribe(v => HandleChangedOption(GetTypedOptionFromString(v))));
+                                      .Subscribe(v =>
+                                      {
+                                          if (v != null)
+                                          {
+                                              HandleChangedOption(GetTypedOptionFromString(v));
+                                          }
+                                      }));
 
         /// <summary>
         /// Initializes a new instance of the <see cref="OptionListViewModel{T}"/> class.
