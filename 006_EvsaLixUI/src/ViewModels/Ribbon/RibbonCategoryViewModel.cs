@@ -128,7 +128,7 @@ public class RibbonCategoryViewModel : RibbonPageItemViewModel, IRibbonCategory
     /// </summary>
     public IDisposable GetDisposable()
     {
-        var existing = Interlocked.Exchange(ref _usageCounter, new RefCountDisposable(Disposable.Create(((IDisposable)this).Dispose))) ?? _usageCounter;
+        var existing = Volatile.Read(ref _usageCounter) ?? Interlocked.CompareExchange(ref _usageCounter, new RefCountDisposable(Disposable.Create(((IDisposable)this).Dispose)), null) ?? _usageCounter;
 
         return existing.GetDisposable();
     }
