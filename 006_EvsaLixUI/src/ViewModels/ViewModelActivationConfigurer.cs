@@ -71,33 +71,35 @@ namespace EvsaLix.UI.ViewModels
             viewModel.AddDisposable(activatableObservable
                                         .ObserveOnTaskScheduler()
                                         .Synchronize()
-                                        .Scan(new ActivatedDisposalHelper(AsyncDisposable.Empty), (helper, isActivated) => isActivated ? new ActivatedDisposalHelper(activatable.Activator.Activate, helper.Active)
-                                                                                                                                       : new ActivatedDisposalHelper(helper.Active))
+                                        .Scan(new ActivatedDisposalHelper(null), (helper, isActivated) => isActivated ? new ActivatedDisposalHelper(activatable.Activator.Activate, helper)
+                                                                                                              : new ActivatedDisposalHelper(helper))
                                         .SubscribeAsync(dh => dh.Activate()));
         }
 
         /// <summary>
-        /// Holds one step: an optional activation to run and an optional previous activation to
-        /// dispose afterwards.
+        /// Holds one step: an optional activation to run and the previous step, whose activation
+        /// it disposes afterwards.
         /// </summary>
         private sealed class ActivatedDisposalHelper
         {
-            public ActivatedDisposalHelper(IAsyncDisposable deactivate)
+            public ActivatedDisposalHelper(ActivatedDisposalHelper? previous)
             {
-                _deactivate = deactivate;
+                _previous = previous;
             }
 
-            public ActivatedDisposalHelper(Func<Task<IAsyncDisposable>> activate, IAsyncDisposable deactivate)
+            public ActivatedDisposalHelper(Func<Task<IAsyncDisposable>> activate, ActivatedDisposalHelper previous)
             {
                 _activate = activate ?? throw new ArgumentNullException(nameof(activate));
-                _deactivate = deactivate;
+                _previous = previous;
             }
 
             public IAsyncDisposable Active { get; private set; }
 
             /// <summary>
             /// Activation runs first and its result is kept in Active, so the next step can dispose
-            /// it. The earlier activation is disposed only after the new one has started.
+            /// it. The earlier activation is disposed only after the new one has started. The
+            /// previous step's Active is read here, not when this step is built: SubscribeAsync
+            /// runs the steps one at a time, so the previous one has finished by now.
             /// </summary>
             public async Task Activate()
             {
@@ -108,14 +110,17 @@ namespace EvsaLix.UI.ViewModels
                     Active = activeDisposable;
                 }
 
-                if (_deactivate != null)
+                var deactivate = _previous?.Active;
+                _previous = null;
+
+                if (deactivate != null)
                 {
-                    await _deactivate.DisposeAsync().ConfigureAwait(false);
+                    await deactivate.DisposeAsync().ConfigureAwait(false);
                 }
             }
 
             private readonly Func<Task<IAsyncDisposable>>? _activate;
-            private readonly IAsyncDisposable? _deactivate;
+            private ActivatedDisposalHelper? _previous;
         }
     }
 }
