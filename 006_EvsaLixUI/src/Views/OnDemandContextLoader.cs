@@ -8,7 +8,7 @@ namespace EvsaLix.UI.Views;
 /// </summary>
 internal sealed class OnDemandContextLoader : IOnDemandUILoaderElement, IAsyncDisposable
 {
-    private readonly CompositeAsyncDisposable _disposables = new();
+    private CompositeAsyncDisposable _disposables = new();
 
     public OnDemandContextLoader(IOnDemandUILoaderElement loader)
     {
@@ -64,9 +64,11 @@ internal sealed class OnDemandContextLoader : IOnDemandUILoaderElement, IAsyncDi
 
     public async Task Unload()
     {
-        // Unload disposes the local disposables, after which IsDisposed reports true even though
-        // the wrapper remains in use.
-        await _disposables.DisposeAsync().ConfigureAwait(false);
+        // Unload disposes the local disposables and starts a fresh set, so the wrapper can be
+        // loaded again.
+        var disposables = _disposables;
+        _disposables = new();
+        await disposables.DisposeAsync().ConfigureAwait(false);
         await Loader.Unload().ConfigureAwait(false);
     }
 
