@@ -28,6 +28,7 @@ public abstract class OnDemandUIBuilder<TAttribute> : AsyncDisposableBase, IOnDe
     private readonly IShell _shell;
     private readonly IOnDemandUIBuilderVisitor _uiBuilder;
     private IReadOnlyList<OnDemandContextLoader> _currentLoaders;
+    private bool _loadDeferred;
 
     /// <summary>
     /// Initializes an instance of the <see cref="OnDemandUIBuilder{TAttribute}"/> class.
@@ -64,7 +65,11 @@ public abstract class OnDemandUIBuilder<TAttribute> : AsyncDisposableBase, IOnDe
             SkipUILoading = false;
 
             // Blocks the caller until all loaders have loaded.
-            AsyncHelper.RunSync(LoadCurrent);
+            if (_loadDeferred)
+            {
+                _loadDeferred = false;
+                AsyncHelper.RunSync(LoadCurrent);
+            }
         }
     }
 
@@ -121,6 +126,7 @@ public abstract class OnDemandUIBuilder<TAttribute> : AsyncDisposableBase, IOnDe
                                         .ToList();
 
         // When suspended, the loaders stay unloaded until ResumeLayout.
+        _loadDeferred = SkipUILoading;
         if (!SkipUILoading)
             await LoadCurrent().ConfigureAwait(false);
     }
