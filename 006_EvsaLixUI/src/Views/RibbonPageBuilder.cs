@@ -37,10 +37,15 @@ internal sealed class RibbonPageBuilder : IRibbonPageBuilder, IAsyncDisposable
     public bool IsCreator { get; }
 
     /// <summary>
-    /// Disposes the shared page, so pages that were reused are torn down as well.
+    /// Disposes the shared page only when this builder created it, so other users keep it.
     /// </summary>
     public ValueTask DisposeAsync()
     {
+        if (!IsCreator)
+        {
+            return default(ValueTask);
+        }
+
         return _page?.TryDisposeAsync() ?? default(ValueTask);
     }
 
