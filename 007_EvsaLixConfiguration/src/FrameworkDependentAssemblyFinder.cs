@@ -66,7 +66,7 @@ namespace EvsaLix.Configuration
                     {
                         return path2;
                     }
-                    return s.CombineWith(configuration + "/bin/net481");
+                    return s.CombineWith("bin/" + configuration + "/net481");
                 })
                 .Concat(_searchDirectories)    // Concat the entire list in order to find EXE and configs
                 .Distinct(Extensions.Compare.ByEquality<DirectoryPath>((a, b) => a.Equals(b)))
