@@ -51,7 +51,8 @@ namespace EvsaLix.UI.Shell.BarItems
         /// <InheritDoc />
         public override void OnLoaded()
         {
-            // No dispose here: OnUnloaded has already disposed and nulled the previous helper.
+            // A helper may already exist if the link was set before the first load.
+            _linkStateHelper?.Dispose();
             _linkStateHelper = new LinkStateHelper(this, LinkBase);
 
             base.OnLoaded();
