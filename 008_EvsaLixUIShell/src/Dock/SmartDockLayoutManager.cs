@@ -189,6 +189,10 @@ namespace EvsaLix.UI.Shell.Dock
                 // request then does nothing.
                 _layout = null;
             }
+            else
+            {
+                this.EndUpdate();
+            }
         }
 
         internal void SuspendLayout()
