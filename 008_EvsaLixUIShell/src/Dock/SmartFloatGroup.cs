@@ -98,7 +98,7 @@ namespace EvsaLix.UI.Shell.Dock
         {
             // Takes the window of the first item that has one; with no items or none inside a
             // window, both references are cleared.
-            var fpw = LayoutItemsHelper.GetItems(this).Select(i => LayoutHelper.FindLayoutOrVisualParentObject<FloatingPaneWindow>(i)).FirstOrDefault();
+            var fpw = LayoutItemsHelper.GetItems(this).Select(i => LayoutHelper.FindLayoutOrVisualParentObject<FloatingPaneWindow>(i)).FirstOrDefault(w => w != null);
             if (fpw == null)
             {
                 FloatingPane = null;
