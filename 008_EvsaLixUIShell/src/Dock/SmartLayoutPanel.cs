@@ -70,7 +70,8 @@ namespace EvsaLix.UI.Shell.Dock
                     using (_closeBypass.NewContext())
                     {
                         var args = new CancelEventArgs();
-                        WorkspaceBridge?.HandleCloseRequest(args);
+                        var bridge = await Dispatcher.InvokeAsync(() => WorkspaceBridge);
+                        bridge?.HandleCloseRequest(args);
                         if (!args.Cancel)
                         {
                             // Close only if the bridge left Cancel unset; a missing bridge never
