@@ -68,8 +68,12 @@ public class ContextAwareBackstageTabItem : BackstageTabItem
             return;
         }
 
-        // Backstage is assumed to be set when the property changes; a bound value arriving before
-        // it would throw.
+        // A value arriving while no backstage is attached is not pushed to any backstage.
+        if (tabItem.Backstage == null)
+        {
+            return;
+        }
+
         bool isSelected = (bool)e.NewValue;
         if (isSelected)
         {
