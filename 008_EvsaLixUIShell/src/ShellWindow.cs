@@ -218,12 +218,12 @@ namespace EvsaLix.UI.Shell
         }
 
         /// <summary>
-        /// Only a ShellRibbonWindow gets its automation item status updated; for any other owner
+        /// Only a ShellWindow gets its automation item status updated; for any other owner
         /// the state change is ignored here.
         /// </summary>
         private static void OnShellStateChanged( DependencyObject d, DependencyPropertyChangedEventArgs e )
         {
-            if ( !( d is ShellRibbonWindow instance ) )
+            if ( !( d is ShellWindow instance ) )
             {
                 return;
             }
