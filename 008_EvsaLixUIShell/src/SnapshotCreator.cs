@@ -68,7 +68,7 @@ namespace EvsaLix.UI.Shell
 
             if ( ToolTipService.GetToolTip( item ) is string tooltipText && !String.IsNullOrEmpty( tooltipText ) )
             {
-                return tooltipText;
+                return String.Join( "_", tooltipText.Split( Path.GetInvalidFileNameChars() ) );
             }
 
             if ( item is FrameworkElement fe && !String.IsNullOrEmpty( fe.Name ) )
@@ -90,7 +90,7 @@ namespace EvsaLix.UI.Shell
 
             if ( item is TextFieldBase tfb && tfb.Hint != null )
             {
-                return tfb.Hint;
+                return String.Join( "_", tfb.Hint.Split( Path.GetInvalidFileNameChars() ) );
             }
 
             if ( item is ContentControl contentControl2 && contentControl2.Content is TextBlock tb && tb.Text != null )
