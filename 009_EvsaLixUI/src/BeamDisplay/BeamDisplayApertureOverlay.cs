@@ -21,14 +21,14 @@ namespace EvsaLix.UI.BeamDisplay
             Width = width;
             Height = height;
 
-            // Bounds is computed once from the constructor arguments and is not recomputed by
+            // Bounds is computed from the constructor arguments and is recomputed by
             // MoveAndResize. Example: centre (100,50) with size 40 x 20 gives top-left (80,40). A
             // negative width or height makes Size throw ArgumentException.
             Bounds = new Rect(new Point(center.X - (width / 2), center.Y - (height / 2)), new System.Windows.Size(width, height));
         }
 
         public BeamDisplayApertureOverlayType Type { get; }
-        public Rect Bounds { get; }
+        public Rect Bounds { get; private set; }
 
         public Point Center
         {
@@ -82,10 +82,16 @@ namespace EvsaLix.UI.BeamDisplay
         /// </summary>
         public void MoveAndResize(Point center, double width, double height, double? rotation = 0)
         {
+            var bounds = new Rect(new Point(center.X - (width / 2), center.Y - (height / 2)), new System.Windows.Size(width, height));
             Center = center;
             Width = width;
             Height = height;
             Rotation = rotation;
+            if (!bounds.Equals(Bounds))
+            {
+                Bounds = bounds;
+                OnPropertyChanged(nameof(Bounds));
+            }
         }
     }
 }
