@@ -90,10 +90,22 @@ public sealed class ComponentActivator : IAsyncDisposable
         if (Interlocked.Increment(ref this._refCount) == 1)
         {
             // All blocks are started before any is awaited.
-            var blockDisposables = this._blocks.Select(b => b()).ToList();
+            var blockDisposables = new List<Task<IEnumerable<IAsyncDisposable>>>();
+            try
+            {
+                blockDisposables.AddRange(this._blocks.Select(b => b()));
 
-            // Waiting for all of them first means reading Result below does not block.
-            await Task.WhenAll(blockDisposables).ConfigureAwait(false);
+                // Waiting for all of them first means reading Result below does not block.
+                await Task.WhenAll(blockDisposables).ConfigureAwait(false);
+            }
+            catch
+            {
+                Interlocked.Decrement(ref this._refCount);
+                await new CompositeAsyncDisposable(blockDisposables.Where(t => t.Status == TaskStatus.RanToCompletion).SelectMany(t => t.Result))
+                    .DisposeAsync()
+                    .ConfigureAwait(false);
+                throw;
+            }
 
             // KEEP THIS SYNC OR MAY FORGO,
             // CALL COULD INTERLEAVE WITH A
@@ -116,9 +128,14 @@ public sealed class ComponentActivator : IAsyncDisposable
     /// <param name="ignoreRefCount">if set to <c>true</c> ignore the reference count and deactivate.</param>
     public async Task Deactivate(bool ignoreRefCount = false)
     {
-        // The reference count is decremented even when it is ignored.
+        // An ignored reference count is reset to zero.
         if (Interlocked.Decrement(ref this._refCount) == 0 || ignoreRefCount)
         {
+            if (ignoreRefCount)
+            {
+                Interlocked.Exchange(ref this._refCount, 0);
+            }
+
             // Dispose.
             await Interlocked.Exchange(ref this._activationHandle, AsyncDisposable.Empty).DisposeAsync().ConfigureAwait(false);
 
