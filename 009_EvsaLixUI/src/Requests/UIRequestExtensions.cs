@@ -23,9 +23,9 @@ namespace EvsaLix.UI.Requests
 
         public static IObservable<Unit> ObserveHandled(this IUIRequest uiRequest)
         {
-            return Observable.FromEventPattern(h => uiRequest.Cancelled += h, h => uiRequest.Cancelled -= h)
+            return Observable.FromEventPattern(h => uiRequest.Handled += h, h => uiRequest.Handled -= h)
                              .Select(_ => true)
-                             .StartWith(uiRequest.IsCancelled)
+                             .StartWith(uiRequest.IsHandled)
                              .Where(v => v)
                              .Select(_ => Unit.Default);
         }
