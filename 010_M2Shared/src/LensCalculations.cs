@@ -27,12 +27,12 @@ namespace M2.Shared
 					return 1.5;
 				case MaterialEnum.UVFS:
 				case MaterialEnum.Fused_Silica:
-					B1 = 1.03961212;
-					B2 = 0.231792344;
-					B3 = 1.01046945;
-					C1 = 0.00600069867;
-					C2 = 0.0200179144;
-					C3 = 103.560653;
+					B1 = 0.6961663;
+					B2 = 0.4079426;
+					B3 = 0.8974794;
+					C1 = 0.004679148;
+					C2 = 0.0135120631;
+					C3 = 97.9340025;
 					break;
 				case MaterialEnum.Calcium_Fluoride:
 					B1 = 0.6961663;
