@@ -44,7 +44,7 @@ namespace M2.Shared
 						finally
 						{
 							SetStatus(shutterStatus);
-							if (shutterStatus == ShutterStatus.Open)
+							if (shutterStatus == ShutterStatus.Closed)
 							{
 								IsShutterClosed = true;
 							}
