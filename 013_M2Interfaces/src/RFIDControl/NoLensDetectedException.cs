@@ -5,6 +5,7 @@ namespace M2.Interfaces.RFIDControl
     /// <summary>
     /// Thrown when no lens is found. It uses the standard Exception constructor set.
     /// </summary>
+    [Serializable]
     public class NoLensDetectedException : Exception
     {
         public NoLensDetectedException()
