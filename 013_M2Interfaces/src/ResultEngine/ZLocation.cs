@@ -46,7 +46,9 @@ namespace M2.Interfaces.ResultEngine
 
 		public override int GetHashCode()
 		{
-			return Value.GetHashCode();
+			// Values equal within the tolerance must share a hash code, and tolerance equality
+			// cannot be bucketed consistently, so a constant is returned.
+			return 0;
 		}
 
 		public static bool operator ==(ZLocation left, ZLocation right)
