@@ -5,6 +5,7 @@ namespace M2.Interfaces.TableControl
     /// <summary>
     /// Thrown for rail positioning errors. It uses the standard Exception constructor set.
     /// </summary>
+    [Serializable]
     public class RailPositioningException : Exception
     {
         public RailPositioningException()
