@@ -32,7 +32,7 @@ public sealed unsafe class MappedMemoryManager<T> : MemoryManager<T> where T : u
         _mappedFile = mappedMemory.Map;
         // Capacity is in bytes; any remainder smaller than one element is dropped. For example, 10
         // bytes of an 8-byte T gives 1 element.
-        _elementCount = mappedMemory.Capacity / Marshal.SizeOf(typeof(T));
+        _elementCount = mappedMemory.Capacity / Unsafe.SizeOf<T>();
         Name = mappedMemory.Name;
     }
 
