@@ -148,24 +148,24 @@ public sealed class MetadataContainer : IMetadataSettable, IEquatable<MetadataCo
 
     public Boolean? GetMetadata(MetadataKey<Boolean?> key) => _booleans.TryGetValue(key.MetadataName, out var value)
                                                                   ? value
-                                                                  : default;
+                                                                  : (Boolean?)null;
 
     public Int32? GetMetadata(MetadataKey<Int32?> key) => _integers.TryGetValue(key.MetadataName, out var value)
                                                               ? value
-                                                              : default;
+                                                              : (Int32?)null;
 
     public UInt32? GetMetadata(MetadataKey<UInt32?> key) => _unsignedIntegers.TryGetValue(key.MetadataName,
                                                                 out var value)
                                                                 ? value
-                                                                : default;
+                                                                : (UInt32?)null;
 
     public Double? GetMetadata(MetadataKey<Double?> key) => _doubles.TryGetValue(key.MetadataName, out var value)
                                                                 ? value
-                                                                : default;
+                                                                : (Double?)null;
 
     public DateTime? GetMetadata(MetadataKey<DateTime?> key) => _dateTimes.TryGetValue(key.MetadataName, out var value)
                                                                     ? value
-                                                                    : default;
+                                                                    : (DateTime?)null;
 
     /// <summary>
     /// Only the key decides which enum type comes back. A value stored through a key of one enum
@@ -173,7 +173,7 @@ public sealed class MetadataContainer : IMetadataSettable, IEquatable<MetadataCo
     /// other type with no check. Example: stored 2, read as any T, gives (T)2.
     /// </summary>
     public T? GetMetadata<T>(MetadataKey<T?> key)
-        where T : struct, Enum => _enums.TryGetValue(key.MetadataName, out var value) ? (T)Enum.ToObject(typeof(T), value) : default;
+        where T : struct, Enum => _enums.TryGetValue(key.MetadataName, out var value) ? (T)Enum.ToObject(typeof(T), value) : (T?)null;
 
     /// <summary>
     /// ImmutableInterlocked.Update retries the lambda until the swap succeeds, so concurrent
