@@ -41,10 +41,17 @@ namespace EvsaLix.Configuration.HDF5
                             // this process's layout.
                             var realType = H5T.get_native_type(type.Id, H5T.direction_t.ASCEND);
 
-                            fixed (byte* buf = buffer.Buffer)
+                            try
                             {
-                                var ptr = new IntPtr(buf);
-                                H5Helper.ThrowOnError(H5A.read(attr.Id, realType, ptr));
+                                fixed (byte* buf = buffer.Buffer)
+                                {
+                                    var ptr = new IntPtr(buf);
+                                    H5Helper.ThrowOnError(H5A.read(attr.Id, realType, ptr));
+                                }
+                            }
+                            finally
+                            {
+                                H5T.close(realType);
                             }
 
                             // Decodes the whole fixed size, so any padding or terminator bytes
