@@ -22,8 +22,8 @@ public sealed class DataSetStringAttributeWriter
     public unsafe void Write(string name, string data)
     {
         using var dataType = SafeHDF.NewType(H5T.C_S1);
-        // The initial size is the character count; the attribute is created with this size.
-        dataType.SetSize((ulong)data.Length);
+        // The initial size is the UTF-8 byte count; the attribute is created with this size.
+        dataType.SetSize((ulong)Encoding.UTF8.GetByteCount(data));
         dataType.SetEncoding(H5T.cset_t.UTF8);
         using var dataSpace = SafeHDF.NewDataSpace();
         using var attribute = SafeHDF.NewAttribute(name, _dataSetHandle, dataSpace, dataType);
@@ -32,7 +32,7 @@ public sealed class DataSetStringAttributeWriter
         using var buffer = new SafeByteBuffer(Encoding.UTF8.GetMaxByteCount(data.Length));
         var actualByteLength = Encoding.UTF8.GetBytes(data, 0, data.Length, buffer.Buffer, 0);
         // The memory type is resized to the encoded byte count, e.g. "é" has 1 character but 2
-        // bytes, so the memory type and the attribute type can differ.
+        // bytes, so the memory type and the attribute type match.
         dataType.SetSize((ulong)actualByteLength);
         fixed (byte* p = buffer.Buffer)
         {
