@@ -24,8 +24,8 @@ public sealed class GroupStringAttributeWriter
     public unsafe void Write(string name, string data)
     {
         using var dataType = SafeHDF.NewType(H5T.C_S1);
-        // The attribute is created with the character count as its size.
-        dataType.SetSize((ulong)data.Length);
+        // The attribute is created with the UTF-8 byte count as its size.
+        dataType.SetSize((ulong)Encoding.UTF8.GetByteCount(data));
         dataType.SetEncoding(H5T.cset_t.UTF8);
         using var dataSpace = SafeHDF.NewDataSpace();
         using var attribute = SafeHDF.NewAttribute(name, _groupHandle, dataSpace, dataType);
@@ -33,8 +33,8 @@ public sealed class GroupStringAttributeWriter
         // that is larger than what we think we should be requesting.
         using var buffer = new SafeByteBuffer(Encoding.UTF8.GetMaxByteCount(data.Length));
         var actualByteLength = Encoding.UTF8.GetBytes(data, 0, data.Length, buffer.Buffer, 0);
-        // The memory type is narrowed to the encoded byte count, which can exceed the character
-        // count for non-ASCII text.
+        // The memory type is set to the encoded byte count, the size the attribute was created
+        // with.
         dataType.SetSize((ulong)actualByteLength);
         fixed (byte* p = buffer.Buffer)
         {
