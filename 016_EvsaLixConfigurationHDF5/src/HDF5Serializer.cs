@@ -211,8 +211,8 @@ namespace EvsaLix.Configuration.HDF5
         }
 
         /// <summary>
-        /// Supports Memory&lt;T&gt; only. ReadOnlyMemory&lt;T&gt; values that WriteSpan stores
-        /// cannot be read back through this method, so they end up on the untagged fallback path.
+        /// Supports Memory&lt;T&gt; and ReadOnlyMemory&lt;T&gt;, matching the types that WriteSpan
+        /// stores.
         /// </summary>
         private static bool TryExtractSpan(Type type, HDFDataSet dataSet, out object array)
         {
@@ -273,6 +273,66 @@ namespace EvsaLix.Configuration.HDF5
             if (type == typeof(Memory<float>))
             {
                 array = dataSet.ReadMemory<float>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<int>))
+            {
+                array = (ReadOnlyMemory<int>)dataSet.ReadMemory<int>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<uint>))
+            {
+                array = (ReadOnlyMemory<uint>)dataSet.ReadMemory<uint>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<long>))
+            {
+                array = (ReadOnlyMemory<long>)dataSet.ReadMemory<long>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<ulong>))
+            {
+                array = (ReadOnlyMemory<ulong>)dataSet.ReadMemory<ulong>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<short>))
+            {
+                array = (ReadOnlyMemory<short>)dataSet.ReadMemory<short>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<ushort>))
+            {
+                array = (ReadOnlyMemory<ushort>)dataSet.ReadMemory<ushort>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<bool>))
+            {
+                array = (ReadOnlyMemory<bool>)dataSet.ReadMemory<bool>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<double>))
+            {
+                array = (ReadOnlyMemory<double>)dataSet.ReadMemory<double>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<byte>))
+            {
+                array = (ReadOnlyMemory<byte>)dataSet.ReadMemory<byte>();
+                return true;
+            }
+
+            if (type == typeof(ReadOnlyMemory<float>))
+            {
+                array = (ReadOnlyMemory<float>)dataSet.ReadMemory<float>();
                 return true;
             }
 
