@@ -6,42 +6,42 @@ namespace EvsaLix.UI.Icons;
 public partial class MultiTemplateControl
 {
     /// <summary>
-    /// Any change to one of the five templates re-runs the selection, so a template set after load
-    /// replaces the one shown if it is now the better fit.
+    /// Any change to one of the five templates re-applies the selection, so a template set or
+    /// replaced after load is shown if it is the best fit.
     /// </summary>
     public static readonly DependencyProperty Size18ControlTemplateProperty =
         DependencyProperty.Register(nameof(Size18ControlTemplate), typeof(ControlTemplate),
             typeof(MultiTemplateControl), new PropertyMetadata((d, args) =>
             {
-                ((MultiTemplateControl)d).CheckVectorControlTemplate();
+                ((MultiTemplateControl)d).CheckVectorControlTemplate(true);
             }));
 
     public static readonly DependencyProperty Size24ControlTemplateProperty =
         DependencyProperty.Register(nameof(Size24ControlTemplate), typeof(ControlTemplate),
             typeof(MultiTemplateControl), new PropertyMetadata((d, args) =>
             {
-                ((MultiTemplateControl)d).CheckVectorControlTemplate();
+                ((MultiTemplateControl)d).CheckVectorControlTemplate(true);
             }));
 
     public static readonly DependencyProperty Size36ControlTemplateProperty =
         DependencyProperty.Register(nameof(Size36ControlTemplate), typeof(ControlTemplate),
             typeof(MultiTemplateControl), new PropertyMetadata((d, args) =>
             {
-                ((MultiTemplateControl)d).CheckVectorControlTemplate();
+                ((MultiTemplateControl)d).CheckVectorControlTemplate(true);
             }));
 
     public static readonly DependencyProperty Size48ControlTemplateProperty =
         DependencyProperty.Register(nameof(Size48ControlTemplate), typeof(ControlTemplate),
             typeof(MultiTemplateControl), new PropertyMetadata((d, args) =>
             {
-                ((MultiTemplateControl)d).CheckVectorControlTemplate();
+                ((MultiTemplateControl)d).CheckVectorControlTemplate(true);
             }));
 
     public static readonly DependencyProperty Size256ControlTemplateProperty =
         DependencyProperty.Register(nameof(Size256ControlTemplate), typeof(ControlTemplate),
             typeof(MultiTemplateControl), new PropertyMetadata((d, args) =>
             {
-                ((MultiTemplateControl)d).CheckVectorControlTemplate();
+                ((MultiTemplateControl)d).CheckVectorControlTemplate(true);
             }));
 
     /// <summary>
@@ -217,13 +217,15 @@ public partial class MultiTemplateControl
             if (Size256ControlTemplate != null) return VectorControlTemplate.Size256;
         }
 
-        // Above 48 units, Size256 is chosen only from width 128 upward. Below that, the largest
-        // smaller template is used, so a width of 100 with Size48 and Size256 set shows Size48.
+        // Above 48 units, Size256 is preferred only from width 128 upward. Below that, the largest
+        // smaller template is used, so a width of 100 with Size48 and Size256 set shows Size48;
+        // Size256 is the last resort.
         if (size.Width >= 128 && Size256ControlTemplate != null) return VectorControlTemplate.Size256;
         if (Size48ControlTemplate != null) return VectorControlTemplate.Size48;
         if (Size36ControlTemplate != null) return VectorControlTemplate.Size36;
         if (Size24ControlTemplate != null) return VectorControlTemplate.Size24;
         if (Size18ControlTemplate != null) return VectorControlTemplate.Size18;
+        if (Size256ControlTemplate != null) return VectorControlTemplate.Size256;
 
         return null;
     }
