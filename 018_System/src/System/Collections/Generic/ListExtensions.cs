@@ -50,17 +50,18 @@ namespace System.Collections.Generic
          {
             var notifyCollectionChanged = list as INotifyCollectionChanged;
             var change = new Subject<int>();
+            IDisposable disposable = Disposable.Empty;
             if (notifyCollectionChanged != null)
             {
                notifyCollectionChanged.CollectionChanged += Handler;
-               var disposable = Disposable.Create(() => notifyCollectionChanged.CollectionChanged -= Handler);
+               disposable = Disposable.Create(() => notifyCollectionChanged.CollectionChanged -= Handler);
             }
 
             // The observer receives the Count of the captured list, not the count the subject
             // carried.
-            return change
+            return new CompositeDisposable(change
                .Do(_ => observer.OnNext(list.Count))
-               .Subscribe();
+               .Subscribe(), disposable);
 
             void Handler(object o, NotifyCollectionChangedEventArgs args)
             {
