@@ -26,6 +26,7 @@ namespace System.Collections.Specialized
             INotifyCollectionChanged notifyCollectionChanged = list as INotifyCollectionChanged;
 
             var change = new Subject<int>();
+            IDisposable disposable = Disposable.Empty;
             if (notifyCollectionChanged != null)
             {
                NotifyCollectionChangedEventHandler handler = (o, args) =>
@@ -36,13 +37,13 @@ namespace System.Collections.Specialized
                      change.OnNext(list.Count);
                };
                notifyCollectionChanged.CollectionChanged += handler;
-               var disposable = Disposable.Create(() => notifyCollectionChanged.CollectionChanged -= handler);
+               disposable = Disposable.Create(() => notifyCollectionChanged.CollectionChanged -= handler);
             }
 
             // The value pushed through the subject is not used; the observer receives the list's
             // Count as read at that moment.
-            return change.Do(_ => observer.OnNext(list.Count))
-                         .Subscribe();
+            return new CompositeDisposable(change.Do(_ => observer.OnNext(list.Count))
+                                                 .Subscribe(), disposable);
          });
       }
 
@@ -192,6 +193,7 @@ namespace System.Collections.Specialized
          // Existing items are reported before the handler is attached, so changes made during this
          // loop are not reported.
          list.ForEach(onAdd);
+         var tracked = list.ToList();
 
          var compositeDisposable = new CompositeDisposable();
 
@@ -222,19 +224,19 @@ namespace System.Collections.Specialized
                         onAdd(newItem);
                      break;
 
-                  // Reset args carry no removed items, so onRemove runs over the list's current
-                  // contents. Items cleared by the Reset are not passed to onRemove, and the items
-                  // still present get onRemove followed by onAdd.
+                  // Reset args carry no removed items, so onRemove runs over the items held before
+                  // the Reset, and onAdd runs over the list's current contents.
                   case NotifyCollectionChangedAction.Reset:
                      // A sender that is not an IList<T> makes Reset do nothing. An IReadOnlyList
                      // that does not also implement IList<T> falls into this case.
                      if (o is IList<T> resetList)
                      {
-                        resetList.ForEach(onRemove);
+                        tracked.ForEach(onRemove);
                         resetList.ForEach(onAdd);
                      }
                      break;
                }
+               tracked = list.ToList();
             };
 
             notifyCollectionChanged.CollectionChanged += handler;
@@ -258,6 +260,7 @@ namespace System.Collections.Specialized
             onRemove = obj => { };
 
          list.ForEach(onAdd);
+         var tracked = list.ToList();
 
          var compositeDisposable = new CompositeDisposable();
 
@@ -287,11 +290,12 @@ namespace System.Collections.Specialized
                   case NotifyCollectionChangedAction.Reset:
                      if (o is IList<TItem> resetList)
                      {
-                        resetList.ForEach(onRemove);
+                        tracked.ForEach(onRemove);
                         resetList.ForEach(onAdd);
                      }
                      break;
                }
+               tracked = list.ToList();
             };
 
             notifyCollectionChanged.CollectionChanged += handler;
