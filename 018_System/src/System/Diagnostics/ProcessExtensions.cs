@@ -147,7 +147,7 @@ public static class ProcessExtensions
             if (killWhenCancelled)
             {
                 // If the process has already exited there is nothing to kill.
-                if (process.HasExited)
+                if (HasExitedSafely(process))
                 {
                     return;
                 }
@@ -181,6 +181,11 @@ public static class ProcessExtensions
             // The exit handler is attached before Start so a fast exit is not missed.
             var tcs = new TaskCompletionSource<int>();
             waitTask = tcs.Task;
+            if (!killWhenCancelled)
+            {
+                // Without kill, the wait ends as canceled when the token fires.
+                actualCancellationToken.Register(() => tcs.TrySetCanceled());
+            }
             process.EnableRaisingEvents = true;
             process.Exited += (sender, args) =>
             {
