@@ -51,9 +51,9 @@ public sealed class ProcessOutput
 
     internal void AddError(int processId, string error)
     {
-        // Lines are appended with no separator, so "a" then "b" reads as "ab"; a null end marker
+        // Each line is appended with a line break, so "a" then "b" reads as two lines; a null end marker
         // appends nothing.
-        _error.Append(error);
+        if (error != null) _error.AppendLine(error);
         // Called on the process's reader thread, not the caller's.
         StandardErrorReceived?.Invoke(this, new ProcessOutputEventArgs(processId, error));
     }
@@ -63,8 +63,8 @@ public sealed class ProcessOutput
     /// </summary>
     internal void AddOutput(int processId, string error)
     {
-        // Lines are joined with no separator, as in AddError.
-        _output.Append(error);
+        // Lines are joined one per line, as in AddError.
+        if (error != null) _output.AppendLine(error);
         StandardOutputReceived?.Invoke(this, new ProcessOutputEventArgs(processId, error));
     }
 
