@@ -41,7 +41,7 @@ public sealed class DirectoryPath : IEquatable<DirectoryPath>
                                               // creates a new DirectoryPath, so walking up the
                                               // tree allocates one instance per level.
                                               var parent = System.IO.Path.GetDirectoryName(directoryPath);
-                                              if (parent != null)
+                                              if (!string.IsNullOrEmpty(parent))
                                                   return new DirectoryPath(parent);
                                               return null;
                                           });
@@ -230,9 +230,9 @@ public sealed class DirectoryPath : IEquatable<DirectoryPath>
     /// <returns>A 32-bit signed integer that is the hash code for this instance.</returns>
     public override int GetHashCode()
     {
-        // This hashes the Lazy wrapper's identity, not the segments, so two equal paths usually
-        // give different hash codes.
-        return _segments == null ? 0 : _segments.GetHashCode();
+        // Equal segments mean the same path text up to case, so the case-insensitive hash of
+        // FullPath is equal for equal paths.
+        return FullPath?.GetCaseInsensitiveHashCode() ?? 0;
     }
 
     /// <summary>
