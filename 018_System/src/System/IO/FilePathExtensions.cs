@@ -71,8 +71,12 @@ namespace System.IO
                 throw new ArgumentException("Value cannot be null or whitespace.", nameof(name));
             }
 
-            // Directory is null for a bare file name such as "a.txt", so this line throws
-            // NullReferenceException for paths that have no parent part.
+            // Directory is null for a bare file name such as "a.txt", so the new name is used alone.
+            if (filePath.Directory == null)
+            {
+                return new FilePath(name);
+            }
+
             return new FilePath(filePath.Directory.CombineWithFilePath(name));
         }
 
@@ -148,21 +152,34 @@ namespace System.IO
                 throw new ArgumentNullException(nameof(destinationFilePath));
             }
 
-            // Overwrite is done by deleting first, since File.Move on this framework cannot
-            // replace an existing file.
+            // Overwrite is done by moving the existing file aside first, since File.Move on this
+            // framework cannot replace an existing file.
             if (destinationFilePath.Exists && fileOverwriteChoice == FileOverwriteChoice.DoNotOverwrite)
             {
                 throw new InvalidOperationException("The file already exists.");
             }
 
             // The check runs again because the earlier test only throws; when overwrite is
-            // allowed, an existing target is removed here.
+            // allowed, an existing target is set aside here and restored if the move fails.
             if (destinationFilePath.Exists)
             {
-                destinationFilePath.Delete();
+                var backupPath = destinationFilePath.FullPath + "." + Guid.NewGuid().ToString("N") + ".tmp";
+                File.Move(destinationFilePath, backupPath);
+                try
+                {
+                    File.Move(filePath, destinationFilePath);
+                }
+                catch
+                {
+                    File.Move(backupPath, destinationFilePath);
+                    throw;
+                }
+
+                File.Delete(backupPath);
+                return destinationFilePath;
             }
 
-            // If the move fails after the delete, the old destination file is already gone.
+            // No target exists, so the file is moved directly.
             File.Move(filePath, destinationFilePath);
             return destinationFilePath;
         }
