@@ -75,10 +75,10 @@ namespace System.IO
                 return EnumerateDirectories(path, searchPattern);
             }
 
-            // Recursive search runs the pattern in every directory of the store, not only those
-            // below path, and the result is flattened with duplicates removed.
+            // Recursive search runs the pattern in path and every directory below it, and the
+            // result is flattened with duplicates removed.
             var paths = new List<string>();
-            var paths2 = GetAllDirectoryPaths();
+            var paths2 = GetDirectoryPathsFrom(path);
             var enumerable = paths2;
             foreach (var dir in enumerable)
             {
@@ -130,11 +130,9 @@ namespace System.IO
                 return EnumerateFiles(path, searchPattern);
             }
 
-            // GetAllFilePaths returns file paths, and each one is then used as a folder in the
-            // pattern query, so the result depends on what GetFileNames does with a pattern built
-            // on a file.
+            // The pattern is run in path and every directory below it.
             var paths = new List<string>();
-            var paths2 = GetAllFilePaths();
+            var paths2 = GetDirectoryPathsFrom(path);
             var enumerable = paths2;
             foreach (var dir in enumerable)
             {
@@ -323,88 +321,17 @@ namespace System.IO
         }
 
         /// <summary>
-        /// Gets all directory paths.
+        /// Gets the given path and all directory paths below it.
         /// </summary>
-        /// <returns>A list of all directory paths.</returns>
-        private List<string> GetAllDirectoryPaths()
+        /// <param name="path">The starting directory.</param>
+        /// <returns>A list of the directory paths.</returns>
+        private List<string> GetDirectoryPathsFrom(string path)
         {
-            var list = new List<string>();
-            var stack = new Stack<string>();
-            // The "*" entry stands for the store root; it is queried with "*" alone, because
-            // "*\\*" would match one level down instead.
-            var value = "*";
-            stack.Push(value);
-            while (stack.Count > 0)
+            var list = new List<string> { path };
+            for (var i = 0; i < list.Count; i++)
             {
-                var path = stack.Pop();
-                string filterPath;
-                if (path == "*")
-                {
-                    filterPath = "*";
-                }
-                else
-                {
-                    filterPath = path + "\\*";
-                }
-
-                var source = _isolatedStorage.GetDirectoryNames(filterPath).ToList();
-                var paths = new List<string>();
-                foreach (var item in source)
-                {
-                    // Paths from the root come out as "*\\name", since Path.Combine keeps the "*"
-                    // marker as a prefix.
-                    paths.Add(Path.Combine(path, item));
-                }
-
-                list.AddRange(paths);
-                // The store is queried a second time for the same names that are pushed here, so
-                // later levels are visited depth-first.
-                foreach (var directoryname in _isolatedStorage.GetDirectoryNames(filterPath))
-                {
-                    stack.Push(Path.Combine(path, directoryname));
-                }
-            }
-
-            return list;
-        }
-
-        /// <summary>
-        /// Gets a list of all file paths.
-        /// </summary>
-        /// <returns>A list of all file paths.</returns>
-        private List<string> GetAllFilePaths()
-        {
-            var list = new List<string>();
-            var stack = new Stack<string>();
-            var value = "*";
-            stack.Push(value);
-            while (stack.Count > 0)
-            {
-                var path = stack.Pop();
-                string filterPath;
-                if (path == "*")
-                {
-                    filterPath = "*";
-                }
-                else
-                {
-                    filterPath = path + "\\*";
-                }
-
-                // Only file names are collected, but traversal still goes down through
-                // subdirectory names below.
-                var source = _isolatedStorage.GetFileNames(filterPath).ToList();
-                var paths = new List<string>();
-                foreach (var item in source)
-                {
-                    paths.Add(Path.Combine(path, item));
-                }
-
-                list.AddRange(paths);
-                foreach (var directoryname in _isolatedStorage.GetDirectoryNames(filterPath))
-                {
-                    stack.Push(Path.Combine(path, directoryname));
-                }
+                var dir = list[i];
+                list.AddRange(EnumerateDirectories(dir).Select(name => Path.Combine(dir, name)));
             }
 
             return list;
