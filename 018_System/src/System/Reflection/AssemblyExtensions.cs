@@ -54,7 +54,7 @@ public static class AssemblyExtensions
         // characters decoded. That path is where the assembly was loaded from, which can differ
         // from Location under shadow copying.
         var uri = new Uri(assembly.CodeBase);
-        var dir = System.IO.Path.GetDirectoryName(uri.LocalPath);
+        var dir = System.IO.Path.GetDirectoryName(uri.LocalPath + Uri.UnescapeDataString(uri.Fragment));
 
         if (string.IsNullOrWhiteSpace(dir))
             return null;
