@@ -48,7 +48,7 @@ namespace System.Threading
             IsEnabled = false;
             WaitForTick();
         }
-        private volatile bool _ticking;
+        private int _activeTicks;
 
         /// <inheritdoc/>
         public event EventHandler<TimerEventArgs> Tick;
@@ -79,7 +79,7 @@ namespace System.Threading
             }
 
             // The result of SpinUntil is ignored, so a timeout returns silently.
-            SpinWait.SpinUntil(() => !_ticking, TickWaitTime);
+            SpinWait.SpinUntil(() => Volatile.Read(ref _activeTicks) == 0, TickWaitTime);
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace System.Threading
 
             try
             {
-                _ticking = true;
+                Interlocked.Increment(ref _activeTicks);
                 TickContext.Value = true;
                 args = new TimerEventArgs(state);
 
@@ -100,7 +100,7 @@ namespace System.Threading
             }
             finally
             {
-                _ticking = false;
+                Interlocked.Decrement(ref _activeTicks);
                 TickContext.Value = false;
 
                 // This runs after every handler has finished. It stops the timer but leaves
