@@ -154,12 +154,13 @@ public static class TaskExtensions
     public static async Task AwaitWithTimeout(this Task task, TimeSpan timeout)
     {
         // The delay is never canceled, so its timer keeps running until the timeout passes even
-        // when the task finishes first. A fault in the task does not surface here, because only
-        // completion is compared.
+        // when the task finishes first. If the task wins, it is awaited so that its fault or
+        // cancellation is rethrown.
         var resultTask = await Task.WhenAny(task, Task.Delay(timeout)).ConfigureAwait(false);
         // The task may go on running after the timeout. Only the wait is abandoned.
         if (resultTask != task)
             throw new TimeoutException("Timed out waiting awaiting the task");
+        await task.ConfigureAwait(false);
     }
 
     /// <summary>
