@@ -76,7 +76,7 @@ namespace System
             }
 
             // Uses the runtime type, so a derived instance yields the derived class's assembly.
-            return item.GetType().Assembly;
+            return (item as Type ?? item.GetType()).Assembly;
         }
     }
 }
