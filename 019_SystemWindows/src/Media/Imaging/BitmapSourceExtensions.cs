@@ -684,8 +684,13 @@ namespace System.Windows.Media.Imaging
 
             // Writing Proper Tags
             tiff.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
-            // Photometric is always MINISBLACK, so color pixels are tagged as grayscale samples.
-            tiff.SetField(TiffTag.PHOTOMETRIC, Photometric.MINISBLACK);
+            // Photometric is RGB for three or more channels, with the fourth marked as alpha;
+            // otherwise MINISBLACK.
+            tiff.SetField(TiffTag.PHOTOMETRIC, channels >= 3 ? Photometric.RGB : Photometric.MINISBLACK);
+            if (channels == 4)
+            {
+                tiff.SetField(TiffTag.EXTRASAMPLES, 1, new short[] { (short)(source.Format == PixelFormats.Pbgra32 ? ExtraSample.ASSOCALPHA : ExtraSample.UNASSALPHA) });
+            }
             tiff.SetField(TiffTag.COMPRESSION, GetCompression(compression));
             tiff.SetField(TiffTag.FILLORDER, FillOrder.MSB2LSB);
         }
@@ -793,6 +798,18 @@ namespace System.Windows.Media.Imaging
 
             // Copy to buffer
             source.CopyPixels(imageBuffer, stride, 0);
+
+            // TIFF RGB expects red first, so blue and red are swapped for 8-bit BGR formats.
+            if (source.Format == PixelFormats.Bgr24 || source.Format == PixelFormats.Bgra32 || source.Format == PixelFormats.Pbgra32)
+            {
+                var step = bpp / 8;
+                for (int p = 0; p + 2 < imageBuffer.Length; p += step)
+                {
+                    var b = imageBuffer[p];
+                    imageBuffer[p] = imageBuffer[p + 2];
+                    imageBuffer[p + 2] = b;
+                }
+            }
 
             // Write data
             int offset = 0;
