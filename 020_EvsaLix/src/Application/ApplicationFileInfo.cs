@@ -32,7 +32,7 @@ namespace EvsaLix.Application {
             this.DisplayName = displayName;
             this.DefaultDirectory = defaultDirectory;
             this.Extensions = extensions.Select(e => e.TrimStart('.')).ToList();
-            this.PrimaryExtension = extensions.First();
+            this.PrimaryExtension = this.Extensions.First();
         }
 
         /// <summary>
