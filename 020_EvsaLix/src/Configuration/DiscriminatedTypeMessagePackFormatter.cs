@@ -29,13 +29,13 @@ namespace EvsaLix.Configuration
             writer.WriteArrayHeader(2);
             writer.Write(value.TypeDiscriminator);
 
-            if (MessagePackIntegration.DefaultOptions.Resolver.GetFormatterDynamic(value.GetType()) is not IMessagePackFormatter<T> formatter)
+            if (MessagePackIntegration.DefaultOptions.Resolver.GetFormatterDynamic(value.GetType()) is null)
             {
                 writer.WriteNil();
                 return;
             }
 
-            formatter.Serialize(ref writer, value, options);
+            MessagePackSerializer.Serialize(value.GetType(), ref writer, value, options.WithResolver(MessagePackIntegration.DefaultOptions.Resolver));
         }
 
         /// <summary>
@@ -64,7 +64,10 @@ namespace EvsaLix.Configuration
                         break;
                     case 1:
                         if (string.IsNullOrEmpty(discriminator))
+                        {
+                            reader.Skip();
                             break;
+                        }
 
                         // An unknown discriminator triggers one rescan of loaded assemblies,
                         // picking up types loaded since the last scan.
@@ -74,12 +77,20 @@ namespace EvsaLix.Configuration
                         // An unresolvable discriminator yields default instead of throwing.
                         if (!_discriminatedTypes.TryGetValue(discriminator!, out Type? valueType))
                         {
+                            reader.Skip();
                             value = default!;
                             break;
                         }
 
                         // Manually call dynamic resolver
-                        value = MessagePackIntegration.DefaultOptions.Resolver.GetFormatterDynamic(valueType) is IMessagePackFormatter<T> formatter ? formatter.Deserialize(ref reader, options) : default!;
+                        if (MessagePackIntegration.DefaultOptions.Resolver.GetFormatterDynamic(valueType) is null)
+                        {
+                            reader.Skip();
+                            value = default!;
+                            break;
+                        }
+
+                        value = MessagePackSerializer.Deserialize(valueType, ref reader, options.WithResolver(MessagePackIntegration.DefaultOptions.Resolver)) is T typed ? typed : default!;
                         break;
                     default:
                         reader.Skip();
@@ -96,13 +107,32 @@ namespace EvsaLix.Configuration
         /// full name make ToImmutableDictionary throw.
         /// </summary>
         private void RefreshTypes() => _discriminatedTypes = AppDomain.CurrentDomain.GetAssemblies().
-            SelectMany(s => s.GetTypes()).
+            SelectMany(s => GetLoadableTypes(s)).
             Where(type =>
             {
                 Type baseType = typeof(T);
-                return baseType.IsAssignableFrom(type) && type.IsClass && !type.IsAbstract;
+                try
+                {
+                    return baseType.IsAssignableFrom(type) && type.IsClass && !type.IsAbstract;
+                }
+                catch (TypeLoadException)
+                {
+                    return false;
+                }
             }).
             ToImmutableDictionary(t => t.FullName!, t => t);
+
+        private static Type[] GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.OfType<Type>().ToArray();
+            }
+        }
 
         ImmutableDictionary<string, Type> _discriminatedTypes = ImmutableDictionary<string, Type>.Empty;
     }
