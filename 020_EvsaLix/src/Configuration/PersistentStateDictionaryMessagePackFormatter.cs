@@ -90,6 +90,11 @@ namespace EvsaLix.Configuration {
         public PersistentStateDictionary Deserialize(ref MessagePackReader reader, MessagePackSerializerOptions options)
         {
             var state = new PersistentStateDictionary();
+            if (reader.TryReadNil())
+            {
+                return state;
+            }
+
             options.Security.DepthStep(ref reader);
 
             var nestedStateSerializer = options.Resolver.GetFormatter<IPersistentStateDictionary>();
@@ -103,6 +108,12 @@ namespace EvsaLix.Configuration {
             for (var i = 0; i < pairs; i++)
             {
                 var key = reader.ReadString();
+
+                if (reader.TryReadNil())
+                {
+                    state.Add(key, null);
+                    continue;
+                }
 
                 var itemCount = reader.ReadArrayHeader();
 
