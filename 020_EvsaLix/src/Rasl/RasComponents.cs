@@ -28,5 +28,5 @@ public enum RasComponents
     /// <summary>
     /// All Rasl components
     /// </summary>
-    All = 5,
+    All = Attenuator | Shutter | Rail,
 }
