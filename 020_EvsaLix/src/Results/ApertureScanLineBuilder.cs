@@ -30,15 +30,18 @@ namespace EvsaLix.Results
 			// The visitor callback receives only the aperture, so the data is parked under the
 			// aperture's name for it to pick up. A repeated call for the same name replaces the
 			// parked data.
-			_processedData.AddOrUpdate(aperture.Name, processedData, (ApertureName _, IProcessedData __) => processedData);
-			aperture.Visit(this);
-			// Removing the result hands the collection to the caller and leaves nothing stored for
-			// this name.
-			if (!_scanLines.TryRemove(aperture.Name, out var value))
+			lock (_processedData)
 			{
-				throw new InvalidOperationException("The scan lines were not available");
+				_processedData.AddOrUpdate(aperture.Name, processedData, (ApertureName _, IProcessedData __) => processedData);
+				aperture.Visit(this);
+				// Removing the result hands the collection to the caller and leaves nothing stored for
+				// this name.
+				if (!_scanLines.TryRemove(aperture.Name, out var value))
+				{
+					throw new InvalidOperationException("The scan lines were not available");
+				}
+				return value;
 			}
-			return value;
 		}
 
 		void IApertureVisitor.Accept(FullAperture fullAperture)
