@@ -21,10 +21,6 @@ namespace EvsaLix.Results
 
 		protected override DateTimeResultValue DeserializeValue(ref MessagePackReader reader, MessagePackSerializerOptions options, ResultValueIdentifier valueIdentifier, IsoReference isoReference, bool? isIso)
 		{
-			if (reader.TryReadNil())
-			{
-				return null;
-			}
 			IMessagePackFormatter<System.DateTime> messagePackFormatter = options.Resolver.GetFormatter<System.DateTime>();
 			if (reader.TryReadNil())
 			{
