@@ -96,8 +96,13 @@ namespace EvsaLix.Results
             /// <inheritdoc />
             public void Serialize(ref MessagePackWriter writer, ResultIdentifier value, MessagePackSerializerOptions options)
             {
-                // A null identifier is not written as nil here and fails on value.Name;
-                // Deserialize alone handles nil.
+                // A null identifier is written as nil, which Deserialize reads back as null.
+                if (value == null)
+                {
+                    writer.WriteNil();
+                    return;
+                }
+
                 writer.Write(value.Name);
             }
 
