@@ -9,7 +9,7 @@ public sealed class SerialNumberPersistenceSurrogate : PersistenceSurrogate<Seri
 {
     /// <inheritdoc />
     protected override SerialNumber CreateFromState(IPersistentStateDictionary state) =>
-        state.TryGetValue("Value", out string? serialValue)
+        state.TryGetValue("Value", out string? serialValue) && serialValue != string.Empty
             ? SerialNumber.FromString(serialValue)
             : SerialNumber.Empty;
 
