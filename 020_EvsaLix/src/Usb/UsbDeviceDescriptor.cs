@@ -189,11 +189,18 @@ public sealed class UsbDeviceDescriptor : IEquatable<UsbDeviceDescriptor>
         }
 
         // The path must not be blank, since UsbDevicePath throws on whitespace, so "04D2;162E;"
-        // throws instead of returning false.
+        // returns false.
         start = positions[1] + 1;
+        var path = value.Slice(start).ToString();
+        if (string.IsNullOrWhiteSpace(path))
+        {
+            descriptor = null;
+            return false;
+        }
+
         descriptor = new UsbDeviceDescriptor(
             new UsbDeviceIdentifier(id, cid),
-            new UsbDevicePath(value.Slice(start).ToString()));
+            new UsbDevicePath(path));
 
         return true;
     }
