@@ -382,10 +382,10 @@ namespace M2.Table.Syvenex
             {
                 CalibrateAll();
             }
-            catch (AggregateException e)
+            catch (TimeoutException)
             {
                 Abort();
-                throw e.InnerException ?? new RailCalibrationException("An unknown error caused the rail calibration to fail.");
+                throw;
             }
         }
 
@@ -603,7 +603,7 @@ namespace M2.Table.Syvenex
         }
 
         /// <summary>
-        /// The cached value is rounded to 3 decimals, but the stored value uses the unrounded input
+        /// The cached value is rounded to 5 decimals, but the stored value uses the unrounded input
         /// times 100000, truncated.
         /// </summary>
         public double MMStep
@@ -611,7 +611,7 @@ namespace M2.Table.Syvenex
             get => _mmStep;
             set
             {
-                _mmStep = Math.Round(value, 3);
+                _mmStep = Math.Round(value, 5);
                 SetVariable(34, (int) (value * uintMultiplier));
             }
         }
@@ -1127,10 +1127,10 @@ namespace M2.Table.Syvenex
         /// </summary>
         private bool TryWithPerformaxComms(Func<bool> func)
         {
-            var task = _performaxRetryPolicy.Execute(
-                async () => await TryWithPerformaxCommsAsync(func)
+            var result = _performaxRetryPolicy.Execute(
+                () => TryWithPerformaxCommsAsync(func).GetAwaiter().GetResult()
             );
-            return task.Result;
+            return result;
         }
 
         private readonly SemaphoreSlim _performaxGate = new SemaphoreSlim(1, 1);
