@@ -81,7 +81,7 @@ namespace M2.Table.Manual
                     shutterOverride.Open(this, taskCanceler);
                 }
             }
-            return ShutterStatus.Closed;
+            return ShutterStatus.Ok;
         }
     }
 }
