@@ -41,6 +41,13 @@ namespace M2.Table.Mivelin
                             break;
                         }
 
+                    case "BeamStreamSettings":
+                        {
+                            // Creating the table control API also registers it under this name.
+                            GetInterfaceX("TABLE_CONTROL_API");
+                            break;
+                        }
+
                     case "RAIL_HOMING_API":
                         {
                             // This returns directly and is never cached. It also creates the table
