@@ -31,6 +31,10 @@ namespace M2.Table.Mivelin
         {
             try
             {
+                if (_serialPort == null)
+                {
+                    _serialPort = new SerialPort(comName);
+                }
                 if (!_serialPort.IsOpen)
                 {
                     _serialPort.PortName = comName;
@@ -59,15 +63,15 @@ namespace M2.Table.Mivelin
             {
                 return false;
             }
-            // After a successful disconnect the port object is dropped, so IsConnected, Flush and
-            // SendData will throw on this instance from then on.
+            // After a successful disconnect the port object is dropped, so Flush and SendData
+            // will throw on this instance until Connect is called again.
             _serialPort = null;
             return true;
         }
 
         public bool IsConnected
         {
-            get { return _serialPort.IsOpen; }
+            get { return _serialPort != null && _serialPort.IsOpen; }
         }
 
         public void Flush()
