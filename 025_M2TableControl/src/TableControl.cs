@@ -53,9 +53,10 @@ namespace M2.TableControl
                 return;
 
             _connectedTable?.Disconnect();
+            _tInfo = null;
             _connectedTrunk = LoadTable(info);
             // With an empty DLL name there is no trunk. The previous table has already been
-            // disconnected, but its controls and _tInfo are kept.
+            // disconnected, but its controls are kept.
             if (_connectedTrunk == null)
                 return;
 
@@ -71,7 +72,7 @@ namespace M2.TableControl
             // On a table switch, callbacks registered on the old controls are carried over to the
             // new ones. This happens before the properties are replaced, because it reads them.
             // The precision control has no callbacks to copy.
-            if (_tInfo != null)
+            if (RailControl != null)
             {
                 RailControl.CopyCallbacks(railControl);
                 AttenuationControl.CopyCallbacks(attenuationControl);
