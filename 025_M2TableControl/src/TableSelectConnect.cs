@@ -18,6 +18,7 @@ namespace M2.TableControl
         private readonly ITableControl _tableControl;
         private readonly ServerChangeCollection<IMotorControllerChange> _callbacks = new();
         private ITInfo _tInfo;
+        private MotorControllerChangeRouter _router;
 
         public TableSelectConnect(ITableControl tableControl)
         {
@@ -31,10 +32,15 @@ namespace M2.TableControl
             _callbacks.CallAll(cb => cb.MotorControllerChanging(this));
             _tableControl.Connect(_tInfo = tInfo);
 
-            var router = new MotorControllerChangeRouter();
+            if (_router != null)
+            {
+                _router.MCDisconnected -= MotorControllerDisconnected;
+                _tableControl.RemoveCallback(_router);
+            }
+            var router = _router = new MotorControllerChangeRouter();
             router.MCDisconnected += MotorControllerDisconnected;
-            // A fresh router is registered on every connect, including the fallback to manual
-            // after a disconnect.
+            // A fresh router replaces the previous one on every connect, including the fallback
+            // to manual after a disconnect.
             _tableControl.AddCallback(router);
             _callbacks.CallAll(cb => cb.MotorControllerChanged(this));
         }
