@@ -128,6 +128,32 @@ namespace MotionUtility.Tests
             await Until(() => Math.Abs(table.Attenuation - 62) < 0.1);
         });
 
+        // An attenuator whose moves time out, as AttenuationControlHardware reports it.
+        private sealed class FailingAttenuation : M2.Shared.AttenuationControl
+        {
+            public int Writes;
+
+            public override double Attenuation
+            {
+                get => 0;
+                set { Writes++; throw new AttenuationException("The attenuation command did not respond."); }
+            }
+        }
+
+        [Fact]
+        public Task AFailedAttenuationWriteLeavesTheProgramRunning() => RunHost("5001", async get =>
+        {
+            var failing = new FailingAttenuation();
+            using (var table = new MotionUtility.UI.Table.TableController((ITableSelectConnect)get(typeof(ITableSelectConnect)), failing,
+                (IRailControl)get(typeof(IRailControl)), (IBeamStreamSettings)get(typeof(IBeamStreamSettings))))
+            {
+                var attenuation = new AttenuationControlViewModel(table) { CurrentAttenuation = 50 };
+                await Until(() => failing.Writes == 1);
+                attenuation.CurrentAttenuation = 60;
+                await Until(() => failing.Writes == 2);
+            }
+        });
+
         [Fact]
         public Task StatusShowsTheConnectedTable() => RunHost("5001", async get =>
         {
