@@ -44,7 +44,16 @@ namespace MotionUtility.UI.ViewModels
                   {
                       // The setter runs on a pool thread so a slow hardware write does not block
                       // the scheduler.
-                      await (Task.Run(() => tableController.Attenuation = attenuation)).ConfigureAwait(false);
+                      try
+                      {
+                          await (Task.Run(() => tableController.Attenuation = attenuation)).ConfigureAwait(false);
+                      }
+                      catch (Exception ex)
+                      {
+                          // A failed write is logged rather than ending the process; the next
+                          // change tries again.
+                          Logger.Error(ex, "Setting the attenuation to {Attenuation} failed", attenuation);
+                      }
                   }
               });
 
