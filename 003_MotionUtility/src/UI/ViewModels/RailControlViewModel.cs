@@ -43,7 +43,15 @@ namespace MotionUtility.UI.ViewModels
                 var currentRailPosition = _tableController.RailPosition;
                 if (_tableController.IsStopped && Math.Abs(railPosition - currentRailPosition) > 0.015)
                 {
-                    await Task.Run(() => _tableController.RailPosition = railPosition).ConfigureAwait(false);
+                    try
+                    {
+                        await Task.Run(() => _tableController.RailPosition = railPosition).ConfigureAwait(false);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed move is logged rather than ending the process.
+                        Logger.Error(ex, "Moving the rail to {RailPosition} failed", railPosition);
+                    }
                 }
             });
 
