@@ -49,7 +49,15 @@ namespace MotionUtility.UI.ViewModels
                    // back as new moves.
                    if (tableController.IsStopped && Math.Abs(railPosition - t) > .015)
                    {
-                       await (Task.Run(() => tableController.RailPosition = railPosition)).ConfigureAwait(false);
+                       try
+                       {
+                           await (Task.Run(() => tableController.RailPosition = railPosition)).ConfigureAwait(false);
+                       }
+                       catch (Exception ex)
+                       {
+                           // A failed move is logged rather than ending the process.
+                           Logger.Error(ex, "Moving the rail to {RailPosition} failed", railPosition);
+                       }
                    }
                });
 
