@@ -410,10 +410,9 @@ namespace EvsaLix.UI.Editors
             if (GetUpdateDeferModes(edit).HasFlag(UpdateDeferModes.MouseWheel)
               && edit.IsKeyboardFocusWithin)
             {
-                // One standard wheel notch reports a Delta of 120, so +120 gives 1 and a spin up,
-                // and -120 gives -1 and a spin down. Zero counts as down, so a smaller delta such
-                // as +60 also spins down. A multi-notch delta still spins only once.
-                var value = e.Delta / 120;
+                // Only the sign of Delta counts, so a delta smaller than one notch (120), such as
+                // +60, also spins up. Zero counts as down. A multi-notch delta still spins only once.
+                var value = Math.Sign(e.Delta);
 
                 if (value > 0)
                 {
