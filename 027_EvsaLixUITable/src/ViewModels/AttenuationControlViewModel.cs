@@ -40,7 +40,15 @@ namespace EvsaLix.UI.Table.ViewModels
                     if (status == AttenuatorStatus.Stopped &&
                         Math.Abs(attenuation - deviceAttenuation) > 0.001)
                     {
-                        await _attenuator.SetPercentage(attenuation).ConfigureAwait(false);
+                        try
+                        {
+                            await _attenuator.SetPercentage(attenuation).ConfigureAwait(false);
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed write is logged rather than ending the process.
+                            Logger.Error(ex, "Setting the attenuation to {Attenuation} failed", attenuation);
+                        }
                     }
                 });
 

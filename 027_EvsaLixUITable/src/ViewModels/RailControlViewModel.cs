@@ -46,7 +46,15 @@ namespace EvsaLix.UI.Table.ViewModels
                     if (status == RailStatus.Stopped &&
                         Math.Abs(railPosition - currentPosition) > 0.015)
                     {
-                        await _rail.SetPosition(railPosition, CancellationToken.None).ConfigureAwait(false);
+                        try
+                        {
+                            await _rail.SetPosition(railPosition, CancellationToken.None).ConfigureAwait(false);
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed move is logged rather than ending the process.
+                            Logger.Error(ex, "Moving the rail to {RailPosition} failed", railPosition);
+                        }
                     }
                 })
                 .DisposeWith(this);
