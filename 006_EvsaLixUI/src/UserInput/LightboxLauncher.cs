@@ -48,6 +48,7 @@ namespace EvsaLix.UI.UserInput
             // ContinueWith with an async lambda yields a nested task; it is unwrapped so this
             // method returns only after complete finishes.
             await this.ShowLightboxAsync(lightbox, priority).ContinueWith(async (_) => {
+                await _.ConfigureAwait(false);
                 if (complete != null)
                 {
                     await complete(lightbox, content).ConfigureAwait(false);
@@ -86,6 +87,7 @@ namespace EvsaLix.UI.UserInput
                     await complete(lightbox).ConfigureAwait(false);
                 }
                 await lightbox.DisposeAsync().ConfigureAwait(false);
+                await _.ConfigureAwait(false);
             }).Unwrap().ConfigureAwait(false);
         }
 
