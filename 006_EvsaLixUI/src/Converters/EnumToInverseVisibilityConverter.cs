@@ -137,13 +137,19 @@ public class EnumToInverseVisibilityConverter : MarkupExtension, IValueConverter
 
         if( value is Visibility visValue )
         {
-            object? p = parameter;
-            // A null parameter throws here, and EnumString is not used on the way back.
-            var parameterType = parameter.GetType();
+            // EnumString takes precedence over the ConverterParameter, as in Convert.
+            object? p = EnumString ?? parameter;
+
+            if( p is null )
+            {
+                return Binding.DoNothing;
+            }
+
+            var parameterType = p.GetType();
 
             if( !parameterType.IsEnum )
             {
-                if( parameter is not string s )
+                if( p is not string s )
                 {
                     return Binding.DoNothing;
                 }
