@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using EvsaLix.Configuration;
 using EvsaLix.Diagnostics;
 using EvsaLix.UI;
+using EvsaLix.UI.Configuration;
 using EvsaLix.UI.Requests;
 using EvsaLix.UI.UserInput;
 using Xunit;
@@ -47,6 +49,33 @@ public class UITests
         request.Send();
 
         Assert.Same(request, host.Shown);
+    }
+
+    [Fact]
+    public void StateLoadedAfterTheLoadStreamIsTakenReachesItsSubscribers()
+    {
+        // StateSubscription takes the stream when it is built, before any state is loaded.
+        var broadcaster = new StateBroadcaster();
+        var load = broadcaster.LoadStateForKey("Setup");
+        var state = new PersistentStateDictionary();
+        broadcaster.LoadState(state);
+
+        Assert.Same(state, load.FirstAsync().Wait().State);
+    }
+
+    [Fact]
+    public void RecentFilesClearedElsewhereStayCleared()
+    {
+        var settings = new InMemoryAppSettings();
+        using var selector = new PersisterSelector(settings, new StateBroadcaster());
+        using var recent = new RecentFileList(selector, SettingPath.Root, "Recent");
+        recent.Promote("a.dat");
+        recent.Promote("b.dat");
+
+        settings.SetValue<IList<string>>(SettingPath.Root, "Recent", new List<string>());
+
+        Assert.Empty(recent.RecentFiles);
+        Assert.Empty(settings.GetValue<IList<string>>(SettingPath.Root, "Recent"));
     }
 
     private sealed class Handler(string name, List<string> calls, bool cancel, bool fail = false) : IShutdownHandler
