@@ -33,9 +33,8 @@ internal sealed class BackstageGroupedTabItemBuilder : IBackstageGroupedTabItemB
 
     public ValueTask DisposeAsync()
     {
-        // Disposing the builder disposes the tab view model itself. The builder must therefore not
-        // be disposed while the tab is meant to stay in the backstage.
-        return _tabItem?.DisposeAsync() ?? default(ValueTask);
+        // Disposing the builder that created the tab view model disposes it; other users keep it.
+        return IsCreator ? _tabItem?.DisposeAsync() ?? default(ValueTask) : default(ValueTask);
     }
 
     public Task<IAsyncDisposable> BuildGroup<T>(string name, Func<IBackstageViewGroupBuilder<T>, Task> groupBuilder)

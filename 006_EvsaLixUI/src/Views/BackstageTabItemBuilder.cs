@@ -33,9 +33,9 @@ internal sealed class BackstageTabItemBuilder<T> : IBackstageTabItemBuilder<T>, 
 
     public ValueTask DisposeAsync()
     {
-        // Disposing the builder disposes the tab view model, which takes its subscriptions and
-        // backstage entry with it.
-        return _tabItem?.DisposeAsync() ?? default(ValueTask);
+        // Disposing the builder that created the tab view model disposes it, which takes its
+        // subscriptions and backstage entry with it; other users keep it.
+        return IsCreator ? _tabItem?.DisposeAsync() ?? default(ValueTask) : default(ValueTask);
     }
 
     ITabItemBuilder<T> ITabItemBuilder<T>.ConfigureTab(Action<ITabItem> tabAction)

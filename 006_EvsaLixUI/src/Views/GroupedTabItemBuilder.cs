@@ -34,8 +34,8 @@ internal sealed class GroupedTabItemBuilder : IGroupedTabItemBuilder, IAsyncDisp
     /// <inheritdoc />
     public ValueTask DisposeAsync()
     {
-        // Disposing the builder disposes the tab item it wraps.
-        return _tabItem?.DisposeAsync() ?? default;
+        // Disposing the builder that created the tab item disposes it; other users keep it.
+        return IsCreator ? _tabItem?.DisposeAsync() ?? default : default;
     }
 
     /// <inheritdoc />

@@ -32,7 +32,8 @@ public sealed class GroupedViewBuilder : IGroupedViewBuilder
     /// <inheritdoc />
     public ValueTask DisposeAsync()
     {
-        return _viewsItem?.DisposeAsync() ?? default;
+        // Only the builder that created the shared views item disposes it.
+        return IsCreator ? _viewsItem?.DisposeAsync() ?? default : default;
     }
 
     /// <inheritdoc />

@@ -27,8 +27,11 @@ namespace EvsaLix.UI.Views
 
 		public void Dispose()
 		{
-			// Disposes the shared tab itself, not only this builder's additions.
-			_tab?.TryDispose();
+			// Disposes the shared tab only when this builder created it, so other users keep it.
+			if (IsCreator)
+			{
+				_tab?.TryDispose();
+			}
 		}
 
 		public Task<IAsyncDisposable> BuildTabItem<T>(string name, Func<ITabItemBuilder<T>, Task> tabItemBuilder) where T : class, IViewModel

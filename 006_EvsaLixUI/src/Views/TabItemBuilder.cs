@@ -27,7 +27,8 @@ namespace EvsaLix.UI.Views
 
 		public ValueTask DisposeAsync()
 		{
-			return _tabItem?.DisposeAsync() ?? default;
+			// Only the builder that created the shared tab item disposes it.
+			return IsCreator ? _tabItem?.DisposeAsync() ?? default : default;
 		}
 
 		public ITabItemBuilder<T> DisposeWith(CompositeDisposable compositeDisposable)

@@ -29,7 +29,8 @@ namespace EvsaLix.UI.Views
 
         public ValueTask DisposeAsync()
         {
-            return _workspace?.DisposeAsync() ?? default(ValueTask);
+            // Only the builder that created the shared workspace disposes it.
+            return IsCreator ? _workspace?.DisposeAsync() ?? default(ValueTask) : default(ValueTask);
         }
 
         public IWorkspaceBuilder<T> ConfigureWorkspace(Action<IWorkspace<T>> workspaceAction)
