@@ -79,7 +79,8 @@ namespace EvsaLix.UI.Shell.BarItems
         /// <inheritdoc />
         public override void OnLoaded()
         {
-            // No dispose here: OnUnloaded has already disposed and nulled the previous helper.
+            // Any helper created before the first load is disposed before a new one is made.
+            _linkStateHelper?.Dispose();
             _linkStateHelper = new LinkStateHelper(this, LinkBase);
 
             base.OnLoaded();
