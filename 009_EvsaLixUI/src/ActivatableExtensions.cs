@@ -98,7 +98,16 @@ public static class ActivatableExtensions
                 // activation are not reused.
                 var disposables = new CompositeAsyncDisposable();
 
-                await block(disposables).ConfigureAwait(false);
+                try
+                {
+                    await block(disposables).ConfigureAwait(false);
+                }
+                catch
+                {
+                    // What the block added before it threw is released, as no handle returns it.
+                    await disposables.DisposeAsync().ConfigureAwait(false);
+                    throw;
+                }
 
                 // Returned as the single disposable, so everything the block added is disposed on
                 // deactivation.
