@@ -15,4 +15,24 @@ public class ShellTests
         Assert.Same(arguments, found);
         Assert.Same(arguments, builder.UseApplicationArguments<ApplicationArguments>());
     }
+
+    [Fact]
+    public async Task AnActivationWhoseBlockFailedRunsTheBlockAgainNextTime()
+    {
+        // A view model's activation block that fails once is run again by the next activation.
+        var item = new Activatable();
+        int runs = 0;
+        item.WhenActivated(async () => ++runs == 1 ? throw new InvalidOperationException() : Enumerable.Empty<IAsyncDisposable>());
+
+        await Assert.ThrowsAsync<InvalidOperationException>(() => item.Activator.Activate());
+        await item.Activator.Activate();
+        Assert.Equal(2, runs);
+    }
+
+    private sealed class Activatable : IActivatable
+    {
+        public ComponentActivator Activator { get; } = new ComponentActivator();
+
+        public ValueTask DisposeAsync() => Activator.DisposeAsync();
+    }
 }
