@@ -26,12 +26,12 @@ public sealed class GroupStringAttributeReader
 
         using var buffer = new SafeByteBuffer(byteCount);
 
-        // The native type id is used for the read but is not closed here.
-        var nativeTypeId = H5T.get_native_type(dataType.Id, H5T.direction_t.ASCEND);
+        using var nativeType =
+            new SafeDataTypeHandle(H5Helper.ThrowOnError(H5T.get_native_type(dataType.Id, H5T.direction_t.ASCEND)));
 
         fixed (byte* p = buffer.Buffer)
         {
-            _ = H5Helper.ThrowOnError(H5A.read(attributeHandle.Id, nativeTypeId, new IntPtr(p)));
+            _ = H5Helper.ThrowOnError(H5A.read(attributeHandle.Id, nativeType.Id, new IntPtr(p)));
         }
 
         // ASCII encoding is decoded as ASCII; any other encoding is decoded as UTF-8.
