@@ -6,6 +6,7 @@ namespace M2.Interfaces.TableControl
     /// Thrown for attenuation errors. The message and inner-exception constructors follow the usual
     /// Exception pattern.
     /// </summary>
+    [Serializable]
     public class AttenuationException : Exception
     {
         
