@@ -1,5 +1,6 @@
 using System;
 using System.IO.MemoryMappedFiles;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
@@ -77,9 +78,9 @@ namespace EvsaLix.Buffers
         public static NamedMappedMemory Create<T>(string name, int capacity) where T : unmanaged
         {
             name = GetMapName(name);
-            var mappedMemory = MemoryMappedFile.CreateNew(name, Marshal.SizeOf(typeof(T)) * capacity, MemoryMappedFileAccess.ReadWrite);
+            var mappedMemory = MemoryMappedFile.CreateNew(name, Unsafe.SizeOf<T>() * capacity, MemoryMappedFileAccess.ReadWrite);
             SetAclOnMappedMemory(mappedMemory);
-            return new NamedMappedMemory(name, mappedMemory, Marshal.SizeOf(typeof(T)) * capacity);
+            return new NamedMappedMemory(name, mappedMemory, Unsafe.SizeOf<T>() * capacity);
         }
         
         /// <summary>
