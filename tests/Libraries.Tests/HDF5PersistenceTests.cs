@@ -40,6 +40,48 @@ namespace Libraries.Tests
             }
         }
 
+        // A read-only memory value, which the span writer tags SPAN, reads back as the same numbers.
+        [Fact]
+        public async Task ReadOnlyMemoryReadsBack()
+        {
+            var factory = new HDF5PersistedFileFactory(new EmptyAppLogger());
+            var path = TempFile();
+
+            using (var writer = await factory.Create(path))
+            {
+                await writer.SettingsWriter.PersistSettings(Settings,
+                    new PersistentStateDictionary { { "Profile", new ReadOnlyMemory<int>(new[] { 4, 5, 6 }) } });
+            }
+
+            using (var reader = await factory.Open(path))
+            {
+                var state = await reader.SettingsReader.ReadState(Settings);
+                Assert.Equal(new[] { 4, 5, 6 }, ((ReadOnlyMemory<int>)state["Profile"]).ToArray());
+            }
+        }
+
+        public enum Größe { Klein, Groß }
+
+        // A value whose type name is not ASCII keeps its whole name in the "Type" attribute, so
+        // it reads back as that type.
+        [Fact]
+        public async Task ATypeNamedInUnicodeReadsBack()
+        {
+            var factory = new HDF5PersistedFileFactory(new EmptyAppLogger());
+            var path = TempFile();
+            var state = new PersistentStateDictionary { { "Size", Größe.Groß } };
+
+            using (var writer = await factory.Create(path))
+            {
+                await writer.SettingsWriter.PersistSettings(Settings, state);
+            }
+
+            using (var reader = await factory.Open(path))
+            {
+                Assert.Equal(state, await reader.SettingsReader.ReadState(Settings));
+            }
+        }
+
         // A file that is not HDF5 is refused before it is opened.
         [Fact]
         public async Task AForeignFileIsRefused()
