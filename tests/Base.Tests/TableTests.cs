@@ -1,4 +1,5 @@
 using Fenreria.TreePattern;
+using M2.Interfaces.RFIDControl;
 using M2.Interfaces.TableControl;
 using M2.Shared;
 using M2.Shared.Routers;
@@ -42,6 +43,14 @@ namespace Base.Tests
             connector.AttenuationControl.Increase();
             connector.AttenuationControl.Decrease();
             Assert.Equal(2, changes);
+        }
+
+        // A fused silica lens is computed with fused silica's dispersion: about 1.4585 at the
+        // helium d line (587.6 nm), where N-BK7's coefficients give 1.5168.
+        [Fact]
+        public void FusedSilicaUsesItsOwnRefractiveIndex()
+        {
+            Assert.Equal(1.4585, LensCalculations.RefractiveIndex(MaterialEnum.Fused_Silica, 587.6), 4);
         }
     }
 }
