@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using EvsaLix.Extensions;
@@ -52,6 +56,61 @@ namespace Base.Tests
         {
             Assert.Equal("Closing...", SPResource.Closing);
             Assert.False(string.IsNullOrEmpty(SPResource.Cancelling));
+        }
+
+        // MoveTo with overwrite sets the old destination aside, so a move that fails (here: no
+        // source) leaves it in place.
+        [Fact]
+        public void AFailedMoveKeepsTheFileItWouldHaveReplaced()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var destination = Path.Combine(folder, "kept.txt");
+                File.WriteAllText(destination, "kept");
+
+                Assert.ThrowsAny<IOException>(() => new FilePath(Path.Combine(folder, "missing.txt")).MoveTo(destination, FileOverwriteChoice.Overwrite));
+                Assert.Equal("kept", File.ReadAllText(destination));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void EqualDirectoryPathsHashAlike()
+        {
+            var paths = new HashSet<DirectoryPath> { new DirectoryPath("data/run"), new DirectoryPath("Data/Run") };
+
+            Assert.Single(paths);
+        }
+
+        [Fact]
+        public void ATopLevelRelativeDirectoryHasNoParent()
+        {
+            Assert.Null(new DirectoryPath("data").Parent);
+        }
+
+        // A Reset (Clear) carries no old items; the cleared ones still get onRemove.
+        [Fact]
+        public void ClearingATrackedCollectionRemovesEveryClearedItem()
+        {
+            var items = new ObservableCollection<int> { 1, 2 };
+            var removed = new List<int>();
+            using (items.ForEveryItem(null, removed.Add))
+                items.Clear();
+
+            Assert.Equal(new[] { 1, 2 }, removed);
+        }
+
+        [Fact]
+        public void AwaitWithTimeoutRethrowsTheTasksFault()
+        {
+            var faulted = Task.FromException(new InvalidOperationException());
+
+            Assert.Throws<InvalidOperationException>(() => faulted.AwaitWithTimeout(TimeSpan.FromSeconds(5)).GetAwaiter().GetResult());
         }
 
         private sealed class Counter : IDisposable
