@@ -46,7 +46,7 @@ namespace M2.Table.Manual
         /// <summary>
         /// The lock is held while overrides run, so Add or Remove from inside an override call
         /// would block other threads until it returns. Cancellation skips the remaining overrides
-        /// but still reports Closed.
+        /// but still reports Ok.
         /// </summary>
         protected override ShutterStatus PerformShutterClose(TaskCanceler taskCanceler)
         {
@@ -61,7 +61,7 @@ namespace M2.Table.Manual
                     shutterOverride.Close(this, taskCanceler);
                 }
             }
-            return ShutterStatus.Closed;
+            return ShutterStatus.Ok;
         }
 
         /// <summary>
