@@ -46,6 +46,15 @@ namespace TableDrivers.Tests
             Assert.False(shutter.IsShutterClosed);
         }
 
+        // The step is kept as the controller stores it, in 100000ths of a millimetre.
+        [Fact]
+        public void KeepsTheStepAsSet()
+        {
+            var table = Connect();
+            table.BeamStreamSettings.MMStep = 0.00375;
+            Assert.Equal(MMPerCount, table.RailControl.StepSize, 9);
+        }
+
         // Revision 0: the variables were never set; defaults are written only where the machine
         // allows it.
         [Fact]
