@@ -36,6 +36,11 @@ namespace M2.Table.Syvenex
             AddInterfaceX("BeamStreamSettings", API);
             break;
 
+          case "BeamStreamSettings":
+            // Creating the table control API also registers it under this name.
+            GetInterfaceX("TABLE_CONTROL_API");
+            break;
+
           case "RAIL_HOMING_API":
             // Returned directly and not cached, so each call reads the statistics from the current
             // table control API.
