@@ -1,4 +1,5 @@
 using System.Linq;
+using Fenreria.Interfaces;
 using Fenreria.Shared;
 using Fenreria.TreePattern;
 using M2.Interfaces.TableControl;
@@ -56,6 +57,28 @@ namespace M2.TableControl.Tests
             Assert.Null(ready);
             connector.RailControl.PositionSet = 2;
             Assert.Same(connector.RailControl, ready);
+        }
+
+        // A switch to a table with no driver leaves none connected; the previous one connects again.
+        [Fact]
+        public void ConnectsThePreviousTableAgainAfterASwitchThatLoadedNothing()
+        {
+            ITableControl connector = new TableControl(new CoreLogicTrunk(), new CoreLogicTrunk());
+            var oldRail = connector.RailControl;
+            connector.Connect(new TInfo());
+            connector.Connect(TInfo.Manual);
+            Assert.NotSame(oldRail, connector.RailControl);
+        }
+
+        // The manual table's shutter is moved by hand: opening and closing are done at once.
+        [Fact]
+        public void OpensAndClosesTheManualShutter()
+        {
+            var shutter = new TableControl(new CoreLogicTrunk(), new CoreLogicTrunk()).ShutterControl;
+            shutter.OpenShutter(TaskCanceler.None);
+            Assert.False(shutter.IsShutterClosed);
+            shutter.CloseShutter(TaskCanceler.None);
+            Assert.True(shutter.IsShutterClosed);
         }
 
         // Routers are held once, null (a listener of another kind) is refused, and a listener that
