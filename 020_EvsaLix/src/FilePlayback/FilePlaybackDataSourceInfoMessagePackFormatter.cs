@@ -10,7 +10,7 @@ namespace EvsaLix.FilePlayback
     /// Provides a formatter for <see cref="FilePlaybackDataSourceInfo"/>.
     /// </summary>
     internal sealed class FilePlaybackDataSourceInfoMessagePackFormatter
-        : DataSourceInfoMessagePackFormatterBase<FilePlaybackDataSourceInfo>
+        : DataSourceInfoMessagePackFormatterBase<FilePlaybackDataSourceInfo>, IMessagePackFormatter<FilePlaybackDataSourceInfo>
     {
         /// <inheritdoc/>
         protected override void SerializeValue(ref MessagePackWriter writer, FilePlaybackDataSourceInfo value, MessagePackSerializerOptions options)
