@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using EvsaLix.Configuration;
+using EvsaLix.Results;
 using EvsaLix.UI.Themes;
+using MessagePack;
 using Xunit;
 
 namespace Base.Tests
@@ -37,6 +39,17 @@ namespace Base.Tests
             Assert.Equal(Path.Combine(dir, "net481", "A.dll"), finder.FindAssembly("A.dll").FullPath);
             Assert.Equal(Path.Combine(dir, "B.dll"), finder.FindAssembly("B.dll").FullPath);
             Assert.Null(finder.FindAssembly("C.dll"));
+        }
+
+        // Written under its interface, as the discriminated resolver writes result values, a
+        // result value keeps its type and its data.
+        [Fact]
+        public void AResultValueWrittenUnderItsInterfaceReadsBackWithItsData()
+        {
+            var options = MessagePackSerializerOptions.Standard.WithResolver(DiscriminatedTypesMessagePackFormatterResolver.Instance);
+            IResultValue value = new ErrorResultValue(new ResultValueIdentifier("D4s", null), "No beam");
+            var read = (ErrorResultValue)MessagePackSerializer.Deserialize<IResultValue>(MessagePackSerializer.Serialize(value, options), options);
+            Assert.Equal("No beam", read.Value.message);
         }
     }
 }
