@@ -8,6 +8,7 @@ namespace EvsaLix.Performax
     /// <summary>
     /// Represents the exceptions that can occur when working with Performax hardware.
     /// </summary>
+    [Serializable]
     public class PerformaxException : Exception
     {
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 namespace M2.Table.Syvenex {
+    [Serializable]
     public class SyvenexSubRoutineTimeoutException : Exception {
         public SyvenexSubRoutineTimeoutException() {
         }

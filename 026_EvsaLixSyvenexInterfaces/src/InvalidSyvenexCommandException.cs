@@ -6,6 +6,7 @@ namespace EvsaLix.Syvenex.Interfaces
     /// <summary>
     /// Thrown for command text or arguments the Syvenex device rejects or cannot handle.
     /// </summary>
+    [Serializable]
     public class InvalidSyvenexCommandException : Exception
     {
         public InvalidSyvenexCommandException() { }

@@ -2,6 +2,7 @@ using System;
 
 namespace M2.Interfaces.DataSource
 {
+    [Serializable]
     public class NoCameraFoundException : Exception
     {
         public NoCameraFoundException()

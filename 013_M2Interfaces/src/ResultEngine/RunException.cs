@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 
 namespace M2.Interfaces.ResultEngine
 {
+    [Serializable]
     public class RunException : Exception
     {
         public RunException()
