@@ -2,6 +2,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Media.Media3D;
 using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Editors;
 using EvsaLix.UI.Editors;
@@ -94,7 +95,10 @@ public class EditClickBehavior : Behavior<BaseEdit>
         var originalSource = Mouse.DirectlyOver as DependencyObject;
         while (originalSource != null && originalSource is not SpinButton)
         {
-            originalSource = VisualTreeHelper.GetParent(originalSource);
+            // A content element, such as a run of text, has no visual parent.
+            originalSource = (originalSource is Visual || originalSource is Visual3D)
+                ? VisualTreeHelper.GetParent(originalSource)
+                : LogicalTreeHelper.GetParent(originalSource);
         }
 
         var isOnSpinButton = originalSource != null;
