@@ -102,8 +102,8 @@ namespace EvsaLix.UI.Controls
 
                         break;
                     case NotifyCollectionChangedAction.Move:
-                        // Replays the whole source order starting after the fixed columns, unlike
-                        // Add, which uses no Math.Max guard.
+                        // Replays the whole source order starting after the fixed columns; unlike
+                        // Add, it uses no Math.Max guard.
                         var startIndex = fixedColumnCount;
                         if (!(sender is IEnumerable columnsSource))
                         {

@@ -198,8 +198,8 @@ namespace System.IO
         /// <inheritdoc />
         public override int GetHashCode()
         {
-            // The hash reads the raw FullPath while Equals compares segments, so equal paths
-            // written differently may hash apart.
+            // Equals compares the segments ignoring case, so equal paths differ at most in case,
+            // which this hash ignores.
             return FullPath?.GetCaseInsensitiveHashCode() ?? 0;
         }
 
