@@ -25,19 +25,19 @@ namespace EvsaLix.UI.Shell
         /// </summary>
         private static void SetScreenSaverActive(bool active)
         {
-            var params1 = 0;
-            int params2;
+            var pvParam = 0;
+            int uiParam;
             NativeMethods.EXECUTION_STATE flags;
 
             if (active)
             {
-                params2 = 1;
+                uiParam = 1;
                 // ES_CONTINUOUS alone clears earlier requirements, letting the system sleep again.
                 flags = NativeMethods.EXECUTION_STATE.ES_CONTINUOUS;
             }
             else
             {
-                params2 = 0;
+                uiParam = 0;
                 // With ES_CONTINUOUS these requirements stay in force until the next call, not
                 // just one idle timer reset.
                 flags = NativeMethods.EXECUTION_STATE.ES_SYSTEM_REQUIRED |
@@ -45,7 +45,7 @@ namespace EvsaLix.UI.Shell
                         NativeMethods.EXECUTION_STATE.ES_CONTINUOUS;
             }
 
-            NativeMethods.SystemParametersInfo(NativeMethods.SPI_SETSCREENSAVEACTIVE, params2, ref params1,
+            NativeMethods.SystemParametersInfo(NativeMethods.SPI_SETSCREENSAVEACTIVE, uiParam, ref pvParam,
                 NativeMethods.SPIF_SENDCHANGE);
             NativeMethods.SetThreadExecutionState(flags);
         }

@@ -78,9 +78,7 @@ namespace System.IO
             // Recursive search runs the pattern in path and every directory below it, and the
             // result is flattened with duplicates removed.
             var paths = new List<string>();
-            var paths2 = GetDirectoryPathsFrom(path);
-            var enumerable = paths2;
-            foreach (var dir in enumerable)
+            foreach (var dir in GetDirectoryPathsFrom(path))
             {
                 paths.AddRange(EnumerateDirectories(dir, searchPattern));
             }
@@ -132,9 +130,7 @@ namespace System.IO
 
             // The pattern is run in path and every directory below it.
             var paths = new List<string>();
-            var paths2 = GetDirectoryPathsFrom(path);
-            var enumerable = paths2;
-            foreach (var dir in enumerable)
+            foreach (var dir in GetDirectoryPathsFrom(path))
             {
                 paths.AddRange(EnumerateFiles(dir, searchPattern));
             }
