@@ -1127,10 +1127,9 @@ namespace M2.Table.Syvenex
         /// </summary>
         private bool TryWithPerformaxComms(Func<bool> func)
         {
-            var result = _performaxRetryPolicy.Execute(
+            return _performaxRetryPolicy.Execute(
                 () => TryWithPerformaxCommsAsync(func).GetAwaiter().GetResult()
             );
-            return result;
         }
 
         private readonly SemaphoreSlim _performaxGate = new SemaphoreSlim(1, 1);
