@@ -12,7 +12,7 @@ namespace EvsaLix.UI.Views
         /// Initializes a new instance of the <see cref="OnDemandRibbonUILoaderAttribute" /> class.
         /// </summary>
         /// <param name="loaderType">Type of the loader.</param>
-        protected OnDemandRibbonUILoaderAttribute(Type loaderType)
+        public OnDemandRibbonUILoaderAttribute(Type loaderType)
             : base(loaderType)
         {
         }
