@@ -113,6 +113,16 @@ namespace Base.Tests
             Assert.Throws<InvalidOperationException>(() => faulted.AwaitWithTimeout(TimeSpan.FromSeconds(5)).GetAwaiter().GetResult());
         }
 
+        [Fact]
+        public void ValueTaskResultsKeepTheInputOrder()
+        {
+            var pending = new TaskCompletionSource<int>();
+            var results = new[] { new ValueTask<int>(pending.Task), new ValueTask<int>(2) }.WhenAll();
+            pending.SetResult(1);
+
+            Assert.Equal(new[] { 1, 2 }, results.AsTask().Result);
+        }
+
         private sealed class Counter : IDisposable
         {
             public int Count { get; private set; }

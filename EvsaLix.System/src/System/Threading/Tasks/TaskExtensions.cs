@@ -441,10 +441,8 @@ public static class TaskExtensions
         // sort through the tasks
         foreach (var task in tasks)
         {
-            // Result order is not input order. Tasks that completed synchronously come first,
-            // followed by the rest in input order. For example, inputs A (pending), B (done), C
-            // (pending) give B, A, C.
-            if (task.IsCompletedSuccessfully)
+            // Results keep input order: once a task is pending, every later task waits with it.
+            if (task.IsCompletedSuccessfully && notCompletedTasks.IsEmpty())
                 results.Add(task.Result);
             else
                 notCompletedTasks.Add(task.AsTask());
