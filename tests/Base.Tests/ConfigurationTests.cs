@@ -51,5 +51,13 @@ namespace Base.Tests
             var read = (ErrorResultValue)MessagePackSerializer.Deserialize<IResultValue>(MessagePackSerializer.Serialize(value, options), options);
             Assert.Equal("No beam", read.Value.message);
         }
+
+        [Fact]
+        public void TheEmptyValuesReadBack()
+        {
+            var surrogate = new EvsaLix.Usb.UsbDevicePathPersistenceSurrogate();
+            Assert.Equal(EvsaLix.Usb.UsbDevicePath.Empty, surrogate.Construct(surrogate.Deconstruct(EvsaLix.Usb.UsbDevicePath.Empty)));
+            Assert.Equal(EvsaLix.UI.Results.ResultDisplayInfo.Empty, EvsaLix.UI.Results.ResultDisplayInfo.Empty);
+        }
     }
 }

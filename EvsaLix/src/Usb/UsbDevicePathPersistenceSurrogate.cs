@@ -9,7 +9,7 @@ public sealed class UsbDevicePathPersistenceSurrogate : PersistenceSurrogate<Usb
 {
     /// <inheritdoc />
     protected override UsbDevicePath CreateFromState(IPersistentStateDictionary state) =>
-        state.TryGetValue("Value", out string? serialValue)
+        state.TryGetValue("Value", out string? serialValue) && !string.IsNullOrEmpty(serialValue)
             ? UsbDevicePath.FromString(serialValue)
             : UsbDevicePath.Empty;
 

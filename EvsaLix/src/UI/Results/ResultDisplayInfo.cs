@@ -26,18 +26,22 @@ namespace EvsaLix.UI.Results
             SortOrder = SortOrder.FromInt32(Int32.MaxValue);
         }
 
+        private ResultDisplayInfo()
+        {
+            SortOrder = SortOrder.FromInt32(Int32.MaxValue);
+        }
+
         public ResultDefinition ResultDefinition { get; }
         public string DisplayName { get; }
         public string Description { get; }
-        public string IsoReference => ResultDefinition.IsoReference?.Identifier;
+        public string IsoReference => ResultDefinition?.IsoReference?.Identifier;
         public bool IsIso { get; }
         public SortOrder SortOrder { get; set; }
 
         /// <summary>
-        /// Passing a null definition makes the constructor throw, so reading this property always
-        /// throws ArgumentNullException.
+        /// An instance with no definition, names or ISO reference.
         /// </summary>
-        public static ResultDisplayInfo Empty => new ResultDisplayInfo(null, null, null);
+        public static ResultDisplayInfo Empty => new ResultDisplayInfo();
 
         public bool Equals(ResultDisplayInfo other)
         {
