@@ -45,6 +45,7 @@ namespace EvsaLix.Configuration
                     {
                         TypeNameHandling = TypeNameHandling.Auto, // Allows serialization of derrived members when member is declared as interface or abstract type
                         TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Simple,
+                        SerializationBinder = new SettingsSerializationBinder(),
                         Error = (sender, args) => { args.ErrorContext.Handled = true; } // Ignore all errors (missing properties on deserialization)
                     };
                     var deserializedData = JsonConvert.DeserializeObject<Dictionary<string, object>>(jsonData, settingsSerializerSettings);
@@ -74,6 +75,19 @@ namespace EvsaLix.Configuration
             catch (UnauthorizedAccessException)
             {
                 // Catch errors for close on exit
+            }
+        }
+
+        /// <summary>
+        /// Builds only the types that settings hold (see <see cref="PersistedTypeBinder"/>); a value
+        /// naming any other type is skipped.
+        /// </summary>
+        private sealed class SettingsSerializationBinder : Newtonsoft.Json.Serialization.DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = base.BindToType(assemblyName, typeName);
+                return PersistedTypeBinder.IsPersisted(type) ? type : throw new JsonSerializationException($"Type '{typeName}' is not a settings type.");
             }
         }
     }

@@ -302,10 +302,9 @@ namespace EvsaLix.Configuration
             {
                 var formatter = new BinaryFormatter
                 {
-                    AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple
+                    AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple,
+                    Binder = new PersistedTypeBinder(_binder as System.Runtime.Serialization.SerializationBinder)
                 };
-                if (_binder is System.Runtime.Serialization.SerializationBinder sb)
-                    formatter.Binder = sb;
 
                 return formatter.Deserialize(stream);
             }

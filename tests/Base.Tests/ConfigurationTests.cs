@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using EvsaLix.Configuration;
 using EvsaLix.Results;
@@ -50,6 +51,27 @@ namespace Base.Tests
             IResultValue value = new ErrorResultValue(new ResultValueIdentifier("D4s", null), "No beam");
             var read = (ErrorResultValue)MessagePackSerializer.Deserialize<IResultValue>(MessagePackSerializer.Serialize(value, options), options);
             Assert.Equal("No beam", read.Value.message);
+        }
+
+        // Settings and persisted state read back with the types the program wrote into them; a
+        // value in the settings file that names any other type is skipped.
+        [Fact]
+        public void PersistedDataReadsBackItsOwnTypesAndSkipsAnyOther()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
+            var settings = new JsonSettings(System.IO.FileSystem.Default, file);
+            settings.SetValue(new SettingPath("Recent"), "Files", new List<string> { "a.h5" });
+            settings.Persist();
+            File.WriteAllText(file, File.ReadAllText(file).TrimEnd().TrimEnd('}') + ", \"Other\": { \"$type\": \"System.Text.StringBuilder, mscorlib\" } }");
+
+            settings.Refresh();
+            Assert.Equal(new[] { "a.h5" }, settings.GetValue<List<string>>(new SettingPath("Recent"), "Files"));
+            Assert.False(settings.HasSetting(SettingPath.Root, "Other"));
+
+            using var stream = new MemoryStream();
+            new PersistentStateDictionary { { "Value", new PersistentStateDictionary { { "Step", 5 } } } }.SerializeBinary(stream);
+            stream.Position = 0;
+            Assert.Equal(5, ((PersistentStateDictionary)((PersistentStateDictionary)PersistentStateDictionarySerializer.DeserializeBinary(stream))["Value"])["Step"]);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ namespace EvsaLix.Configuration;
 /// <summary>
 /// The saved state of an <see cref="IPersistent"/> object: named values, which may be nested states.
 /// </summary>
+[Serializable]
 public sealed class PersistentStateDictionary : Dictionary<string, object>, IPersistentStateDictionary
 {
     public PersistentStateDictionary()
@@ -11,6 +12,11 @@ public sealed class PersistentStateDictionary : Dictionary<string, object>, IPer
 
     public PersistentStateDictionary(IDictionary<string, object> state)
         : base(state)
+    {
+    }
+
+    private PersistentStateDictionary(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        : base(info, context)
     {
     }
 

@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 namespace EvsaLix.Configuration {
     public static class PersistentStateDictionarySerializer {
-        private static readonly BinaryFormatter BinaryFormatter = new BinaryFormatter();
+        private static readonly BinaryFormatter BinaryFormatter = new BinaryFormatter { Binder = new PersistedTypeBinder() };
 
         /// <summary>
         ///     Deserializes the binary.
