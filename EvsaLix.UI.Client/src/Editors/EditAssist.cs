@@ -282,38 +282,39 @@ namespace EvsaLix.UI.Editors
             // first switch away from Unset.
             edit.EditValueChanged -= ImmediateValueChangeHandler;
 
-            // Several flags share one hook, and each flag check below adds or removes one count.
-            // Example: with MouseUp and LeftMouseUp set and RightMouseUp clear, the mouse-up count
-            // goes up, up, then down. The net count is 1, so the handler stays attached. Keep each
-            // hook's Hook and Unhook calls paired across the whole sequence.
-            if (newValue.HasFlag(UpdateDeferModes.MouseUp)) HookPreviewMouseUp(edit);
-            else UnHookPreviewMouseUp(edit);
+            // Several flags share one hook, so only a flag that turns on adds a count and only one
+            // that turns off removes it; a set flag holds one count. An old Unset counts as no flags.
+            var oldValue = (UpdateTrigger)e.OldValue == UpdateDeferModes.Unset ? UpdateDeferModes.Never : (UpdateTrigger)e.OldValue;
+            var added = newValue & ~oldValue;
+            var removed = oldValue & ~newValue;
+            if (added.HasFlag(UpdateDeferModes.MouseUp)) HookPreviewMouseUp(edit);
+            else if (removed.HasFlag(UpdateDeferModes.MouseUp)) UnHookPreviewMouseUp(edit);
 
-            if (newValue.HasFlag(UpdateDeferModes.EnterPress)) HookPreviewKeyDown(edit);
-            else UnhookPreviewKeyDown(edit);
+            if (added.HasFlag(UpdateDeferModes.EnterPress)) HookPreviewKeyDown(edit);
+            else if (removed.HasFlag(UpdateDeferModes.EnterPress)) UnhookPreviewKeyDown(edit);
 
-            if (newValue.HasFlag(UpdateDeferModes.UpOrDown)) HookEditValueChange(edit);
-            else UnHookEditValueChange(edit);
+            if (added.HasFlag(UpdateDeferModes.UpOrDown)) HookEditValueChange(edit);
+            else if (removed.HasFlag(UpdateDeferModes.UpOrDown)) UnHookEditValueChange(edit);
 
-            if (newValue.HasFlag(UpdateDeferModes.LeftMouseUp)) HookPreviewMouseUp(edit);
-            else UnHookPreviewMouseUp(edit);
+            if (added.HasFlag(UpdateDeferModes.LeftMouseUp)) HookPreviewMouseUp(edit);
+            else if (removed.HasFlag(UpdateDeferModes.LeftMouseUp)) UnHookPreviewMouseUp(edit);
 
-            if (newValue.HasFlag(UpdateDeferModes.LeftOrRight)) HookEditValueChange(edit);
-            else UnHookEditValueChange(edit);
+            if (added.HasFlag(UpdateDeferModes.LeftOrRight)) HookEditValueChange(edit);
+            else if (removed.HasFlag(UpdateDeferModes.LeftOrRight)) UnHookEditValueChange(edit);
 
             // Goes through the same counter as ResetOnLostFocus, so clearing this flag leaves the
             // focus handlers attached while ResetOnLostFocus is still true.
-            if (newValue.HasFlag(UpdateDeferModes.LostFocus)) HookPreviewLostKeyboardFocus(edit);
-            else UnhookPreviewLostKeyboardFocus(edit);
+            if (added.HasFlag(UpdateDeferModes.LostFocus)) HookPreviewLostKeyboardFocus(edit);
+            else if (removed.HasFlag(UpdateDeferModes.LostFocus)) UnhookPreviewLostKeyboardFocus(edit);
 
-            if (newValue.HasFlag(UpdateDeferModes.RightMouseUp)) HookPreviewMouseUp(edit);
-            else UnHookPreviewMouseUp(edit);
+            if (added.HasFlag(UpdateDeferModes.RightMouseUp)) HookPreviewMouseUp(edit);
+            else if (removed.HasFlag(UpdateDeferModes.RightMouseUp)) UnHookPreviewMouseUp(edit);
 
-            if (newValue.HasFlag(UpdateDeferModes.MouseWheel)) HookPreviewMouseWheel(edit);
-            else UnhookPreviewMouseWheel(edit);
+            if (added.HasFlag(UpdateDeferModes.MouseWheel)) HookPreviewMouseWheel(edit);
+            else if (removed.HasFlag(UpdateDeferModes.MouseWheel)) UnhookPreviewMouseWheel(edit);
 
-            if (newValue.HasFlag(UpdateDeferModes.Spin)) HookEditValueChange(edit);
-            else UnHookEditValueChange(edit);
+            if (added.HasFlag(UpdateDeferModes.Spin)) HookEditValueChange(edit);
+            else if (removed.HasFlag(UpdateDeferModes.Spin)) UnHookEditValueChange(edit);
         }
 
         private static void PreviewKeyDown(object sender, KeyEventArgs e)
