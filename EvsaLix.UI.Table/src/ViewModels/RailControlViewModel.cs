@@ -40,21 +40,21 @@ namespace EvsaLix.UI.Table.ViewModels
                 .Where(_ => connector.IsConnected())
                 .Subscribe(async railPosition =>
                 {
-                    var currentPosition = await _rail.GetPosition().ConfigureAwait(false);
-                    var status = await _rail.GetStatus().ConfigureAwait(false);
-
-                    if (status == RailStatus.Stopped &&
-                        Math.Abs(railPosition - currentPosition) > 0.015)
+                    try
                     {
-                        try
+                        var currentPosition = await _rail.GetPosition().ConfigureAwait(false);
+                        var status = await _rail.GetStatus().ConfigureAwait(false);
+
+                        if (status == RailStatus.Stopped &&
+                            Math.Abs(railPosition - currentPosition) > 0.015)
                         {
                             await _rail.SetPosition(railPosition, CancellationToken.None).ConfigureAwait(false);
                         }
-                        catch (Exception ex)
-                        {
-                            // A failed move is logged rather than ending the process.
-                            Logger.Error(ex, "Moving the rail to {RailPosition} failed", railPosition);
-                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed read or move is logged rather than ending the process.
+                        Logger.Error(ex, "Moving the rail to {RailPosition} failed", railPosition);
                     }
                 })
                 .DisposeWith(this);
