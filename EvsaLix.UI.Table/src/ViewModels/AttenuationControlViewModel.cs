@@ -34,21 +34,21 @@ namespace EvsaLix.UI.Table.ViewModels
                 .Where(_ => connector.IsConnected())
                 .Subscribe(async attenuation =>
                 {
-                    var deviceAttenuation = await _attenuator.GetPercentage().ConfigureAwait(false);
-                    var status = await _attenuator.GetStatus().ConfigureAwait(false);
-
-                    if (status == AttenuatorStatus.Stopped &&
-                        Math.Abs(attenuation - deviceAttenuation) > 0.001)
+                    try
                     {
-                        try
+                        var deviceAttenuation = await _attenuator.GetPercentage().ConfigureAwait(false);
+                        var status = await _attenuator.GetStatus().ConfigureAwait(false);
+
+                        if (status == AttenuatorStatus.Stopped &&
+                            Math.Abs(attenuation - deviceAttenuation) > 0.001)
                         {
                             await _attenuator.SetPercentage(attenuation).ConfigureAwait(false);
                         }
-                        catch (Exception ex)
-                        {
-                            // A failed write is logged rather than ending the process.
-                            Logger.Error(ex, "Setting the attenuation to {Attenuation} failed", attenuation);
-                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed read or write is logged rather than ending the process.
+                        Logger.Error(ex, "Setting the attenuation to {Attenuation} failed", attenuation);
                     }
                 });
 
