@@ -348,8 +348,8 @@ namespace EvsaLix.UI.Editors
 
         private static void PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // Only double clicks go on. A ClickCount of 3 never reaches the check below.
-            if (e.ClickCount != 2)
+            // Only double and triple clicks go on.
+            if (e.ClickCount != 2 && e.ClickCount != 3)
                 return;
 
             if (!(sender is TextEdit edit))
@@ -367,7 +367,7 @@ namespace EvsaLix.UI.Editors
             if (spinButton != null) return;
 
             if (e.ClickCount == 2 && GetDoubleClickMode(edit) == EditClickMode.SelectAll
-              || e.ClickCount == 3 && GetDoubleClickMode(edit) == EditClickMode.SelectAll)
+              || e.ClickCount == 3 && GetTripleClickMode(edit) == EditClickMode.SelectAll)
             {
                 edit.SelectAll();
                 // Marked handled so that the editor's own double-click handling does not change
