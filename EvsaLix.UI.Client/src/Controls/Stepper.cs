@@ -44,6 +44,7 @@ namespace EvsaLix.UI.Controls
 
             if (st != null)
             {
+                st.ParentStepper = this;
                 var index = ItemContainerGenerator.IndexFromContainer(element);
                 // StepNumber is one-based, so the container at index 0 shows step 1.
                 st.SetValue(StepperItem.StepNumberPropertyKey, index + 1);
@@ -55,8 +56,6 @@ namespace EvsaLix.UI.Controls
                 {
                     st.IsActive = true;
                 }
-
-                st.ParentStepper = this;
             }
 
             base.PrepareContainerForItemOverride(element, item);
