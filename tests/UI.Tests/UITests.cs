@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using EvsaLix.Configuration;
@@ -78,6 +79,17 @@ public class UITests
         Assert.Empty(settings.GetValue<IList<string>>(SettingPath.Root, "Recent"));
     }
 
+    [Fact]
+    public void RecentFilesAreCheckedOnTheFileSystemAskedFor()
+    {
+        using var selector = new PersisterSelector(new InMemoryAppSettings(), new StateBroadcaster());
+        var recent = new RecentFileTrackerBuilder(new StoredFiles(), selector)
+            .Build(FileSystemType.IsolatedUserApplication, SettingPath.Root, "Recent");
+        recent.Promote("only-in-store.dat");
+
+        Assert.Equal("only-in-store.dat", recent.GetNextAvailableFile());
+    }
+
     private sealed class Handler(string name, List<string> calls, bool cancel, bool fail = false) : IShutdownHandler
     {
         public Task HandleShutdown(ShutdownNotification notification)
@@ -91,6 +103,14 @@ public class UITests
             calls.Add(name + "?");
             return fail ? throw new InvalidOperationException() : Task.FromResult(cancel);
         }
+    }
+
+    private sealed class StoredFiles : IFile, IFileSystemFactory
+    {
+        public bool Exists(string path) => true;
+        public string ReadAllText(string path) => "";
+        public void WriteAllText(string path, string contents) { }
+        public IFileSystem GetFileSystem(FileSystemType fileSystemType) => new FileSystem(this, null, null);
     }
 
     private sealed class Request() : UIRequest(UserInputPriority.Critical, "Test");

@@ -25,7 +25,7 @@ public class RecentFileList : DisposableBase, IRecentFileList
     private readonly Subject<string> _removedSubject;
     private readonly IDirectState _settings;
 
-    public RecentFileList(IPersisterSelector persisterSelector, SettingPath path, string key)
+    public RecentFileList(IPersisterSelector persisterSelector, SettingPath path, string key, IFileSystem? fileSystem = null)
     {
         if (persisterSelector == null)
         {
@@ -38,7 +38,7 @@ public class RecentFileList : DisposableBase, IRecentFileList
         }
 
         _settings = persisterSelector.AppSettings;
-        _fileSystem = persisterSelector.FileSystem;
+        _fileSystem = fileSystem ?? persisterSelector.FileSystem;
         _key = key;
         _path = path ?? throw new ArgumentNullException(nameof(path));
 

@@ -16,13 +16,9 @@ public class RecentFileTrackerBuilder : IRecentFileTrackerBuilder
         _persisterSelector = persisterSelector ?? throw new ArgumentNullException(nameof(persisterSelector));
     }
 
-    /// <summary>
-    /// The fileSystem argument is not passed on, so file existence checks always use the persister
-    /// selector's file system.
-    /// </summary>
     public IRecentFileList Build(IFileSystem fileSystem, SettingPath path, string key)
     {
-        return new RecentFileList(_persisterSelector, path, key);
+        return new RecentFileList(_persisterSelector, path, key, fileSystem);
     }
 
     public IRecentFileList Build(SettingPath path, string key)
