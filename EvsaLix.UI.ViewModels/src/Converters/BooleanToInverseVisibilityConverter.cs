@@ -37,10 +37,8 @@ namespace EvsaLix.UI.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Not the inverse of Convert: Visible converts back to true even though Convert makes
-            // Visible from false.
             Visibility? visibility = value as Visibility?;
-            return visibility == Visibility.Visible;
+            return visibility != Visibility.Visible;
         }
 
         #endregion
