@@ -39,7 +39,7 @@ namespace MotionUtility.Tests
             var services = await Task.WhenAny(run, Probe.Started.Task) == run ? throw new Exception("host ended: " + run.Result) : Probe.Started.Task.Result;
             var table = (ITableControl)services.GetService(typeof(ITableControl));
             // The ribbon's view models exist from the start, as the UI loader makes them, and their
-            // first values reach the table before a user could press anything.
+            // first values come from the table before a user could press anything.
             foreach (var viewModel in new[] { typeof(RailControlViewModel), typeof(AttenuationControlViewModel), typeof(ShutterControlViewModel) })
                 services.GetService(viewModel);
             await Task.Delay(500);
@@ -126,6 +126,17 @@ namespace MotionUtility.Tests
             await Until(() => Math.Abs(table.Attenuation - start) < 0.1 && attenuation.IsAttenuationAllowed);
             attenuation.CurrentAttenuation = 62;
             await Until(() => Math.Abs(table.Attenuation - 62) < 0.1);
+        });
+
+        [Fact]
+        public Task ANewAttenuationViewLeavesTheTablesAttenuation() => RunHost("5001", async get =>
+        {
+            var table = (ITableController)get(typeof(ITableController));
+            table.Attenuation = 40;
+            var attenuation = new AttenuationControlViewModel(table);
+            await Until(() => Math.Abs(attenuation.CurrentAttenuation - 40) < 0.1);
+            await Task.Delay(500);
+            Assert.Equal(40, table.Attenuation, 0);
         });
 
         // An attenuator whose moves time out, as AttenuationControlHardware reports it.

@@ -30,6 +30,7 @@ namespace EvsaLix.UI.Table.ViewModels
             // events, reaches this pipeline. The 0.001 tolerance stops a value that already
             // matches the device from being sent back, which avoids an echo loop.
             this.WhenAnyValue(x => x.CurrentAttenuation)
+                .Skip(1) // The value held at subscription, such as the default 0, is no user's choice.
                 .ObserveOnTaskScheduler()
                 .Where(_ => connector.IsConnected())
                 .Subscribe(async attenuation =>

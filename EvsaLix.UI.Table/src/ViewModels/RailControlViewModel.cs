@@ -36,6 +36,7 @@ namespace EvsaLix.UI.Table.ViewModels
             // The 0.015 tolerance drops writes caused by the device's own PositionChanged events
             // and by small rounding differences. The subscription is disposed with the view model.
             this.WhenAnyValue(x => x.RailPosition)
+                .Skip(1) // The value held at subscription, such as the default 0, is no user's choice.
                 .ObserveOnTaskScheduler()
                 .Where(_ => connector.IsConnected())
                 .Subscribe(async railPosition =>

@@ -36,6 +36,7 @@ namespace MotionUtility.UI.ViewModels
             // by more than 0.001 and no move is running; values echoed from AttenuationChanged
             // therefore do not trigger another write.
             this.WhenAnyValue(x => x.CurrentAttenuation)
+              .Skip(1) // The value held at subscription, such as the default 0, is no user's choice.
               .ObserveOnTaskScheduler()
               .Subscribe(async attenuation =>
               {

@@ -34,8 +34,9 @@ namespace MotionUtility.UI.ViewModels
 
             // Sends UI changes to the controller off the UI thread. It is skipped while
             // attenuating, or when the values differ by 1e-3 or less, so values echoed from
-            // AttenuationChanged are not written back.
-            this.WhenAnyValue(x => x.CurrentAttenuation).ObserveOnTaskScheduler().Subscribe(async attenuation =>
+            // AttenuationChanged are not written back. The value held at subscription, no user's
+            // choice, is skipped.
+            this.WhenAnyValue(x => x.CurrentAttenuation).Skip(1).ObserveOnTaskScheduler().Subscribe(async attenuation =>
             {
                 var currentAttenuation = _tableController.Attenuation;
                 if (!_tableController.IsAttenuating && Math.Abs(attenuation - currentAttenuation) > 1e-3)

@@ -40,6 +40,7 @@ namespace MotionUtility.UI.ViewModels
             });
 
             this.WhenAnyValue(x => x.RailPosition)
+                .Skip(1) // The value held at subscription, such as the default 0, is no user's choice.
                 .ObserveOnTaskScheduler()
                .Subscribe(async railPosition =>
                {

@@ -37,8 +37,8 @@ namespace MotionUtility.UI.ViewModels
 
             // Writes a changed position to the controller only while the rail is stopped and the
             // difference exceeds 0.015. This keeps positions echoed from RailPositionChanged from
-            // being sent back.
-            this.WhenAnyValue(x => x.RailPosition).ObserveOnTaskScheduler().Subscribe(async railPosition =>
+            // being sent back. The value held at subscription, no user's choice, is skipped.
+            this.WhenAnyValue(x => x.RailPosition).Skip(1).ObserveOnTaskScheduler().Subscribe(async railPosition =>
             {
                 var currentRailPosition = _tableController.RailPosition;
                 if (_tableController.IsStopped && Math.Abs(railPosition - currentRailPosition) > 0.015)
