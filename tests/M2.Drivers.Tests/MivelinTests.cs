@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using M2.Interfaces.TableControl;
+using M2.TableControl;
 using Microsoft.Win32;
 using Xunit;
 
@@ -46,6 +48,17 @@ namespace TableDrivers.Tests
         {
             Plug("COM8", "1", "XYZ");
             Assert.Single(Enumerate(), t => t.DLLname == "M2.Table.Mivelin.dll");
+        }
+
+        // The stand-in's rail is 100000 steps long, its attenuator 2000.
+        [Fact]
+        public void ReportsTheRailAtItsLimit()
+        {
+            var rail = (IMotorControllerRailAPI)((TableControl)Connect()).GetInterfaceX("TABLE_CONTROL_API");
+            Assert.False(rail.IsLimitX);
+            rail.GotoPlusLimitX();
+            rail.WaitMovingX(5000);
+            Assert.True(rail.IsLimitX);
         }
     }
 }
