@@ -552,7 +552,7 @@ namespace M2.Table.Mivelin
             try
             {
                 SendCommand(CMD_RAIL_CALIBRATE);
-                WaitMovingX();
+                WaitMovingX((int)CalibrationTimeout.TotalMilliseconds);
                 _railSteps = GetValue(CMD_RAIL_LENGTH);
             }
             catch (Exception e)
@@ -561,7 +561,7 @@ namespace M2.Table.Mivelin
                 throw new InvalidOperationException("The rail calibration failed", e);
             }
             GotoMinusLimitX();
-            WaitMovingX();
+            WaitMovingX((int)CalibrationTimeout.TotalMilliseconds);
 
             // PositionX must be set while the rail sits at step 0, so that the offset calibrates
             // that step to ZFix.
@@ -603,7 +603,7 @@ namespace M2.Table.Mivelin
             try
             {
                 GoToX(MinX + INSET_XMIN_MM);
-                WaitMovingX();
+                WaitMovingX((int)CalibrationTimeout.TotalMilliseconds);
 
                 // Now that we're set start limit, measure that inset as our start limit.
                 MinX = PositionX;
@@ -745,7 +745,7 @@ namespace M2.Table.Mivelin
             try
             {
                 SendCommand(CMD_ATTENUATOR_CALIBRATE);
-                WaitMovingY();
+                WaitMovingY((int)CalibrationTimeout.TotalMilliseconds);
                 _attenuationSteps = GetValue(CMD_ATTENUATOR_LENGTH);
             }
             catch (Exception e)
@@ -861,7 +861,7 @@ namespace M2.Table.Mivelin
             {
                 if (timeout > 0 && Environment.TickCount >= t)
                 {
-                    throw new InvalidOperationException("WaitMovingX timeout");
+                    throw new InvalidOperationException("WaitMovingY timeout");
                 }
             }
         }
