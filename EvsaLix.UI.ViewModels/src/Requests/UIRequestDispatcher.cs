@@ -193,11 +193,11 @@ namespace EvsaLix.UI.Requests
                 // Only cancelling the shown request triggers a reload; a queued one is simply
                 // removed.
                 isCurrentRequest = request == this._currentRequest;
-            }
 
-            if (isCurrentRequest)
-            {
-                this.FindAndLoadNextRequest();
+                if (isCurrentRequest)
+                {
+                    this.FindAndLoadNextRequest();
+                }
             }
         }
     }
