@@ -62,23 +62,23 @@ namespace EvsaLix.UI.Editors
         /// handler is attached when the count goes from 0 to 1 and detached when it falls back to
         /// 0, so several flags can share one subscription without attaching it twice.
         /// </summary>
-        private static readonly Dictionary<BaseEdit, int> EditValueChangeHooks =
-            new Dictionary<BaseEdit, int>();
+        private static readonly WeakHookCounts<BaseEdit> EditValueChangeHooks =
+            new WeakHookCounts<BaseEdit>();
 
-        private static readonly Dictionary<BaseEdit, int> PreviewKeyDownHooks =
-            new Dictionary<BaseEdit, int>();
+        private static readonly WeakHookCounts<BaseEdit> PreviewKeyDownHooks =
+            new WeakHookCounts<BaseEdit>();
 
-        private static readonly Dictionary<BaseEdit, int> PreviewLostKeyboardFocusHooks =
-            new Dictionary<BaseEdit, int>();
+        private static readonly WeakHookCounts<BaseEdit> PreviewLostKeyboardFocusHooks =
+            new WeakHookCounts<BaseEdit>();
 
-        private static readonly Dictionary<BaseEdit, int> PreviewMouseUpHooks =
-            new Dictionary<BaseEdit, int>();
+        private static readonly WeakHookCounts<BaseEdit> PreviewMouseUpHooks =
+            new WeakHookCounts<BaseEdit>();
 
-        private static readonly Dictionary<BaseEdit, int> PreviewMouseWheelHooks =
-            new Dictionary<BaseEdit, int>();
+        private static readonly WeakHookCounts<BaseEdit> PreviewMouseWheelHooks =
+            new WeakHookCounts<BaseEdit>();
 
-        private static readonly Dictionary<BaseEdit, int> PreviewMouseLeftButtonDownHooks =
-            new Dictionary<BaseEdit, int>();
+        private static readonly WeakHookCounts<BaseEdit> PreviewMouseLeftButtonDownHooks =
+            new WeakHookCounts<BaseEdit>();
 
 
         public static readonly DependencyProperty DoubleClickModeProperty =

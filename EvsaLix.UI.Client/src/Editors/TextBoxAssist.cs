@@ -9,12 +9,12 @@ public static class TextBoxAssist
 {
     /// <summary>
     /// Reference counts per text box, because UpdateDeferModes and ResetOnLostFocus share the
-    /// lost-focus handler and both must be off before it is detached. Entries are never removed, so
-    /// each text box stays referenced by these static dictionaries once hooked.
+    /// lost-focus handler and both must be off before it is detached. The text boxes are held
+    /// weakly, so a closed window's text boxes can still be collected.
     /// </summary>
-    private static readonly Dictionary<TextBox, int> PreviewKeyDownHooks = new Dictionary<TextBox, int>();
-    private static readonly Dictionary<TextBox, int> PreviewLostKeyboardFocusHooks = new Dictionary<TextBox, int>();
-    private static readonly Dictionary<TextBox, int> PreviewMouseLeftButtonDownHooks = new Dictionary<TextBox, int>();
+    private static readonly WeakHookCounts<TextBox> PreviewKeyDownHooks = new WeakHookCounts<TextBox>();
+    private static readonly WeakHookCounts<TextBox> PreviewLostKeyboardFocusHooks = new WeakHookCounts<TextBox>();
+    private static readonly WeakHookCounts<TextBox> PreviewMouseLeftButtonDownHooks = new WeakHookCounts<TextBox>();
 
     public static readonly DependencyProperty SelectedTextProperty = DependencyProperty.RegisterAttached("SelectedText",
         typeof(string), typeof(TextBoxAssist),
