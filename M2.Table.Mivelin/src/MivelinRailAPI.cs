@@ -177,6 +177,7 @@ namespace M2.Table.Mivelin
                 try
                 {
                     MivelinPort oPort = new MivelinPort(port, _logSendRecv);
+                    oPort.SetReadTimeout(1000);
 
                     // this allows us to be sure this is the correct port.
                     string rsp;
@@ -254,6 +255,7 @@ namespace M2.Table.Mivelin
             try
             {
                 _comPort = new MivelinPort(oTInfo.ComPort, _logSendRecv);
+                _comPort.SetReadTimeout(1000);
             }
             catch (Exception e)
             {
@@ -261,8 +263,7 @@ namespace M2.Table.Mivelin
                 return false;
             }
 
-            // These reads happen before the 1000 ms read timeout is set, so they use the port's
-            // current timeout.
+            // A controller that does not answer gives up each read after 1000 ms.
             _tableRev = GetVariable(32);
             _programVersion = GetVariable(35);
 
