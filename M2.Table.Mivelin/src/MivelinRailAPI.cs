@@ -280,8 +280,6 @@ namespace M2.Table.Mivelin
                 return false;
             }
 
-            _comPort.SetReadTimeout(1000);
-
             // Must follow the variable setup, because calibration scales by MMStep and ZFix read
             // from the controller.
             InitializeTable();

@@ -3,7 +3,6 @@ namespace EvsaLix.UI.Editors;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Collections.Generic;
 
 public static class TextBoxAssist
 {
